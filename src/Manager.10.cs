@@ -1,0 +1,2957 @@
+using System;
+using UnityEngine;
+using System.Linq;
+
+public partial class Manager : MonoBehaviour
+{
+    void Update()
+    {
+        if (playingAdds && outAdd)
+        {
+            if (Input.GetMouseButtonDown(0) && !hiding)
+            {
+                clickedOnAdds = RaycastFunct(Input.mousePosition);
+            }
+            if (Input.GetMouseButtonUp(0) && !hiding)
+            {
+                GameObject det = RaycastFunct(Input.mousePosition);
+                if (det != null && det == clickedOnAdds)
+                {
+                    if (det.name == "IKONA")
+                    {
+                        Application.OpenURL(iTunesLink);
+                        stopZezancija();
+                    }
+                    else if (det.name == "Dugme veliko play")
+                    {
+                        stopZezancija();
+                    }
+                }
+            }
+        }
+        if (buySmall)
+        {
+
+            if (Input.GetMouseButtonDown(0))
+            {
+                clickedOn = RaycastFunct(Input.mousePosition);
+                if (clickedOn != null)
+                {
+                    AnimateButton(clickedOn, 1);
+                }
+            }
+            if (Input.GetMouseButtonUp(0))
+            {
+                GameObject yeah = RaycastFunct(Input.mousePosition);
+                if (clickedOn != null)
+                {
+                    AnimateButton(clickedOn, 2);
+                }
+                if (yeah != null)
+                {
+                    if (yeah.name == "Plane75")
+                    {
+                        if (!GameObject.Find("buy energy2").GetComponent<Renderer>().enabled)
+                        {
+                            GameObject.Find("Plane 1").GetComponent<Animation>()["SmallBuy"].speed = -1;
+                            GameObject.Find("Plane 1").GetComponent<Animation>()["SmallBuy"].normalizedTime = 1;
+                            GameObject.Find("Plane 1").GetComponent<Animation>().Play("SmallBuy");
+                        }
+                        else
+                        {
+                            GameObject.Find("Plane 1").GetComponent<Animation>()["SmallBuy 1"].speed = -1;
+                            GameObject.Find("Plane 1").GetComponent<Animation>()["SmallBuy 1"].normalizedTime = 1;
+                            GameObject.Find("Plane 1").GetComponent<Animation>().Play("SmallBuy 1");
+
+                            buySmall = false;
+                        }
+                        buySmall = false;
+                        if (!GameObject.Find("buy shortcut2").GetComponent<Renderer>().enabled)
+                        {
+                            ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].normalizedTime = 0;
+                            Debug.Log("Continue");
+                            ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].speed = 1;
+                            ContinueButton.GetComponent<Animation>().Play("VelikoPlayDugme");
+                            GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().enabled = true;
+                            GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().Play("igracianim");
+                            buyEnergy = false;
+                        }
+
+                    }
+                    if (yeah.name == "buy energy2")
+                    {
+                        GameObject.Find("fillEnergyHolder2").GetComponent<Animation>().Play();
+                        Invoke("antT", 0.5f);
+                        buySmall = false;
+                        if (PlayerInfo.coins >= 2)
+                        {
+                            int pocetna = PlayerInfo.energy;
+                            PlayerInfo.energy = Mathf.Clamp(PlayerInfo.coins / 2, 0, 25);
+                            PlayerInfo.coins -= (PlayerInfo.energy - pocetna) * 2;
+                            if (PlayerInfo.coins < 0)
+                            {
+                                PlayerInfo.coins = 0;
+                            }
+                            if (MenuScript.soundOn)
+                            {
+                                GameObject.Find("coinsZvuk").GetComponent<AudioSource>().Play();
+                            }
+
+                            EnergyHolder.localScale = new Vector3(1, PlayerInfo.energy / 25f, 1);
+                            GameObject.Find("energyText").GetComponent<TextMesh>().text = PlayerInfo.energy + "/25";
+                            coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                            if (MenuScript.soundOn)
+                            {
+                                GameObject.Find("coinsZvuk").GetComponent<AudioSource>().Play();
+                            }
+                            coinspartikli4.Emit(7);
+                            if (MenuScript.soundOn)
+                            {
+                                GameObject.Find("coinsZvuk").GetComponent<AudioSource>().Play();
+                            }
+                            coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                            PlayerPrefs.SetInt("coins", PlayerInfo.coins);
+                            PlayerPrefs.SetInt("energy", PlayerInfo.energy);
+                            PlayerPrefs.Save();
+                            ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].normalizedTime = 0;
+                            ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].speed = 1;
+                            ContinueButton.GetComponent<Animation>().Play("VelikoPlayDugme");
+                            GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().enabled = true;
+                            GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().Play("igracianim");
+                            buyEnergy = false;
+                            GameObject.Find("EnergyBar").transform.localScale = new Vector3(PlayerInfo.energy / 25f, 1, 1);
+                            GameObject.Find("EnergyBar").transform.GetChild(0).GetComponent<Renderer>().material.mainTextureScale = new Vector2(PlayerInfo.energy / 25f, 1);
+                            EnergyHolder.localScale = new Vector3(1, PlayerInfo.energy / 25f, 1);
+                            GameObject.Find("EnergyLeftText").GetComponent<TextMesh>().text = PlayerInfo.energy + "/25";
+
+                            GameObject.Find("energyText").GetComponent<TextMesh>().text = PlayerInfo.energy + "/25";
+                        }
+                        else if (!noSaloni)
+                        {
+                            buyEnergy = false;
+                            StartCoroutine(saloniAnim2());
+                        }
+                    }
+                    if (yeah.name == "buy shortcut2")
+                    {
+                        if (PlayerInfo.coins >= 50)
+                        {
+
+                            PlayerInfo.coins -= 50;
+                            coinspartikli3.Emit(15);
+                            if (MenuScript.soundOn)
+                            {
+                                GameObject.Find("coinsZvuk").GetComponent<AudioSource>().Play();
+                            }
+                            coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                            PlayerInfo.shortcuts++;
+                            coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                            GameObject.Find("shortcutNum").GetComponent<TextMesh>().text = PlayerInfo.shortcuts.ToString();
+
+                            coinspartikli4.Emit(7);
+                            PlayerPrefs.SetInt("coins", PlayerInfo.coins);
+                            PlayerPrefs.SetInt("shortcuts", PlayerInfo.shortcuts);
+                            PlayerPrefs.Save();
+                            GameObject.Find("Raskrsnica").GetComponent<Animation>().Play("Raskrsnica se spusta");
+                            PlayerInfo.shortcuts--;
+
+                            noHelp = false;
+                            PlayerPrefs.SetInt("shortcuts", PlayerInfo.shortcuts);
+                            if (MenuScript.achievments[7] < 5)
+                            {
+                                MenuScript.achievments[7] = Mathf.Clamp(MenuScript.achievments[7] + 1, 0, 5);
+                                if (MenuScript.achievments[7] == 5)
+                                {
+                                    string achivtTString = string.Empty;
+                                    int i = 0;
+                                    for (i = 0; i < MenuScript.achievments.Length - 1; i++)
+                                    {
+                                        achivtTString += MenuScript.achievments[i] + "|";
+                                    }
+                                    achivtTString += MenuScript.achievments[i];
+                                    PlayerPrefs.SetString("achievements", achivtTString);
+                                    PlayerPrefs.Save();
+                                }
+                            }
+
+                            PlayerPrefs.SetInt("shortcuts", PlayerInfo.shortcuts);
+
+                            whatAnimation = kojaPrecica;
+                            switch (kojaPrecica)
+                            {
+                                case "Precica1":
+                                    totalFrames = 216;
+                                    break;
+                                case "Precica2":
+                                    totalFrames = 315;
+                                    break;
+                                case "Precica3":
+                                    totalFrames = 528;
+                                    break;
+                                case "Precica4":
+                                    totalFrames = 110;
+                                    break;
+                            }
+                            StartCoroutine("resumePitanje", whatAnimation);
+
+                            GameObject.Find("Plane 1").GetComponent<Animation>()["SmallBuy"].speed = -1;
+                            GameObject.Find("Plane 1").GetComponent<Animation>()["SmallBuy"].normalizedTime = 1;
+                            GameObject.Find("Plane 1").GetComponent<Animation>().Play("SmallBuy");
+
+                            buySmall = false;
+                        }
+                        else if (!noSaloni)
+                        {
+                            StartCoroutine(saloniAnim2());
+
+                        }
+                    }
+
+                    if (yeah.name == "buy stop2")
+                    {
+                        if (PlayerInfo.coins >= 40)
+                        {
+                            coinspartikli4.Emit(7);
+                            PlayerInfo.coins -= 40;
+
+                            coinspartikli3.Emit(15);
+                            if (MenuScript.soundOn)
+                            {
+                                GameObject.Find("coinsZvuk").GetComponent<AudioSource>().Play();
+                            }
+
+                            Debug.Log("stops" + PlayerInfo.stops);
+                            PlayerInfo.stops++;
+
+                            coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                            GameObject.Find("stopNum").GetComponent<TextMesh>().text = PlayerInfo.stops.ToString();
+                            GameObject.Find("stopTekst").GetComponent<TextMesh>().text = PlayerInfo.stops.ToString();
+
+                            Debug.Log("stops" + PlayerInfo.stops);
+                            PlayerPrefs.SetInt("coins", PlayerInfo.coins);
+                            PlayerPrefs.SetInt("stops", PlayerInfo.stops);
+
+
+                            PlayerPrefs.Save();
+                            GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().enabled = true;
+                            GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().Play("igracianim");
+
+                            stopee = true;
+
+                            if (order[0] == 1 && stopee || order[0] == 0 && order[1] == 1 && stopee)
+                            {
+                                player2Icon.GetComponent<Renderer>().material = IkonaStop;
+                                player2Icon.GetComponent<Renderer>().enabled = true;
+                                player2Icon.Play();
+                                player2Maker.transform.Find("stop").GetComponent<Renderer>().enabled = true;
+                            }
+                            if (order[0] == 3 && stopee || order[0] == 0 && order[1] == 3 && stopee)
+                            {
+                                player4Icon.GetComponent<Renderer>().material = IkonaStop;
+                                player4Icon.GetComponent<Renderer>().enabled = true;
+                                player4Icon.Play();
+                                player4Maker.transform.Find("stop").GetComponent<Renderer>().enabled = true;
+                            }
+                            if (order[0] == 2 && stopee || order[0] == 0 && order[1] == 2 && stopee)
+                            {
+                                player3Icon.GetComponent<Renderer>().material = IkonaStop;
+                                player3Icon.GetComponent<Renderer>().enabled = true;
+                                player3Icon.Play();
+                                player3Maker.transform.Find("stop").GetComponent<Renderer>().enabled = true;
+                            }
+                            GamePlayTorba.GetComponent<Animation>()["zamka stop bacena"].layer = 4;
+                            GamePlayTorba.GetComponent<Animation>().Play("zamka stop bacena");
+                            if (!playingAdds)
+                            {
+                                GameObject.Find("Karakter telo").GetComponent<Animation>().Play("Karakter tapse");
+                            }
+                            if (MenuScript.soundOn)
+                            {
+                                GameObject.Find("KarakterTapse").GetComponent<AudioSource>().Play();
+                            }
+                            PlayerInfo.stops--;
+                            PlayerPrefs.SetInt("stops", PlayerInfo.stops);
+                            noHelp = false;
+#if (UNITY_ANDROID && !UNITY_EDITOR)
+                using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                    {
+                        jo.Call("ClickedOnPowers", "stop");
+                    }
+#endif
+                            ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].normalizedTime = 0;
+                            Debug.Log("Continue");
+                            ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].speed = 1;
+                            ContinueButton.GetComponent<Animation>().Play("VelikoPlayDugme");
+
+                            GamePlayTorba.transform.Find("Dugme stop").GetComponent<Renderer>().material = powerOff;
+                            GamePlayTorba.transform.Find("Dugme stop").Find("Bljesak kruzni").GetComponent<ParticleSystem>().Stop();
+                            GamePlayTorbaStop.text = PlayerInfo.stops <= 0 ? "50@" : PlayerInfo.stops.ToString();
+                            GameObject.Find("Plane 1").GetComponent<Animation>()["SmallBuy"].speed = -1;
+                            GameObject.Find("Plane 1").GetComponent<Animation>()["SmallBuy"].normalizedTime = 1;
+                            GameObject.Find("Plane 1").GetComponent<Animation>().Play("SmallBuy");
+
+                            buySmall = false;
+                        }
+                        else if (!noSaloni)
+                        {
+                            StartCoroutine(saloniAnim2());
+                        }
+
+                    }
+                    if (yeah.name == "buy slow2")
+                    {
+                        if (PlayerInfo.coins >= 30)
+                        {
+                            coinspartikli4.Emit(7);
+                            PlayerInfo.coins -= 30;
+
+                            coinspartikli3.Emit(10);
+                            if (MenuScript.soundOn)
+                            {
+                                GameObject.Find("coinsZvuk").GetComponent<AudioSource>().Play();
+                            }
+
+                            PlayerInfo.slowDowns++;
+                            coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                            coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                            PlayerPrefs.SetInt("coins", PlayerInfo.coins);
+                            GameObject.Find("slowTekst").GetComponent<TextMesh>().text = PlayerInfo.slowDowns.ToString();
+
+
+                            GameObject.Find("slowNum").GetComponent<TextMesh>().text = PlayerInfo.slowDowns.ToString();
+                            PlayerPrefs.SetInt("slowDowns", PlayerInfo.slowDowns);
+                            PlayerPrefs.Save();
+                            GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().enabled = true;
+                            GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().Play("igracianim");
+
+
+                            slowee = true;
+                            reverseSlow4 = reverseSlow2 = reverseSlow3 = false;
+                            if (MenuScript.achievments[5] < 5)
+                            {
+                                MenuScript.achievments[5] = Mathf.Clamp(MenuScript.achievments[5] + 1, 0, 5);
+                                if (MenuScript.achievments[5] == 5)
+                                {
+                                    string achivtTString = string.Empty;
+                                    int i = 0;
+                                    for (i = 0; i < MenuScript.achievments.Length - 1; i++)
+                                    {
+                                        achivtTString += MenuScript.achievments[i] + "|";
+                                    }
+                                    achivtTString += MenuScript.achievments[i];
+                                    PlayerPrefs.SetString("achievements", achivtTString);
+                                    PlayerPrefs.Save();
+                                }
+                            }
+
+                            player2Icon.GetComponent<Renderer>().material = IkonaSlow;
+                            player2Icon.GetComponent<Renderer>().enabled = true;
+                            player2Icon.Play();
+                            player2Maker.transform.Find("slow").GetComponent<Renderer>().enabled = true;
+                            player3Maker.transform.Find("slow").GetComponent<Renderer>().enabled = true;
+                            player4Maker.transform.Find("slow").GetComponent<Renderer>().enabled = true;
+                            player4Icon.GetComponent<Renderer>().material = IkonaSlow;
+                            player4Icon.GetComponent<Renderer>().enabled = true;
+                            player4Icon.Play();
+                            player3Icon.GetComponent<Renderer>().material = IkonaSlow;
+                            player3Icon.GetComponent<Renderer>().enabled = true;
+                            player3Icon.Play();
+
+                            ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].normalizedTime = 0;
+                            Debug.Log("Continue");
+                            ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].speed = 1;
+                            ContinueButton.GetComponent<Animation>().Play("VelikoPlayDugme");
+
+
+                            GamePlayTorba.GetComponent<Animation>()["Zamka slow bacena"].layer = 3;
+                            GamePlayTorba.GetComponent<Animation>().Play("Zamka slow bacena");
+
+                            if (!playingAdds)
+                            {
+                                GameObject.Find("Karakter telo").GetComponent<Animation>().Play("Karakter tapse");
+
+                            }
+                            if (MenuScript.soundOn)
+                            {
+                                GameObject.Find("KarakterTapse").GetComponent<AudioSource>().Play();
+                            }
+                            GamePlayTorba.transform.Find("Dugme Slow").GetComponent<Renderer>().material = powerOff;
+                            GamePlayTorba.transform.Find("Dugme Slow").Find("Bljesak kruzni").GetComponent<ParticleSystem>().Stop();
+                            PlayerInfo.slowDowns--;
+                            PlayerPrefs.SetInt("slowDowns", PlayerInfo.slowDowns);
+                            noHelp = false;
+#if (UNITY_ANDROID && !UNITY_EDITOR)
+                using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                    {
+                        jo.Call("ClickedOnPowers", "slow");
+                    }
+#endif
+                            GamePlayTorbaSlow.text = PlayerInfo.slowDowns <= 0 ? "30@" : PlayerInfo.slowDowns.ToString();
+                            GameObject.Find("Plane 1").GetComponent<Animation>()["SmallBuy"].speed = -1;
+                            GameObject.Find("Plane 1").GetComponent<Animation>()["SmallBuy"].normalizedTime = 1;
+                            GameObject.Find("Plane 1").GetComponent<Animation>().Play("SmallBuy");
+
+                            buySmall = false;
+                        }
+                        else if (!noSaloni)
+                        {
+                            StartCoroutine(saloniAnim2());
+                        }
+
+                    }
+
+                }
+            }
+
+        }
+        else if (!stopToPost)
+        {
+            if (Input.GetKeyUp(KeyCode.Escape))
+            {
+                transform.Find("Odgovor").GetChild(0).GetChild(0).Find("pitanje").GetComponent<TextMesh>().fontSize = 1;
+                transform.Find("Odgovor").GetChild(0).GetChild(0).Find("pitanje").GetComponent<TextMesh>().fontSize = 0;
+            }
+            if (endOnNextClick)
+            {
+                if (Input.GetMouseButtonDown(0) && !loading)
+                {
+                    GameObject.Find("KRAJ kartica").GetComponent<Animation>().Play("Kraj kartica odlazi");
+                    loading = true;
+                    StopAllCoroutines();
+                    cameraScriptRef.LookAtEnd();
+                    GameObject.Find("Leaderbord pozadina2").GetComponent<Animation>()["LeaderboardAnimacija"].speed = 1;
+                    GameObject.Find("Leaderbord pozadina2").GetComponent<Animation>()["LeaderboardAnimacija"].normalizedTime = 0;
+                    GameObject.Find("Leaderbord pozadina2").GetComponent<Animation>().Play("LeaderboardAnimacija");
+                    Invoke("EndPlay", 3);
+                }
+            }
+            else
+            {
+                if (Input.GetKeyUp(KeyCode.Escape))
+                {
+
+                    transform.Find("Odgovor").GetChild(0).GetChild(0).Find("pitanje").GetComponent<TextMesh>().fontStyle = FontStyle.BoldAndItalic;
+                    transform.Find("Odgovor").GetChild(0).GetChild(0).Find("pitanje").GetComponent<TextMesh>().fontStyle = FontStyle.Normal;
+
+
+                }
+                if (disconectBool)
+                {
+                    if (Input.GetMouseButtonDown(0))
+                    {
+                        clickedOn = RaycastFunct(Input.mousePosition);
+                        if (clickedOn != null)
+                        {
+                            AnimateButton(clickedOn, 1);
+                        }
+                    }
+                    if (Input.GetMouseButtonUp(0))
+                    {
+                        GameObject det = RaycastFunct(Input.mousePosition);
+                        if (clickedOn != null)
+                        {
+                            AnimateButton(clickedOn, 2);
+                        }
+                        if (det != null)
+                        {
+                            if (det.name == "Yes")
+                            {
+                                loading = true;
+                                StopAllCoroutines();
+                                AnimationExtensions.leftFrames1 = 0;
+                                AnimationExtensions.leftFrames2 = 0;
+                                AnimationExtensions.leftFrames3 = 0;
+                                StopAllCoroutines();
+                                cameraScriptRef.LookAtEnd();
+                                ZenvirixCMS.Instance.StartCMSAction("Level");
+                                Invoke("EndPlay", 1);
+                                GameObject.Find("Disconect ikone").GetComponent<Animation>()["LogOff"].speed = -1;
+                                GameObject.Find("Disconect ikone").GetComponent<Animation>()["LogOff"].normalizedTime = 1;
+                                GameObject.Find("Disconect ikone").GetComponent<Animation>().Play("LogOff");
+                            }
+                            if (det.name == "No")
+                            {
+                                disconectBool = false;
+                                StartCoroutine("KarakterAnimator");
+                                GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().enabled = true;
+                                GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().Play("igracianim");
+                                GamePlayTorba.GetComponent<Animation>().enabled = true;
+                                GamePlayTorba.GetComponent<Animation>().Play("torbaanimacija");
+                                ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].normalizedTime = 0;
+                                Debug.Log("Continue");
+                                ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].speed = 1;
+                                ContinueButton.GetComponent<Animation>().Play("VelikoPlayDugme");
+                                GameObject.Find("Disconect ikone").GetComponent<Animation>()["LogOff"].speed = -1;
+                                GameObject.Find("Disconect ikone").GetComponent<Animation>()["LogOff"].normalizedTime = 1;
+                                GameObject.Find("Disconect ikone").GetComponent<Animation>().Play("LogOff");
+                                dugmePauza.transform.parent.GetComponent<Animation>().enabled = true;
+                                dugmePauza.transform.parent.GetComponent<Animation>().Play("dugmePauza");
+                                waitForContinue = true;
+                                dugmePauza.transform.GetComponent<Collider>().enabled = true;
+                            }
+                        }
+                    }
+                }
+                else if (!stopEverything)
+                {
+
+                    if (buyEnergy)
+                    {
+                        if (Input.GetKeyUp(KeyCode.Escape))
+                        {
+                            if (rejtuj)
+                            {
+                                buyEnergy = false;
+                                GameObject.Find("rateApp").GetComponent<Animation>()["rateApp"].normalizedTime = 1;
+                                GameObject.Find("rateApp").GetComponent<Animation>()["rateApp"].speed = -1;
+                                GameObject.Find("rateApp").GetComponent<Animation>().Play("rateApp");
+
+                                waitForContinue = true;
+                                ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].normalizedTime = 0;
+                                Debug.Log("Continue");
+                                ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].speed = 1;
+                                ContinueButton.GetComponent<Animation>().Play("VelikoPlayDugme");
+                                GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().enabled = true;
+                                GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().Play("igracianim");
+                                waitForContinue = true;
+                            }
+                            else
+                            {
+                                buyEnergy = false;
+                                GameObject.Find("Inapp Energija2").GetComponent<Animation>()["Inapp Dolazi"].normalizedTime = 1;
+                                GameObject.Find("Inapp Energija2").GetComponent<Animation>()["Inapp Dolazi"].speed = -2;
+                                GameObject.Find("Inapp Energija2").GetComponent<Animation>().Play("Inapp Dolazi");
+                                ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].normalizedTime = 0;
+                                Debug.Log("Continue");
+                                ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].speed = 1;
+                                ContinueButton.GetComponent<Animation>().Play("VelikoPlayDugme");
+
+
+                                player4.transform.GetChild(0).GetChild(0).GetChild(0).Find("Pozicija").GetComponent<ParticleSystem>().Play();
+                                player3.transform.GetChild(0).GetChild(0).GetChild(0).Find("Pozicija").GetComponent<ParticleSystem>().Play();
+                                player2.transform.GetChild(0).GetChild(0).GetChild(0).Find("Pozicija").GetComponent<ParticleSystem>().Play();
+
+                                dugmePauza.transform.parent.GetComponent<Animation>().Play("dugmePauza");
+                                waitForContinue = true;
+                                dugmePauza.transform.GetComponent<Collider>().enabled = true;
+                                GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().enabled = true;
+                                GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().Play("igracianim");
+
+                                if (!PlayerInfo.unlimitedEnergy)
+                                {
+                                    ZenvirixCMS.Instance.StartCMSAction("Level");
+                                }
+                            }
+                        }
+
+                        if (Input.GetMouseButtonDown(0))
+                        {
+
+                            clickedOn = RaycastFunct(Input.mousePosition);
+                            if (clickedOn != null)
+                            {
+                                AnimateButton(clickedOn, 1);
+                            }
+                        }
+
+                        if (Input.GetKeyUp(KeyCode.Escape))
+                        {
+                            buyEnergy = false;
+                            GameObject.Find("Inapp Energija2").GetComponent<Animation>()["Inapp Dolazi"].normalizedTime = 1;
+                            GameObject.Find("Inapp Energija2").GetComponent<Animation>()["Inapp Dolazi"].speed = -2;
+                            GameObject.Find("Inapp Energija2").GetComponent<Animation>().Play("Inapp Dolazi");
+                            ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].normalizedTime = 0;
+                            Debug.Log("Continue");
+                            ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].speed = 1;
+                            ContinueButton.GetComponent<Animation>().Play("VelikoPlayDugme");
+
+
+                            player4.transform.GetChild(0).GetChild(0).GetChild(0).Find("Pozicija").GetComponent<ParticleSystem>().Play();
+                            player3.transform.GetChild(0).GetChild(0).GetChild(0).Find("Pozicija").GetComponent<ParticleSystem>().Play();
+                            player2.transform.GetChild(0).GetChild(0).GetChild(0).Find("Pozicija").GetComponent<ParticleSystem>().Play();
+
+                            dugmePauza.transform.parent.GetComponent<Animation>().Play("dugmePauza");
+
+                            dugmePauza.transform.GetComponent<Collider>().enabled = true;
+                            GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().enabled = true;
+                            GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().Play("igracianim");
+                        }
+
+                        if (Input.GetMouseButtonUp(0))
+                        {
+                            GameObject det = RaycastFunct(Input.mousePosition);
+                            if (clickedOn != null)
+                            {
+                                AnimateButton(clickedOn, 2);
+                            }
+                            if (det != null)
+                            {
+                                if (det.name == "Yes")
+                                {
+                                    Application.OpenURL("https://play.google.com/store/apps/details?id=com.Geography.Quiz.Game");
+                                    buyEnergy = false;
+                                    GameObject.Find("rateApp").GetComponent<Animation>()["rateApp"].normalizedTime = 1;
+                                    GameObject.Find("rateApp").GetComponent<Animation>()["rateApp"].speed = -1;
+                                    GameObject.Find("rateApp").GetComponent<Animation>().Play("rateApp");
+                                    PlayerPrefs.SetInt("rate", 1);
+
+                                    waitForContinue = true;
+                                    ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].normalizedTime = 0;
+                                    Debug.Log("Continue");
+                                    ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].speed = 1;
+                                    ContinueButton.GetComponent<Animation>().Play("VelikoPlayDugme");
+                                    GameObject.Find("EnergyBar").transform.localScale = new Vector3(1, 1, 1);
+                                    GameObject.Find("EnergyBar").transform.GetChild(0).GetComponent<Renderer>().material.mainTextureScale = new Vector2(1, 1);
+                                    EnergyHolder.localScale = new Vector3(1, 1, 1);
+                                    PlayerInfo.energy = 25;
+                                    GameObject.Find("EnergyLeftText").GetComponent<TextMesh>().text = "25/25";
+                                    GameObject.Find("energyText").GetComponent<TextMesh>().text = "25/25";
+                                    PlayerPrefs.SetInt("energy", 25);
+                                    PlayerPrefs.Save();
+                                }
+                                if (det.name == "Dugme back rate")
+                                {
+                                    buyEnergy = false;
+                                    GameObject.Find("rateApp").GetComponent<Animation>()["rateApp"].normalizedTime = 1;
+                                    GameObject.Find("rateApp").GetComponent<Animation>()["rateApp"].speed = -1;
+                                    GameObject.Find("rateApp").GetComponent<Animation>().Play("rateApp");
+
+
+                                    waitForContinue = true;
+                                    ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].normalizedTime = 0;
+
+                                    Debug.Log("Continue");
+                                    ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].speed = 1;
+                                    ContinueButton.GetComponent<Animation>().Play("VelikoPlayDugme");
+                                    GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().enabled = true;
+                                    GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().Play("igracianim");
+                                }
+                                if (det.name == "Dugme back inapp2")
+                                {
+                                    if (!PlayerInfo.unlimitedEnergy)
+                                    {
+                                        ZenvirixCMS.Instance.StartCMSAction("Level");
+                                    }
+                                    waitForContinue = true;
+                                    buyEnergy = false;
+                                    GameObject.Find("Inapp Energija2").GetComponent<Animation>()["Inapp Dolazi"].normalizedTime = 1;
+                                    GameObject.Find("Inapp Energija2").GetComponent<Animation>()["Inapp Dolazi"].speed = -2;
+                                    GameObject.Find("Inapp Energija2").GetComponent<Animation>().Play("Inapp Dolazi");
+                                    ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].normalizedTime = 0;
+                                    Debug.Log("Continue");
+                                    ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].speed = 1;
+                                    ContinueButton.GetComponent<Animation>().Play("VelikoPlayDugme");
+
+                                    player4.transform.GetChild(0).GetChild(0).GetChild(0).Find("Pozicija").GetComponent<ParticleSystem>().Play();
+                                    player3.transform.GetChild(0).GetChild(0).GetChild(0).Find("Pozicija").GetComponent<ParticleSystem>().Play();
+                                    player2.transform.GetChild(0).GetChild(0).GetChild(0).Find("Pozicija").GetComponent<ParticleSystem>().Play();
+
+                                    dugmePauza.transform.parent.GetComponent<Animation>().Play("dugmePauza");
+                                    dugmePauza.transform.GetComponent<Collider>().enabled = true;
+                                    GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().enabled = true;
+                                    GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().Play("igracianim");
+                                }
+                                if (det.name == "Inapp Energija2")
+                                {
+                                    AnimInApp("GeoQuiz3D-Energy");
+                                    waitEn2 = true;
+                                }
+
+                            }
+                        }
+                    }
+                    else if (InAppOut)
+                    {
+                        if (Input.GetKeyUp(KeyCode.Escape))
+                        {
+                            if (InAppOut)
+                            {
+                                Resources.UnloadUnusedAssets();
+                                InAppOut = false;
+                                GameObject.Find("Inapp kolca").GetComponent<Animation>()["Inapp Dolazi"].normalizedTime = 1;
+                                GameObject.Find("Inapp kolca").GetComponent<Animation>()["Inapp Dolazi"].speed = -1;
+                                GameObject.Find("Inapp kolca").GetComponent<Animation>().Play("Inapp Dolazi");
+                                if (waitForContinue)
+                                {
+                                    ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].normalizedTime = 0;
+                                    Debug.Log("Continue");
+                                    ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].speed = 1;
+                                    ContinueButton.GetComponent<Animation>().Play("VelikoPlayDugme");
+                                }
+                            }
+                            else
+                            {
+                                minimizingInApp = true;
+                                inAppHolder.GetComponent<Animation>()["Inapp Dolazi"].speed = -1;
+                                inAppHolder.GetComponent<Animation>()["Inapp Dolazi"].normalizedTime = 1;
+                                inAppHolder.GetComponent<Animation>().Play("Inapp Dolazi");
+                                InAppOut = false;
+                            }
+                        }
+                        if (Input.GetMouseButtonDown(0))
+                        {
+                            clickedOn = RaycastFunct(Input.mousePosition);
+                            if (clickedOn != null)
+                            {
+                                AnimateButton(clickedOn, 1);
+                            }
+                        }
+                        if (Input.GetMouseButtonUp(0))
+                        {
+                            GameObject det = RaycastFunct(Input.mousePosition);
+                            if (clickedOn != null)
+                            {
+                                AnimateButton(clickedOn, 2);
+                            }
+                            if (det != null)
+                            {
+                                if (det.name == "Dugme back inapp" && !noSaloni)
+                                {
+                                    if (coinsbuy)
+                                    {
+                                        StartCoroutine(saloniAnim());
+                                    }
+                                    else if (InAppOut)
+                                    {
+                                        if (reverseProfilStuff)
+                                        {
+                                            reverseProfilStuff = false;
+                                            StartCoroutine("KarakterAnimator");
+                                            dugmePauza.transform.parent.GetComponent<Animation>().enabled = true;
+                                            dugmePauza.transform.parent.GetComponent<Animation>()["dugmePauza"].speed = 1f;
+                                            dugmePauza.transform.parent.GetComponent<Animation>()["dugmePauza"].normalizedTime = 0f;
+                                            dugmePauza.transform.parent.GetComponent<Animation>().Play("dugmePauza");
+                                        }
+                                        if (!saloni2)
+                                        {
+                                            if (waitForContinue)
+                                            {
+                                                ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].normalizedTime = 0;
+                                                Debug.Log("Continue");
+                                                ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].speed = 1;
+                                                ContinueButton.GetComponent<Animation>().Play("VelikoPlayDugme");
+                                            }
+                                        }
+                                        saloni2 = false;
+                                        Resources.UnloadUnusedAssets();
+                                        InAppOut = false;
+                                        GameObject.Find("Inapp kolca").GetComponent<Animation>()["Inapp Dolazi"].normalizedTime = 1;
+                                        GameObject.Find("Inapp kolca").GetComponent<Animation>()["Inapp Dolazi"].speed = -1;
+                                        GameObject.Find("Inapp kolca").GetComponent<Animation>().Play("Inapp Dolazi");
+                                    }
+                                    else
+                                    {
+                                        minimizingInApp = true;
+                                        inAppHolder.GetComponent<Animation>()["Inapp Dolazi"].speed = -1;
+                                        inAppHolder.GetComponent<Animation>()["Inapp Dolazi"].normalizedTime = 1;
+                                        inAppHolder.GetComponent<Animation>().Play("Inapp Dolazi");
+                                        ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].normalizedTime = 0;
+                                        Debug.Log("Continue");
+                                        ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].speed = 1;
+                                        ContinueButton.GetComponent<Animation>().Play("VelikoPlayDugme");
+                                        InAppOut = false;
+                                    }
+                                }
+                                if (det.name == "Inapp paket veci")
+                                {
+                                    AnimInApp("GeoQuiz3D-Big");
+                                }
+                                if (det.name == "Inapp Energija")
+                                {
+                                    AnimInApp("GeoQuiz3D-Energy");
+                                }
+                                if (det.name == "Inapp paket manji2")
+                                {
+                                    AnimInApp("GeoQuiz3D-Traps");
+                                }
+                                if (det.name == "Inapp paket manji")
+                                {
+                                    AnimInApp("GeoQuiz3D-Helps");
+                                }
+                                if (det.name == "buy coins dugme" && !noSaloni)
+                                {
+                                    StartCoroutine(saloniAnim());
+                                }
+                                if (det.name == "buy ?")
+                                {
+                                    if (PlayerInfo.coins >= 10)
+                                    {
+                                        PlayerInfo.removeQuestion++;
+
+                                        GameObject.Find("removeNum").GetComponent<TextMesh>().text = PlayerInfo.removeQuestion.ToString();
+                                        GameObject.Find("pitanjeTekst").GetComponent<TextMesh>().text = PlayerInfo.removeQuestion.ToString();
+                                        PlayerInfo.coins -= 10;
+                                        coinspartikli.Emit(5);
+                                        if (MenuScript.soundOn)
+                                        {
+                                            GameObject.Find("coinsZvuk").GetComponent<AudioSource>().Play();
+                                        }
+                                        coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                                        coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                                        GameObject.Find(det.name).GetComponentInChildren<TextMesh>().text = PlayerInfo.removeQuestion.ToString();
+                                        GameObject.Find(det.name).transform.GetChild(0).GetComponent<Animation>().Play();
+                                        PlayerPrefs.SetInt("coins", PlayerInfo.coins);
+                                        PlayerPrefs.SetInt("removeQuestion", PlayerInfo.removeQuestion);
+                                        PlayerPrefs.Save();
+                                    }
+                                    else if (!noSaloni)
+                                    {
+                                        StartCoroutine(saloniAnim());
+                                    }
+                                }
+                                if (det.name == "buy stop")
+                                {
+                                    if (PlayerInfo.coins >= 50)
+                                    {
+                                        PlayerInfo.coins -= 50;
+                                        coinspartikli.Emit(15);
+                                        if (MenuScript.soundOn)
+                                        {
+                                            GameObject.Find("coinsZvuk").GetComponent<AudioSource>().Play();
+                                        }
+                                        PlayerInfo.stops++;
+                                        coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                                        coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                                        GameObject.Find("stopNum").GetComponent<TextMesh>().text = PlayerInfo.stops.ToString();
+                                        GameObject.Find(det.name).GetComponentInChildren<TextMesh>().text = PlayerInfo.stops.ToString();
+                                        GameObject.Find(det.name).transform.GetChild(0).GetComponent<Animation>().Play();
+                                        GameObject.Find("stopTekst").GetComponent<TextMesh>().text = PlayerInfo.stops.ToString();
+                                        PlayerPrefs.SetInt("coins", PlayerInfo.coins);
+                                        PlayerPrefs.SetInt("stops", PlayerInfo.stops);
+                                        PlayerPrefs.Save();
+                                    }
+                                    else if (!noSaloni)
+                                    {
+                                        StartCoroutine(saloniAnim());
+                                    }
+                                }
+                                if (det.name == "buy slow")
+                                {
+                                    if (PlayerInfo.coins >= 30)
+                                    {
+                                        PlayerInfo.coins -= 30;
+                                        coinspartikli.Emit(10);
+                                        if (MenuScript.soundOn)
+                                        {
+                                            GameObject.Find("coinsZvuk").GetComponent<AudioSource>().Play();
+                                        }
+                                        PlayerInfo.slowDowns++;
+                                        coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                                        coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                                        PlayerPrefs.SetInt("coins", PlayerInfo.coins);
+                                        GameObject.Find(det.name).GetComponentInChildren<TextMesh>().text = PlayerInfo.slowDowns.ToString();
+                                        GameObject.Find(det.name).transform.GetChild(0).GetComponent<Animation>().Play();
+                                        GameObject.Find("slowTekst").GetComponent<TextMesh>().text = PlayerInfo.slowDowns.ToString();
+
+
+                                        GameObject.Find("slowNum").GetComponent<TextMesh>().text = PlayerInfo.slowDowns.ToString();
+                                        PlayerPrefs.SetInt("slowDowns", PlayerInfo.slowDowns);
+                                        PlayerPrefs.Save();
+                                    }
+                                    else if (!noSaloni)
+                                    {
+                                        StartCoroutine(saloniAnim());
+                                    }
+                                }
+                                if (det.name == "buy token")
+                                {
+                                    if (PlayerInfo.coins >= 10)
+                                    {
+                                        PlayerInfo.coins -= 10;
+                                        coinspartikli.Emit(5);
+                                        if (MenuScript.soundOn)
+                                        {
+                                            GameObject.Find("coinsZvuk").GetComponent<AudioSource>().Play();
+                                        }
+                                        PlayerInfo.tokens++;
+                                        coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                                        coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                                        GameObject.Find(det.name).GetComponentInChildren<TextMesh>().text = PlayerInfo.tokens.ToString();
+                                        GameObject.Find(det.name).transform.GetChild(0).GetComponent<Animation>().Play();
+                                        GameObject.Find("tokenNum").GetComponent<TextMesh>().text = PlayerInfo.tokens.ToString();
+                                        PlayerPrefs.SetInt("coins", PlayerInfo.coins);
+                                        PlayerPrefs.SetInt("tokens", PlayerInfo.tokens);
+                                        PlayerPrefs.Save();
+                                    }
+                                    else if (!noSaloni)
+                                    {
+                                        StartCoroutine(saloniAnim());
+                                    }
+                                }
+                                if (det.name == "buy turbo")
+                                {
+                                    if (PlayerInfo.coins >= 40)
+                                    {
+                                        PlayerInfo.coins -= 40;
+                                        coinspartikli.Emit(10);
+                                        PlayerInfo.speedUps++;
+                                        if (MenuScript.soundOn)
+                                        {
+                                            GameObject.Find("coinsZvuk").GetComponent<AudioSource>().Play();
+                                        }
+
+                                        GameObject.Find("speedNum").GetComponent<TextMesh>().text = PlayerInfo.speedUps.ToString();
+                                        GameObject.Find("2xTekst").GetComponent<TextMesh>().text = PlayerInfo.speedUps.ToString();
+                                        coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                                        coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                                        PlayerPrefs.SetInt("coins", PlayerInfo.coins);
+                                        GameObject.Find(det.name).GetComponentInChildren<TextMesh>().text = PlayerInfo.speedUps.ToString();
+                                        GameObject.Find(det.name).transform.GetChild(0).GetComponent<Animation>().Play();
+                                        PlayerPrefs.SetInt("speedUps", PlayerInfo.speedUps);
+                                        PlayerPrefs.Save();
+                                    }
+                                    else if (!noSaloni)
+                                    {
+                                        StartCoroutine(saloniAnim());
+                                    }
+                                }
+                                if (det.name == "buy energy" && PlayerInfo.energy < 25)
+                                {
+                                    if (PlayerInfo.coins >= 2)
+                                    {
+
+                                        PlayerInfo.energy = Mathf.Clamp(PlayerInfo.coins / 2, 0, 50);
+                                        PlayerInfo.coins -= Mathf.Clamp((25 - PlayerInfo.energy) * 2, 0, 50);
+                                        GameObject.Find("fillEnergyHolder").GetComponent<Animation>().Play();
+                                        EnergyHolder.localScale = new Vector3(1, PlayerInfo.energy / 25f, 1);
+                                        GameObject.Find("energyText").GetComponent<TextMesh>().text = PlayerInfo.energy + "/25";
+                                        coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                                        coinspartikli.Emit(7);
+                                        if (MenuScript.soundOn)
+                                        {
+                                            GameObject.Find("coinsZvuk").GetComponent<AudioSource>().Play();
+                                        }
+
+                                        GameObject.Find("EnergyBar").transform.localScale = new Vector3(1, 1, 1);
+                                        GameObject.Find("EnergyBar").transform.GetChild(0).GetComponent<Renderer>().material.mainTextureScale = new Vector2(1, 1);
+                                        EnergyHolder.localScale = new Vector3(1, 1, 1);
+                                        PlayerInfo.energy = 25;
+                                        GameObject.Find("EnergyLeftText").GetComponent<TextMesh>().text = "25/25";
+                                        PlayerPrefs.SetInt("coins", PlayerInfo.coins);
+                                        PlayerPrefs.SetInt("energy", PlayerInfo.energy);
+                                        PlayerPrefs.Save();
+                                    }
+                                    else if (!noSaloni)
+                                    {
+                                        StartCoroutine(saloniAnim());
+                                    }
+                                }
+                                if (det.name == "buy shortcut")
+                                {
+                                    if (PlayerInfo.coins >= 50)
+                                    {
+                                        PlayerInfo.coins -= 50;
+                                        coinspartikli.Emit(15);
+                                        if (MenuScript.soundOn)
+                                        {
+                                            GameObject.Find("coinsZvuk").GetComponent<AudioSource>().Play();
+                                        }
+                                        coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                                        PlayerInfo.shortcuts++;
+                                        coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                                        GameObject.Find("shortcutNum").GetComponent<TextMesh>().text = PlayerInfo.shortcuts.ToString();
+                                        GameObject.Find("BrojPrecica").GetComponent<TextMesh>().text = PlayerInfo.shortcuts <= 0 ? "50@" : PlayerInfo.shortcuts.ToString();
+                                        PlayerPrefs.SetInt("coins", PlayerInfo.coins);
+                                        PlayerPrefs.SetInt("shortcuts", PlayerInfo.shortcuts);
+                                        PlayerPrefs.Save();
+                                    }
+                                    else if (!noSaloni)
+                                    {
+                                        StartCoroutine(saloniAnim());
+                                    }
+                                }
+
+                                if (det.name == "buy coins1")
+                                {
+                                    Debug.Log(1);
+#if UNITY_ANDROID && !UNITY_EDITOR
+                                AndroidExtension.CallMethod("GetJar");
+#endif
+                                }
+                                if (det.name == "buy coins2")
+                                {
+                                    TapjoyPlugin.ShowOffers();
+                                }
+                                if (det.name == "buy coins3")
+                                {
+                                    ZenvirixCMS.Instance.StartCMSAction("Reward");
+                                }
+
+                                if (det.name == "buy coins4")
+                                {
+                                    GameObject.Find("StartUpGameObject(Clone)").SendMessage("Buy", "mega");
+                                }
+                                if (det.name == "Remove ads")
+                                {
+                                    GameObject.Find("StartUpGameObject(Clone)").SendMessage("Buy", "Removeads");
+                                }
+                                if (det.name == "Restore")
+                                {
+                                    GameObject.Find("StartUpGameObject(Clone)").SendMessage("Buy", "Restore");
+                                }
+                            }
+                        }
+                    }
+
+                    else if (profilOut)
+                    {
+                        if (Input.GetMouseButtonDown(0) && !kraj)
+                        {
+                            clickedOn = RaycastFunct(Input.mousePosition);
+                            if (clickedOn != null)
+                            {
+                                AnimateButton(clickedOn, 1);
+
+                                if (clickedOn.name == "DugmeHelpCasino")
+                                {
+                                    stopEverything = true;
+
+                                    helpHolder.GetComponentInChildren<TextMesh>().text = NapraviTekstPitanja(tekstovi[12], JeziciAnimacije.izabraniJezik != "_jp" && JeziciAnimacije.izabraniJezik != "_zh" ? 13 : 8);
+                                    helpHolder.transform.position = clickedOn.transform.position;
+                                    helpHolder.BroadcastMessage("ReorderTexts", SendMessageOptions.RequireReceiver);
+                                    helpHolder.GetComponent<Animation>()["HelpHolder"].speed = 1;
+                                    helpHolder.GetComponent<Animation>()["HelpHolder"].normalizedTime = 0;
+                                    helpHolder.GetComponent<Animation>().Play("HelpHolder");
+                                }
+
+                                if (clickedOn.name == "DugmeHelpKompas")
+                                {
+                                    stopEverything = true;
+
+                                    helpHolder.GetComponentInChildren<TextMesh>().text = NapraviTekstPitanja(tekstovi[13], JeziciAnimacije.izabraniJezik != "_jp" && JeziciAnimacije.izabraniJezik != "_zh" ? 13 : 8);
+                                    helpHolder.transform.position = clickedOn.transform.position;
+                                    helpHolder.BroadcastMessage("ReorderTexts", SendMessageOptions.RequireReceiver);
+                                    helpHolder.GetComponent<Animation>()["HelpHolder"].speed = 1;
+                                    helpHolder.GetComponent<Animation>()["HelpHolder"].normalizedTime = 0;
+                                    helpHolder.GetComponent<Animation>().Play("HelpHolder");
+                                }
+
+                                if (clickedOn.name == "DugmeHelpPitanje")
+                                {
+                                    stopEverything = true;
+
+                                    helpHolder.GetComponentInChildren<TextMesh>().text = NapraviTekstPitanja(tekstovi[11], JeziciAnimacije.izabraniJezik != "_jp" && JeziciAnimacije.izabraniJezik != "_zh" ? 13 : 8);
+                                    helpHolder.transform.position = clickedOn.transform.position;
+                                    helpHolder.BroadcastMessage("ReorderTexts", SendMessageOptions.RequireReceiver);
+                                    helpHolder.GetComponent<Animation>()["HelpHolder"].speed = 1;
+                                    helpHolder.GetComponent<Animation>()["HelpHolder"].normalizedTime = 0;
+                                    helpHolder.GetComponent<Animation>().Play("HelpHolder");
+                                }
+
+                                if (clickedOn.name == "DugmeHelpTurbo")
+                                {
+                                    stopEverything = true;
+
+                                    helpHolder.GetComponentInChildren<TextMesh>().text = NapraviTekstPitanja(tekstovi[10], JeziciAnimacije.izabraniJezik != "_jp" && JeziciAnimacije.izabraniJezik != "_zh" ? 13 : 8);
+                                    helpHolder.transform.position = clickedOn.transform.position;
+                                    helpHolder.BroadcastMessage("ReorderTexts", SendMessageOptions.RequireReceiver);
+                                    helpHolder.GetComponent<Animation>()["HelpHolder"].speed = 1;
+                                    helpHolder.GetComponent<Animation>()["HelpHolder"].normalizedTime = 0;
+                                    helpHolder.GetComponent<Animation>().Play("HelpHolder");
+                                }
+
+                                if (clickedOn.name == "DugmeHelpStop")
+                                {
+                                    stopEverything = true;
+
+                                    helpHolder.GetComponentInChildren<TextMesh>().text = NapraviTekstPitanja(tekstovi[9], JeziciAnimacije.izabraniJezik != "_jp" && JeziciAnimacije.izabraniJezik != "_zh" ? 13 : 8);
+                                    helpHolder.transform.position = clickedOn.transform.position;
+                                    helpHolder.BroadcastMessage("ReorderTexts", SendMessageOptions.RequireReceiver);
+                                    helpHolder.GetComponent<Animation>()["HelpHolder"].speed = 1;
+                                    helpHolder.GetComponent<Animation>()["HelpHolder"].normalizedTime = 0;
+                                    helpHolder.GetComponent<Animation>().Play("HelpHolder");
+                                }
+
+                                if (clickedOn.name == "DugmeHelpSlow")
+                                {
+                                    stopEverything = true;
+
+                                    helpHolder.GetComponentInChildren<TextMesh>().text = NapraviTekstPitanja(tekstovi[8], JeziciAnimacije.izabraniJezik != "_jp" && JeziciAnimacije.izabraniJezik != "_zh" ? 13 : 8);
+                                    helpHolder.transform.position = clickedOn.transform.position;
+                                    helpHolder.BroadcastMessage("ReorderTexts", SendMessageOptions.RequireReceiver);
+                                    helpHolder.GetComponent<Animation>()["HelpHolder"].speed = 1;
+                                    helpHolder.GetComponent<Animation>()["HelpHolder"].normalizedTime = 0;
+                                    helpHolder.GetComponent<Animation>().Play("HelpHolder");
+                                }
+                            }
+
+                        }
+                        if (Input.GetKeyUp(KeyCode.Escape))
+                        {
+                            if (!profilOut)
+                            {
+                                Debug.Log("Ajde");
+                                if (waitForContinue)
+                                {
+
+                                    Debug.Log("Ajde2");
+                                    pauzirano = true;
+                                    ContinueButton.GetComponent<Renderer>().enabled = false;
+                                    ContinueButton.GetComponent<Collider>().enabled = false;
+                                    if (MenuScript.soundOn)
+                                    {
+                                        GameObject.Find("KarakterPauza").GetComponent<AudioSource>().Play();
+                                    }
+                                    if (!playingAdds)
+                                    {
+                                        GameObject.Find("Karakter telo").GetComponent<Animation>().Play("Karakter pauza");
+                                    }
+                                    StopCoroutine("KarakterAnimator");
+                                    Debug.Log("StopKarakterAnimator");
+                                    GameObject.Find("Meni profil").GetComponent<Animation>()["leaderBoard"].layer = 7;
+                                    GameObject.Find("Meni profil").GetComponent<Animation>()["leaderBoard"].speed = 0;
+                                    GameObject.Find("Meni profil").GetComponent<Animation>()["leaderBoard"].normalizedTime = 0;
+                                    GameObject.Find("Meni profil").GetComponent<Animation>().Play("leaderBoard");
+                                    GameObject.Find("shortcutNum").GetComponent<TextMesh>().text = PlayerInfo.shortcuts.ToString();
+                                    GameObject.Find("removeNum").GetComponent<TextMesh>().text = PlayerInfo.removeQuestion.ToString();
+                                    GameObject.Find("slowNum").GetComponent<TextMesh>().text = PlayerInfo.slowDowns.ToString();
+                                    GameObject.Find("speedNum").GetComponent<TextMesh>().text = PlayerInfo.speedUps.ToString();
+                                    GameObject.Find("stopNum").GetComponent<TextMesh>().text = PlayerInfo.stops.ToString();
+                                    GameObject.Find("tokenNum").GetComponent<TextMesh>().text = PlayerInfo.tokens.ToString();
+                                    GameObject.Find("Plane20Net").GetComponent<Renderer>().enabled = JeziciAnimacije.cantFindConnection;
+
+                                    MenuScript.namesList = GetComponent<XMLParser>().retunrNamesTexts();
+                                    MenuScript.levelList[0] = (PlayerInfo.level + 2) + "";
+                                    MenuScript.levelList[1] = (PlayerInfo.level + 1) + "";
+                                    MenuScript.levelList[2] = (PlayerInfo.level + 1) + "";
+                                    MenuScript.levelList[3] = (PlayerInfo.level) + "";
+                                    MenuScript.levelList[4] = (Mathf.Clamp(PlayerInfo.level - 1, 0, 50000)) + "";
+                                    ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].normalizedTime = 1;
+                                    ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].speed = -3;
+                                    ContinueButton.GetComponent<Animation>().Play("VelikoPlayDugme");
+                                    GameObject.Find("P1").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                    GameObject.Find("P1").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[0];
+                                    GameObject.Find("P1").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija - 3) + ".";
+                                    GameObject.Find("P2").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                    GameObject.Find("P2").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[1];
+                                    GameObject.Find("P2").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija - 2) + ".";
+                                    GameObject.Find("P3").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                    GameObject.Find("P3").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[2];
+                                    GameObject.Find("P3").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija - 1) + ".";
+                                    GameObject.Find("P4").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                    GameObject.Find("P4").transform.Find("name").GetComponent<TextMesh>().text = PlayerInfo.name;
+                                    GameObject.Find("P4").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija) + ".";
+                                    GameObject.Find("P5").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                    GameObject.Find("P5").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[3];
+                                    GameObject.Find("P5").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija + 1) + ".";
+                                    GameObject.Find("P6").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                    GameObject.Find("P6").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[4];
+                                    GameObject.Find("P6").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija + 2) + ".";
+                                    GameObject.Find("NoraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[0]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[0]), 0, 100)) + 2) + "]"; ;
+                                    GameObject.Find("Nora").GetComponent<TextMesh>().text = MenuScript.firstNames[0];
+                                    GameObject.Find("TobiLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[1]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[1]), 0, 100)) + 2) + "]"; ;
+                                    GameObject.Find("Tobi").GetComponent<TextMesh>().text = MenuScript.firstNames[1];
+                                    GameObject.Find("VeraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[2]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[2]), 0, 100)) + 2) + "]"; ;
+                                    GameObject.Find("Vera").GetComponent<TextMesh>().text = MenuScript.firstNames[2];
+
+                                    GameObject.Find("Meni profil").GetComponent<Animation>().enabled = true;
+                                    GameObject.Find("Meni profil").GetComponent<Animation>().Play("Meni profil se otvara");
+                                    profilOut = true;
+                                    dugmePauza.transform.parent.GetComponent<Animation>().enabled = true;
+                                    dugmePauza.transform.parent.GetComponent<Animation>()["dugmePauzaOdlazi"].speed = 1;
+                                    dugmePauza.transform.parent.GetComponent<Animation>()["dugmePauzaOdlazi"].normalizedTime = 0;
+                                    dugmePauza.transform.parent.GetComponent<Animation>().Play("dugmePauzaOdlazi");
+                                    Time.timeScale = 1;
+                                    ContinueButton.GetComponent<Collider>().enabled = true;
+                                    ContinueButton.GetComponent<Renderer>().enabled = true;
+
+                                    StartCoroutine("KarakterAnimator");
+
+                                    pauzirano = false;
+                                }
+                                else if (shareQuestion)
+                                {
+                                    shareQuestion = false;
+                                    GameObject.Find("shareQuestion").GetComponent<Animation>()["rateApp"].normalizedTime = 1;
+                                    GameObject.Find("shareQuestion").GetComponent<Animation>()["rateApp"].speed = -1;
+                                    GameObject.Find("shareQuestion").GetComponent<Animation>().Play("rateApp");
+                                }
+                            }
+                            else
+                            {
+                                Debug.Log("dddddd");
+                                GameObject.Find("Meni profil").GetComponent<Animation>().enabled = true;
+                                GameObject.Find("Meni profil").GetComponent<Animation>()["Meni profil se zatvara"].speed = 1f;
+                                GameObject.Find("Meni profil").GetComponent<Animation>()["Meni profil se zatvara"].normalizedTime = 0f;
+                                GameObject.Find("Meni profil").GetComponent<Animation>().Play("Meni profil se zatvara");
+                                profilOut = false;
+                                outLeaderboard = false;
+                                PlayerPrefs.SetInt("energy", PlayerInfo.energy);
+                                StartCoroutine("KarakterAnimator");
+                                ContinueButton.GetComponent<Renderer>().enabled = true;
+                                ContinueButton.GetComponent<Collider>().enabled = true;
+                                Time.timeScale = 1;
+
+                                pauzirano = false;
+
+                                PlayerPrefs.Save();
+                                dugmePauza.transform.parent.GetComponent<Animation>().enabled = true;
+                                dugmePauza.transform.parent.GetComponent<Animation>()["dugmePauza"].speed = 1f;
+                                dugmePauza.transform.parent.GetComponent<Animation>()["dugmePauza"].normalizedTime = 0f;
+                                dugmePauza.transform.parent.GetComponent<Animation>().Play("dugmePauza");
+                                if (!pauzirano && !GameObject.Find("Loading").GetComponent<Animation>().isPlaying)
+                                {
+                                    ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].normalizedTime = 0;
+                                    ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].speed = 1;
+                                    ContinueButton.GetComponent<Animation>().Play("VelikoPlayDugme");
+                                }
+                            }
+
+                        }
+                        if (Input.GetMouseButtonUp(0) && !kraj)
+                        {
+                            if (stopEverything)
+                            {
+                                stopEverything = false;
+                                helpHolder.GetComponent<Animation>()["HelpHolder"].speed = -1;
+                                helpHolder.GetComponent<Animation>()["HelpHolder"].normalizedTime = 1;
+                                helpHolder.GetComponent<Animation>().Play("HelpHolder");
+                            }
+                            GameObject det = RaycastFunct(Input.mousePosition);
+                            if (clickedOn != null)
+                            {
+                                AnimateButton(clickedOn, 2);
+                            }
+                            if (det != null)
+                            {
+                                if (det.name == "Dugme back profil")
+                                {
+                                    Debug.Log(212121);
+                                    GameObject.Find("Meni profil").GetComponent<Animation>().enabled = true;
+                                    GameObject.Find("Meni profil").GetComponent<Animation>()["Meni profil se zatvara"].speed = 1f;
+                                    GameObject.Find("Meni profil").GetComponent<Animation>()["Meni profil se zatvara"].normalizedTime = 0f;
+
+                                    GameObject.Find("Meni profil").GetComponent<Animation>().Play("Meni profil se zatvara");
+                                    profilOut = false;
+                                    outLeaderboard = false;
+                                    PlayerPrefs.SetInt("energy", PlayerInfo.energy);
+                                    StartCoroutine("KarakterAnimator");
+                                    ContinueButton.GetComponent<Renderer>().enabled = true;
+                                    ContinueButton.GetComponent<Collider>().enabled = true;
+                                    Time.timeScale = 1;
+
+                                    pauzirano = false;
+
+                                    PlayerPrefs.Save();
+                                    dugmePauza.transform.parent.GetComponent<Animation>().enabled = true;
+                                    dugmePauza.transform.parent.GetComponent<Animation>()["dugmePauza"].speed = 1f;
+                                    dugmePauza.transform.parent.GetComponent<Animation>()["dugmePauza"].normalizedTime = 0f;
+
+                                    dugmePauza.transform.parent.GetComponent<Animation>().Play("dugmePauza");
+                                    if (!pauzirano && !GameObject.Find("Loading").GetComponent<Animation>().isPlaying)
+                                    {
+                                        ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].normalizedTime = 0;
+                                        ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].speed = 1;
+                                        ContinueButton.GetComponent<Animation>().Play("VelikoPlayDugme");
+                                    }
+                                }
+                                if (det.name == "Dugme muzika")
+                                {
+                                    MenuScript.musicOn = !MenuScript.musicOn;
+                                    if (!MenuScript.musicOn)
+                                    {
+                                        if (MenuScript.soundOn)
+                                        {
+                                            StartCoroutine(GameObject.Find("Meni gramfon").GetComponent<Animation>().PlayTimescale("Gramofon zvuk", false, (a) => { }));
+                                        }
+                                        else
+                                        {
+                                            GameObject.Find("Meni gramfon").GetComponent<Animation>().Stop();
+                                            GramofonSystem.Stop();
+                                        }
+                                        GameObject.Find("Dugme muzika").GetComponent<MeshFilter>().mesh = GameObject.Find("Dugme muzika ne").GetComponent<MeshFilter>().mesh;
+                                        PlayerPrefs.SetInt("music", 0);
+                                        GameObject.Find(AuticScript.whatmusic).GetComponent<AudioSource>().Stop();
+                                    }
+                                    else
+                                    {
+                                        GameObject.Find(AuticScript.whatmusic).GetComponent<AudioSource>().Play();
+                                        if (!MenuScript.soundOn)
+                                        {
+                                            GramofonSystem.Play();
+                                        }
+                                        StartCoroutine(GameObject.Find("Meni gramfon").GetComponent<Animation>().PlayTimescale("Gramofon muzika", false, (a) => { }));
+                                        GameObject.Find("Dugme muzika").GetComponent<MeshFilter>().mesh = GameObject.Find("Dugme muzika2").GetComponent<MeshFilter>().mesh;
+                                        PlayerPrefs.SetInt("music", 1);
+                                    }
+                                }
+                                if (det.name == "Dugme sound")
+                                {
+                                    MenuScript.soundOn = !MenuScript.soundOn;
+                                    if (!MenuScript.soundOn)
+                                    {
+                                        if (!MenuScript.musicOn)
+                                        {
+                                            GameObject.Find("Meni gramfon").GetComponent<Animation>().Stop();
+                                            GramofonSystem.Stop();
+                                        }
+                                        GameObject.Find("Dugme sound").GetComponent<MeshFilter>().mesh = GameObject.Find("Dugme sound ne").GetComponent<MeshFilter>().mesh;
+                                        PlayerPrefs.SetInt("sound", 0);
+                                    }
+                                    else
+                                    {
+                                        if (!MenuScript.musicOn)
+                                        {
+                                            StartCoroutine(GameObject.Find("Meni gramfon").GetComponent<Animation>().PlayTimescale("Gramofon zvuk", false, (a) => { }));
+                                            GramofonSystem.Play();
+                                        }
+                                        GameObject.Find("Dugme sound").GetComponent<MeshFilter>().mesh = GameObject.Find("Dugme sound2").GetComponent<MeshFilter>().mesh;
+                                        PlayerPrefs.SetInt("sound", 1);
+                                    }
+                                }
+                                if (det.name == "Dugme main")
+                                {
+                                    profilOut = false;
+                                    PlayerPrefs.SetInt("energy", PlayerInfo.energy);
+                                    GameObject.Find("Meni profil").GetComponent<Animation>()["Meni profil se zatvara"].normalizedTime = 0;
+                                    GameObject.Find("Meni profil").GetComponent<Animation>()["Meni profil se zatvara"].speed = 1;
+                                    GameObject.Find("Meni profil").GetComponent<Animation>().Play("Meni profil se zatvara");
+
+                                    GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().enabled = true;
+                                    GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().Play("igracianimOdlaze");
+                                    GamePlayTorba.GetComponent<Animation>().enabled = true;
+                                    GamePlayTorba.GetComponent<Animation>().Play("torbaanimacijaOdlazi");
+                                    GameObject.Find("Disconect ikone").GetComponent<Animation>()["LogOff"].speed = 1f;
+                                    GameObject.Find("Disconect ikone").GetComponent<Animation>()["LogOff"].normalizedTime = 0f;
+                                    GameObject.Find("Disconect ikone").GetComponent<Animation>().Play("LogOff");
+
+                                    disconectBool = true;
+                                    GameObject.Find("Karakter telo").GetComponent<Animation>().Play("Karakter tuzan");
+
+                                    PlayerPrefs.SetInt("minutes", JeziciAnimacije.currentDate.Minute);
+                                    PlayerPrefs.SetInt("level", PlayerInfo.level);
+                                    PlayerPrefs.SetInt("expiriance", PlayerInfo.expiriance);
+                                    PlayerPrefs.SetInt("totalExpiriance", PlayerInfo.totalExpiriance);
+                                    parserRef.saveLists();
+                                    PlayerPrefs.Save();
+
+
+
+                                    PlayerPrefs.SetInt("minutes", JeziciAnimacije.currentDate.Minute);
+                                    PlayerPrefs.SetInt("hours", JeziciAnimacije.currentDate.Hour);
+                                    PlayerPrefs.SetInt("year", JeziciAnimacije.currentDate.Year);
+                                    PlayerPrefs.SetInt("day", JeziciAnimacije.currentDate.Day);
+                                    PlayerPrefs.SetInt("month", JeziciAnimacije.currentDate.Month);
+                                    PlayerPrefs.Save();
+                                    StopCoroutine("KarakterAnimator");
+                                    Debug.Log("StopKarakterAnimator");
+                                }
+                                if (det.name == "Dugme leaderboard")
+                                {
+                                    GameObject.Find("Meni profil").GetComponent<Animation>()["leaderBoard"].speed = outLeaderboard ? -1 : 1;
+                                    GameObject.Find("Meni profil").GetComponent<Animation>()["leaderBoard"].normalizedTime = outLeaderboard ? 1 : 0;
+                                    GameObject.Find("Meni profil").GetComponent<Animation>().Play("leaderBoard");
+                                    if (MenuScript.soundOn)
+                                    {
+                                        if (!outLeaderboard)
+                                        {
+
+                                            GameObject.Find("openBook").GetComponent<AudioSource>().Play();
+                                        }
+                                        else
+                                        {
+
+                                            GameObject.Find("closeProfile").GetComponent<AudioSource>().Play();
+                                        }
+                                    }
+                                    outLeaderboard = !outLeaderboard;
+                                    if (outLeaderboard)
+                                    {
+                                        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                                        using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                                        {
+                                            jo.Call("LeaderBoardOpen");
+                                        }
+                                    }
+                                }
+                                if (det.name == "Leaderbord pozadina")
+                                {
+                                    outLeaderboard = false;
+                                    GameObject.Find("Meni profil").GetComponent<Animation>()["leaderBoard"].speed = -1;
+                                    GameObject.Find("Meni profil").GetComponent<Animation>()["leaderBoard"].normalizedTime = 1;
+                                    GameObject.Find("Meni profil").GetComponent<Animation>().Play("leaderBoard");
+                                    if (MenuScript.soundOn)
+                                    {
+
+                                        GameObject.Find("closeProfile").GetComponent<AudioSource>().Play();
+                                    }
+                                }
+                                if (det.name == "Inapp dugme")
+                                {
+                                    ZenvirixCMS.Instance.IsActionLoaded("Reward");
+#if (UNITY_ANDROID && !UNITY_EDITOR)
+                        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                    {
+                        jo.Call("ClickedOnInApp");
+                    }
+#endif
+                                    reverseProfilStuff = true;
+
+                                    GameObject.Find("Meni profil").GetComponent<Animation>().Stop();
+                                    GameObject.Find("Meni profil").GetComponent<Animation>().enabled = true;
+                                    GameObject.Find("Meni profil").GetComponent<Animation>()["Meni profil se zatvara"].normalizedTime = 0f;
+                                    GameObject.Find("Meni profil").GetComponent<Animation>()["Meni profil se zatvara"].speed = 1f;
+                                    GameObject.Find("Meni profil").GetComponent<Animation>().Play("Meni profil se zatvara");
+                                    profilOut = false;
+                                    outLeaderboard = false;
+                                    GameObject.Find("Prodavac telo").GetComponent<Animation>().Play("Prodavac idle");
+                                    profilOut = false;
+                                    GameObject.Find("Inapp kolca").GetComponent<Animation>()["Inapp Dolazi"].normalizedTime = 0;
+                                    GameObject.Find("Inapp kolca").GetComponent<Animation>()["Inapp Dolazi"].speed = 1;
+                                    GameObject.Find("Inapp kolca").GetComponent<Animation>().Play("Inapp Dolazi");
+                                    coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                                    GameObject.Find("saloni kolica3").GetComponent<Animation>()["zavesa spusta"].normalizedTime = 0.5f;
+                                    GameObject.Find("saloni kolica3").GetComponent<Animation>()["zavesa spusta"].speed = 0f;
+                                    GameObject.Find("saloni kolica3").GetComponent<Animation>().Play("zavesa spusta");
+                                    InAppOut = true;
+                                }
+                            }
+
+                        }
+                    }
+                    else if (kraj && kraj2)
+                    {
+                        if (!flipKartice)
+                        {
+                            if (Input.GetMouseButtonDown(0))
+                            {
+                                Debug.Log(13);
+                                if (!GameObject.Find("KRAJ kartica").GetComponent<Animation>().IsPlaying("KRAJ"))
+                                {
+                                    Debug.Log(14);
+                                    GameObject.Find("KRAJ kartica").GetComponent<Animation>().Play("KRAJ flip kartice");
+                                    flipKartice = true;
+                                    if (MenuScript.soundOn)
+                                    {
+                                        GameObject.Find("winCardFlip").GetComponent<AudioSource>().Play();
+                                    }
+                                }
+                            }
+                        }
+                        else
+                        {
+                            if (Input.GetMouseButtonDown(0) && !loading)
+                            {
+                                clickedOn = RaycastFunct(Input.mousePosition);
+                                if (clickedOn != null && clickedOn.name == "Dugme face")
+                                {
+                                    AnimateButton(clickedOn, 1);
+                                }
+                            }
+                            if (Input.GetMouseButtonUp(0))
+                            {
+                                GameObject det = RaycastFunct(Input.mousePosition);
+                                if (clickedOn != null && clickedOn.name == "Dugme face")
+                                {
+                                    AnimateButton(clickedOn, 2);
+                                }
+                                if (det != null && det == clickedOn)
+                                {
+                                    if (det.name == "Dugme face")
+                                    {
+                                        det.GetComponent<Collider>().enabled = false;
+                                        cancelShare = false;
+                                        GameObject.Find("FacebookManager").GetComponent<FacebookManager>().ShareScore();
+                                    }
+                                    if (det.name == "poklon1" || det.name == "poklon2" || det.name == "poklon3")
+                                    {
+                                        if (MenuScript.soundOn)
+                                        {
+                                            GameObject.Find("slotsWin").GetComponent<AudioSource>().Play();
+                                        }
+                                        int rand = UnityEngine.Random.Range(0, 100);
+                                        if (rand < 20)
+                                        {
+                                            det.transform.Find("Dugme pomoc 2x").GetComponent<MeshFilter>().mesh = GameObject.Find("Dugme remove").transform.GetComponent<MeshFilter>().mesh;
+                                            PlayerInfo.removeQuestion++;
+                                            PlayerPrefs.SetInt("removeQuestion", PlayerInfo.removeQuestion);
+                                        }
+                                        else if (rand < 25)
+                                        {
+                                            det.transform.Find("Dugme pomoc 2x").GetComponent<MeshFilter>().mesh = GameObject.Find("Dugme shortcuts").transform.GetComponent<MeshFilter>().mesh;
+                                            PlayerInfo.shortcuts++;
+
+                                            PlayerPrefs.SetInt("shortcuts", PlayerInfo.shortcuts);
+                                        }
+                                        else if (rand < 35)
+                                        {
+                                            det.transform.Find("Dugme pomoc 2x").GetComponent<MeshFilter>().mesh = GameObject.Find("Dugme slow").transform.GetComponent<MeshFilter>().mesh;
+                                            PlayerInfo.slowDowns++;
+                                            PlayerPrefs.SetInt("slowDowns", PlayerInfo.slowDowns);
+                                        }
+                                        else if (rand < 40)
+                                        {
+                                            det.transform.Find("Dugme pomoc 2x").GetComponent<MeshFilter>().mesh = GameObject.Find("Dugme speed").transform.GetComponent<MeshFilter>().mesh;
+                                            PlayerInfo.speedUps++;
+                                            PlayerPrefs.SetInt("speedUps", PlayerInfo.speedUps);
+                                        }
+                                        else if (rand < 45)
+                                        {
+                                            det.transform.Find("Dugme pomoc 2x").GetComponent<MeshFilter>().mesh = GameObject.Find("Dugme stop").transform.GetComponent<MeshFilter>().mesh;
+                                            PlayerInfo.stops++;
+                                            PlayerPrefs.SetInt("stops", PlayerInfo.stops);
+                                        }
+                                        else
+                                        {
+                                            det.transform.Find("Dugme pomoc 2x").GetComponent<MeshFilter>().mesh = GameObject.Find("Dugme token").transform.GetComponent<MeshFilter>().mesh;
+                                            PlayerInfo.tokens++;
+                                            PlayerPrefs.SetInt("tokens", PlayerInfo.tokens);
+                                        }
+
+                                        det.GetComponent<Animation>().Play("Poklon izabran");
+
+                                        ZenvirixCMS.Instance.StartCMSAction("Level");
+                                        endOnNextClick = true;
+                                    }
+                                }
+                            }
+                        }
+                    }
+                    else if (clickAble)
+                    {
+                        if (Input.GetMouseButtonDown(0) && !kraj)
+                        {
+                            clickedOn = RaycastFunct(Input.mousePosition);
+                            if (clickedOn != null)
+                            {
+                                AnimateButton(clickedOn, 1);
+                            }
+                        }
+                        if (Input.GetMouseButtonUp(0) && !kraj)
+                        {
+                            GameObject det = RaycastFunct(Input.mousePosition);
+                            if (clickedOn != null)
+                            {
+                                AnimateButton(clickedOn, 2);
+                            }
+                            if (det != null && det == clickedOn)
+                            {
+                                if (det.name == "Dugme pomoc 2x")
+                                {
+                                    if (clickOnPower)
+                                    {
+                                        clickOnPower = false;
+                                        GameObject.Find("Tutorial text").GetComponent<Animation>().Stop();
+                                        GameObject.Find("Tutorial text").GetComponent<Animation>()["Tutorial pojavljuje"].speed = -1;
+                                        GameObject.Find("Tutorial text").GetComponent<Animation>()["Tutorial pojavljuje"].normalizedTime = 1;
+                                        GameObject.Find("Tutorial text").GetComponent<Animation>().Play("Tutorial pojavljuje");
+                                        removerTutorijal = false;
+                                    }
+                                    if (!speeed)
+                                    {
+                                        if (PlayerInfo.speedUps > 0)
+                                        {
+                                            speeed = true;
+                                            PlayerInfo.speedUps--;
+                                            noHelp = false;
+                                            if (!playingAdds)
+                                            {
+                                                GameObject.Find("Karakter telo").GetComponent<Animation>().Play("Karakter tapse");
+                                            }
+                                            if (MenuScript.soundOn)
+                                            {
+                                                GameObject.Find("KarakterTurbo").GetComponent<AudioSource>().Play();
+                                            }
+                                            GameObject.Find("Karakter telo").GetComponent<Animation>()["Bacio turbo"].speed = 1;
+                                            GameObject.Find("Karakter telo").GetComponent<Animation>()["Bacio turbo"].normalizedTime = 0;
+                                            if (!playingAdds)
+                                            {
+                                                GameObject.Find("Karakter telo").GetComponent<Animation>().Play("Bacio turbo");
+                                            }
+                                            PlayerPrefs.SetInt("speedUps", PlayerInfo.speedUps);
+                                            GamePlayTorba.transform.Find("Dugme pomoc 2x").GetComponent<Renderer>().material = powerOff;
+                                            GamePlayTorba.transform.Find("Dugme pomoc 2x").GetChild(1).GetComponent<ParticleSystem>().Stop();
+                                            GamePlayTorbaPomoc2x.text = PlayerInfo.speedUps <= 0 ? "40@" : PlayerInfo.speedUps.ToString();
+                                            if (MenuScript.achievments[6] < 5)
+                                            {
+                                                MenuScript.achievments[6] = Mathf.Clamp(MenuScript.achievments[6] + 1, 0, 5);
+                                                if (MenuScript.achievments[6] == 5)
+                                                {
+                                                    string achivtTString = string.Empty;
+                                                    int i = 0;
+                                                    for (i = 0; i < MenuScript.achievments.Length - 1; i++)
+                                                    {
+                                                        achivtTString += MenuScript.achievments[i] + "|";
+                                                    }
+                                                    achivtTString += MenuScript.achievments[i];
+                                                    PlayerPrefs.SetString("achievements", achivtTString);
+                                                    PlayerPrefs.Save();
+                                                }
+                                            }
+
+#if (UNITY_ANDROID && !UNITY_EDITOR)
+                using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                    {
+                        jo.Call("ClickedOnPowers", "turbo");
+                    }
+#endif
+                                        }
+                                        else if (PlayerInfo.coins >= 40)
+                                        {
+                                            speeed = true;
+                                            coinspartikli4.Emit(7);
+                                            PlayerInfo.coins -= 40;
+                                            noHelp = false;
+                                            coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                                            if (!playingAdds)
+                                            {
+                                                GameObject.Find("Karakter telo").GetComponent<Animation>().Play("Karakter tapse");
+                                            }
+                                            if (MenuScript.soundOn)
+                                            {
+                                                GameObject.Find("KarakterTurbo").GetComponent<AudioSource>().Play();
+                                            }
+
+                                            GameObject.Find("Karakter telo").GetComponent<Animation>()["Bacio turbo"].speed = 1;
+                                            GameObject.Find("Karakter telo").GetComponent<Animation>()["Bacio turbo"].normalizedTime = 0;
+                                            if (!playingAdds)
+                                            {
+                                                GameObject.Find("Karakter telo").GetComponent<Animation>().Play("Bacio turbo");
+                                            }
+                                            PlayerPrefs.SetInt("coins", PlayerInfo.coins);
+                                            GamePlayTorba.transform.Find("Dugme pomoc 2x").GetComponent<Renderer>().material = powerOff;
+                                            GamePlayTorba.transform.Find("Dugme pomoc 2x").GetChild(1).GetComponent<ParticleSystem>().Stop();
+                                            GamePlayTorbaPomoc2x.text = PlayerInfo.speedUps <= 0 ? "40@" : PlayerInfo.speedUps.ToString();
+                                            if (MenuScript.achievments[6] < 5)
+                                            {
+                                                MenuScript.achievments[6] = Mathf.Clamp(MenuScript.achievments[6] + 1, 0, 5);
+                                                if (MenuScript.achievments[6] == 5)
+                                                {
+                                                    string achivtTString = string.Empty;
+                                                    int i = 0;
+                                                    for (i = 0; i < MenuScript.achievments.Length - 1; i++)
+                                                    {
+                                                        achivtTString += MenuScript.achievments[i] + "|";
+                                                    }
+                                                    achivtTString += MenuScript.achievments[i];
+                                                    PlayerPrefs.SetString("achievements", achivtTString);
+                                                    PlayerPrefs.Save();
+                                                }
+                                            }
+                                            try
+                                            {
+#if (UNITY_ANDROID && !UNITY_EDITOR)
+                using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                    {
+                        jo.Call("ClickedOnPowers","turbo");
+                    }
+#endif
+                                            }
+                                            catch (Exception)
+                                            {
+
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (det.name == "Dugme pomoc pitanje")
+                                {
+                                    if (clickOnPower)
+                                    {
+                                        clickOnPower = false;
+                                        GameObject.Find("Tutorial text").GetComponent<Animation>().Stop();
+                                        GameObject.Find("Tutorial text").GetComponent<Animation>()["Tutorial pojavljuje"].speed = -1;
+                                        GameObject.Find("Tutorial text").GetComponent<Animation>()["Tutorial pojavljuje"].normalizedTime = 1;
+                                        GameObject.Find("Tutorial text").GetComponent<Animation>().Play("Tutorial pojavljuje");
+                                        removerTutorijal = false;
+                                    }
+                                    if (pokusaj + Removee < 3)
+                                    {
+                                        if (PlayerInfo.removeQuestion > 0)
+                                        {
+                                            Removee++;
+                                            noHelp = false;
+                                            if (!GameObject.Find("Karakter telo").GetComponent<Animation>().IsPlaying("Bacio turbo") && !playingAdds)
+                                            {
+                                                GameObject.Find("Karakter telo").GetComponent<Animation>().Play("Karakter tapse");
+                                            }
+                                            if (MenuScript.soundOn)
+                                            {
+                                                GameObject.Find("KarakterTapse").GetComponent<AudioSource>().Play();
+                                            }
+                                            PlayerInfo.removeQuestion--;
+                                            PlayerPrefs.SetInt("removeQuestion", PlayerInfo.removeQuestion);
+                                            GamePlayTorbaPomocPitanje.text = PlayerInfo.removeQuestion <= 0 ? "10@" : PlayerInfo.removeQuestion.ToString();
+                                            if (pokusaj + Removee >= 3)
+                                            {
+                                                GamePlayTorba.transform.Find("Dugme pomoc pitanje").Find("Bljesak kruzni").GetComponent<ParticleSystem>().Stop();
+                                                GamePlayTorba.transform.Find("Dugme pomoc pitanje").GetComponent<Renderer>().material = powerOff;
+                                            }
+
+                                            RemoveQuestion();
+
+
+#if (UNITY_ANDROID && !UNITY_EDITOR)
+                using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                    {
+                        jo.Call("ClickedOnPowers","remove");
+                    }
+#endif
+
+                                        }
+                                        else if (PlayerInfo.coins >= 10)
+                                        {
+                                            coinspartikli4.Emit(7);
+                                            if (MenuScript.soundOn)
+                                            {
+                                                GameObject.Find("coinsZvuk").GetComponent<AudioSource>().Play();
+                                            }
+                                            Removee++;
+                                            noHelp = false;
+                                            if (!GameObject.Find("Karakter telo").GetComponent<Animation>().IsPlaying("Bacio turbo") && !playingAdds)
+                                            {
+                                                GameObject.Find("Karakter telo").GetComponent<Animation>().Play("Karakter tapse");
+                                            }
+                                            if (MenuScript.soundOn)
+                                            {
+                                                GameObject.Find("KarakterTapse").GetComponent<AudioSource>().Play();
+                                            }
+
+                                            PlayerInfo.coins -= 10;
+                                            PlayerPrefs.SetInt("coins", PlayerInfo.coins);
+                                            coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                                            if (pokusaj + Removee >= 3)
+                                            {
+                                                GamePlayTorba.transform.Find("Dugme pomoc pitanje").Find("Bljesak kruzni").GetComponent<ParticleSystem>().Stop();
+                                                GamePlayTorba.transform.Find("Dugme pomoc pitanje").GetComponent<Renderer>().material = powerOff;
+                                            }
+                                            GamePlayTorbaPomocPitanje.text = PlayerInfo.removeQuestion <= 0 ? "10@" : PlayerInfo.removeQuestion.ToString();
+                                            RemoveQuestion();
+                                            try
+                                            {
+#if (UNITY_ANDROID && !UNITY_EDITOR)
+                using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                    {
+                        jo.Call("ClickedOnPowers","remove");
+                    }
+#endif
+                                            }
+                                            catch (Exception)
+                                            {
+
+                                            }
+                                        }
+                                    }
+                                }
+                                if (det.name.Contains("odgovor"))
+                                {
+                                    if (!clickOnPower && Time.timeScale == 1)
+                                    {
+                                        if (det.transform.parent.name.Contains((tacanOdgovor + 1) + ""))
+                                        {
+                                            if (MenuScript.soundOn)
+                                            {
+                                                GameObject.Find("correctAnswer").GetComponent<AudioSource>().Play();
+                                            }
+                                            PlayerInfo.answeredQuestions++;
+                                            PlayerPrefs.SetInt("answeredQuestions", PlayerInfo.answeredQuestions);
+                                            GameObject.Find("questionsText").GetComponent<TextMesh>().text = tekstovi[7] + ": " + PlayerInfo.answeredQuestions;
+                                            GameObject.Find("questionsText").BroadcastMessage("ReorderTexts", SendMessageOptions.RequireReceiver);
+                                            PlayerPrefs.Save();
+                                            StopCoroutine("CountDown");
+                                            GameObject.Find("counddownQuestion").GetComponent<AudioSource>().Stop();
+                                            pokusaj++;
+                                            playTacno = true;
+                                            odgovori += (tacanOdgovor + 1) + "";
+                                            transform.Find("Odgovor").GetChild(tacanOdgovor).GetComponent<Animation>().Play("Odgovor Tacan");
+                                            int coinNumber = 24;
+                                            if (pokusaj == 2)
+                                            {
+                                                coinNumber = 16;
+                                            }
+                                            else if (pokusaj == 3)
+                                            {
+                                                coinNumber = 8;
+                                            }
+                                            else if (pokusaj == 4)
+                                            {
+                                                coinNumber = 1;
+                                            }
+                                            for (int i = 0; i < coinNumber / 8; i++)
+                                            {
+                                                Invoke("shootCoins", 0.6f + .2f * (i + 1));
+                                            }
+                                            GameObject.Find("Score2").GetComponent<TextMesh>().text = (coinNumber / 8).ToString();
+                                            PlayerPrefs.SetInt("coins", PlayerInfo.coins);
+                                            PlayerPrefs.Save();
+                                            coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                                            transform.Find("Odgovor").GetChild(tacanOdgovor).GetChild(0).Find("Particle System").GetComponent<ParticleSystem>().Emit(coinNumber);
+                                            int multiplayer = 1;
+                                            if (speeed)
+                                            {
+                                                multiplayer = 2;
+                                            }
+                                            ScoreText.text = (multiplayer * (int)((400 - (pokusaj > 1 ? 80 * (pokusaj - 1) : 0)) * (0.7f + timerTextInt * 0.015f)) / 4) + "";
+                                            scoreOnLevel += (multiplayer * (int)((400 - (pokusaj > 1 ? 80 * (pokusaj - 1) : 0)) * (0.7f + timerTextInt * 0.015f)) / 4);
+                                            int EXPp = 10;
+                                            if (pokusaj == 2)
+                                            {
+                                                EXPp = 5;
+                                            }
+                                            else if (pokusaj == 3)
+                                            {
+                                                EXPp = 2;
+                                            }
+                                            else if (pokusaj == 4)
+                                            {
+                                                EXPp = 1;
+                                            }
+                                            expiriance.text = "+" + EXPp + "exp";
+                                            expiriance.transform.GetComponent<Animation>().Play();
+                                            PlayerInfo.totalExpiriance += EXPp;
+                                            PlayerInfo.expiriance += EXPp;
+                                            if (PlayerInfo.expiriance > (PlayerInfo.level == 1 ? 50 : PlayerInfo.prevLevelExp + (PlayerInfo.level - 1) * 50 + 200))
+                                            {
+                                                GameObject.Find("levelText2").GetComponent<TextMesh>().text = "" + (PlayerInfo.level + 1);
+                                                GameObject.Find("level up holder").GetComponent<Animation>().Play();
+                                                StartCoroutine("NewLevel");
+                                                PlayerInfo.expiriance -= (PlayerInfo.level == 1 ? 50 : PlayerInfo.prevLevelExp + (PlayerInfo.level - 1) * 50 + 200);
+                                            }
+
+                                            PlayerPrefs.SetInt("level", PlayerInfo.level);
+                                            PlayerPrefs.SetInt("expiriance", PlayerInfo.expiriance);
+                                            PlayerPrefs.SetInt("totalExpiriance", PlayerInfo.totalExpiriance);
+                                            PlayerPrefs.Save();
+                                            GameObject.Find("LevelText").GetComponent<TextMesh>().text = NapraviTekstPitanja(tekstovi[5] + ": " + PlayerInfo.level, 9);
+                                            GameObject.Find("expText").GetComponent<TextMesh>().text = "Exp:" + PlayerInfo.expiriance + "/" + (PlayerInfo.level == 1 ? 50 : PlayerInfo.prevLevelExp + (PlayerInfo.level - 1) * 50 + 200);
+                                            GameObject.Find("ExpBar").transform.localScale = new Vector3(PlayerInfo.expiriance / (PlayerInfo.level == 1 ? 50f : PlayerInfo.prevLevelExp + (PlayerInfo.level - 1) * 50f + 200f), 1, 1);
+                                            GameObject.Find("barr").transform.GetComponent<Renderer>().material.mainTextureScale = new Vector3(PlayerInfo.expiriance / (PlayerInfo.level == 1 ? 50f : PlayerInfo.prevLevelExp + (PlayerInfo.level - 1) * 50f + 200f), 1, 1);
+                                            StartCoroutine("MovePitanje");
+                                            questionsInAGame++;
+                                            if (pokusaj == 1)
+                                            {
+                                                answersInARow++;
+                                                if (answersInARow == 5 && MenuScript.achievments[9] < 5)
+                                                {
+                                                    MenuScript.achievments[9] = answersInARow;
+                                                    if (MenuScript.achievments[9] == 5)
+                                                    {
+                                                        string achivtTString = string.Empty;
+                                                        int i = 0;
+                                                        for (i = 0; i < MenuScript.achievments.Length - 1; i++)
+                                                        {
+                                                            achivtTString += MenuScript.achievments[i] + "|";
+                                                        }
+                                                        achivtTString += MenuScript.achievments[i];
+                                                        PlayerPrefs.SetString("achievements", achivtTString);
+                                                        PlayerPrefs.Save();
+                                                    }
+                                                }
+                                            }
+                                        }
+                                        else
+                                        {
+                                            if (MenuScript.soundOn)
+                                            {
+                                                GameObject.Find("wrongAnswer").GetComponent<AudioSource>().Play();
+                                            }
+                                            answersInARow = 0;
+                                            if (!GameObject.Find("Karakter telo").GetComponent<Animation>().IsPlaying("Karakter zbunjen loop"))
+                                            {
+                                                playNetacno = true;
+                                            }
+                                            int nemRand = 0;
+                                            pokusaj++;
+                                            if (det.transform.parent.name.Contains("1"))
+                                            {
+                                                nemRand = 0;
+
+                                                odgovori += "1";
+                                            }
+                                            else if (det.transform.parent.name.Contains("2"))
+                                            {
+                                                nemRand = 1;
+                                                odgovori += "2";
+                                            }
+                                            else if (det.transform.parent.name.Contains("3"))
+                                            {
+                                                nemRand = 2;
+                                                odgovori += "3";
+                                            }
+                                            else if (det.transform.parent.name.Contains("4"))
+                                            {
+                                                nemRand = 3;
+                                                odgovori += "4";
+                                            }
+                                            transform.Find("Odgovor").GetChild(nemRand).GetComponent<Animation>().Play("Odgovori odlaze");
+                                        }
+                                    }
+                                }
+                            }
+
+                        }
+                    }
+                    else if (AparatOut)
+                    {
+                        if (Input.GetMouseButtonDown(0))
+                        {
+                            clickedOn3 = RaycastFunct(Input.mousePosition);
+                            if (clickedOn3 != null)
+                            {
+                                AnimateButton(clickedOn3, 1);
+                                if (clickedOn3.name == "Wheel Centar")
+                                {
+                                    startAparatX = Input.mousePosition.x;
+                                    timeAparatX = Time.time;
+                                }
+                            }
+                        }
+                        if (Input.GetKeyUp(KeyCode.Escape) && !spinning && !GameObject.Find("Kazino aparat nov").GetComponent<Animation>().IsPlaying("AparatUlazi"))
+                        {
+                            AparatOut = false;
+
+                            totalFrames = 4080f;
+                            StartCoroutine("resumePitanje", "Animacija Putanje");
+                            GameObject.Find("Kazino aparat nov").GetComponent<Animation>().enabled = true;
+                            GameObject.Find("Kazino aparat nov").GetComponent<Animation>().Play("AparatIzlazi");
+                        }
+                        if (Input.GetMouseButtonUp(0))
+                        {
+                            GameObject det = RaycastFunct(Input.mousePosition);
+                            if (clickedOn3 != null)
+                            {
+                                AnimateButton(clickedOn3, 2);
+                                if (det != null)
+                                {
+                                    if (det.name == clickedOn3.name && !spinning && det.name == "Aparat back")
+                                    {
+
+                                        if (!GameObject.Find("Kazino aparat nov").GetComponent<Animation>().IsPlaying("AparatUlazi"))
+                                        {
+                                            AparatOut = false;
+
+                                            totalFrames = 4080f;
+                                            StartCoroutine("resumePitanje", "Animacija Putanje");
+                                            GameObject.Find("Kazino aparat nov").GetComponent<Animation>().enabled = true;
+                                            GameObject.Find("Kazino aparat nov").GetComponent<Animation>().Play("AparatIzlazi");
+                                        }
+                                    }
+                                    if (det.name == "Wheel Centar" && !spinning)
+                                    {
+                                        if (PlayerInfo.tokens > 0)
+                                        {
+                                            kazinoNumber++;
+                                            StartCoroutine("PlayAparat");
+                                        }
+                                    }
+                                }
+
+                            }
+
+
+                        }
+                    }
+                    else if (PitanjeZaPrecicu)
+                    {
+                        clickAble = false;
+                        if (Input.GetMouseButtonDown(0))
+                        {
+                            clickedOn2 = RaycastFunct(Input.mousePosition);
+                            if (clickedOn2 != null)
+                            {
+                                AnimateButton(clickedOn2, 1);
+                            }
+                        }
+                        if (Input.GetMouseButtonUp(0))
+                        {
+                            GameObject det = RaycastFunct(Input.mousePosition);
+                            if (clickedOn2 != null)
+                            {
+                                AnimateButton(clickedOn2, 2);
+                            }
+                            if (det != null && clickedOn2 != null && det.name == clickedOn2.name)
+                            {
+                                if (det.name == "Odbaci" && !clickOnPower)
+                                {
+                                    totalFrames = 4080f;
+                                    StartCoroutine("resumePitanje", "Animacija Putanje");
+                                    GameObject.Find("Raskrsnica").GetComponent<Animation>().Play("Raskrsnica se spusta");
+                                }
+                                else if (det.name == "Prihvati")
+                                {
+                                    if (clickOnPower)
+                                    {
+                                        clickOnPower = false;
+                                        GameObject.Find("Tutorial text").GetComponent<Animation>().Stop();
+                                        GameObject.Find("Tutorial text").GetComponent<Animation>()["Tutorial pojavljuje"].speed = -1;
+                                        GameObject.Find("Tutorial text").GetComponent<Animation>()["Tutorial pojavljuje"].normalizedTime = 1;
+                                        GameObject.Find("Tutorial text").GetComponent<Animation>().Play("Tutorial pojavljuje");
+                                    }
+                                    if (PlayerInfo.shortcuts > 0)
+                                    {
+                                        GameObject.Find("Raskrsnica").GetComponent<Animation>().Play("Raskrsnica se spusta");
+                                        PlayerInfo.shortcuts--;
+
+                                        noHelp = false;
+                                        PlayerPrefs.SetInt("shortcuts", PlayerInfo.shortcuts);
+                                        if (MenuScript.achievments[7] < 5)
+                                        {
+                                            MenuScript.achievments[7] = Mathf.Clamp(MenuScript.achievments[7] + 1, 0, 5);
+                                            if (MenuScript.achievments[7] == 5)
+                                            {
+                                                string achivtTString = string.Empty;
+                                                int i = 0;
+                                                for (i = 0; i < MenuScript.achievments.Length - 1; i++)
+                                                {
+                                                    achivtTString += MenuScript.achievments[i] + "|";
+                                                }
+                                                achivtTString += MenuScript.achievments[i];
+                                                PlayerPrefs.SetString("achievements", achivtTString);
+                                                PlayerPrefs.Save();
+                                            }
+                                        }
+
+                                        PlayerPrefs.SetInt("shortcuts", PlayerInfo.shortcuts);
+                                        whatAnimation = kojaPrecica;
+                                        switch (kojaPrecica)
+                                        {
+                                            case "Precica1":
+                                                totalFrames = 216;
+                                                break;
+                                            case "Precica2":
+                                                totalFrames = 315;
+                                                break;
+                                            case "Precica3":
+                                                totalFrames = 528;
+                                                break;
+                                            case "Precica4":
+                                                totalFrames = 110;
+                                                break;
+                                        }
+                                        StartCoroutine("resumePitanje", whatAnimation);
+
+#if (UNITY_ANDROID && !UNITY_EDITOR)
+                using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                    {
+                        jo.Call("ClickedOnPowers","shortcut");
+                    }
+#endif
+
+
+#if (UNITY_ANDROID && !UNITY_EDITOR)
+                using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                    {
+                        jo.Call("ClickedOnPowers","shortcut");
+                    }
+#endif
+                                    }
+                                    else if (PlayerInfo.coins >= 50)
+                                    {
+                                        coinspartikli4.Emit(7);
+                                        GameObject.Find("Raskrsnica").GetComponent<Animation>().Play("Raskrsnica se spusta");
+                                        PlayerInfo.coins -= 50;
+                                        noHelp = false;
+                                        if (MenuScript.soundOn)
+                                        {
+                                            GameObject.Find("coinsZvuk").GetComponent<AudioSource>().Play();
+                                        }
+                                        coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                                        PlayerPrefs.SetInt("coins", PlayerInfo.coins);
+                                        if (MenuScript.achievments[7] < 5)
+                                        {
+                                            MenuScript.achievments[7] = Mathf.Clamp(MenuScript.achievments[7] + 1, 0, 5);
+                                            if (MenuScript.achievments[7] == 5)
+                                            {
+                                                string achivtTString = string.Empty;
+                                                int i = 0;
+                                                for (i = 0; i < MenuScript.achievments.Length - 1; i++)
+                                                {
+                                                    achivtTString += MenuScript.achievments[i] + "|";
+                                                }
+                                                achivtTString += MenuScript.achievments[i];
+                                                PlayerPrefs.SetString("achievements", achivtTString);
+                                                PlayerPrefs.Save();
+                                            }
+                                        }
+                                        PlayerPrefs.SetInt("shortcuts", PlayerInfo.shortcuts);
+                                        whatAnimation = kojaPrecica;
+                                        switch (kojaPrecica)
+                                        {
+                                            case "Precica1":
+                                                totalFrames = 216;
+                                                break;
+                                            case "Precica2":
+                                                totalFrames = 315;
+                                                break;
+                                            case "Precica3":
+                                                totalFrames = 528;
+                                                break;
+                                            case "Precica4":
+                                                totalFrames = 110;
+                                                break;
+                                        }
+                                        StartCoroutine("resumePitanje", whatAnimation);
+                                        try
+                                        {
+#if (UNITY_ANDROID && !UNITY_EDITOR)
+                using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                    {
+                        jo.Call("ClickedOnPowers","shortcut");
+                    }
+#endif
+                                        }
+                                        catch (Exception)
+                                        {
+
+                                        }
+                                        try
+                                        {
+#if (UNITY_ANDROID && !UNITY_EDITOR)
+                using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                    {
+                        jo.Call("ClickedOnPowers","shortcut");
+                    }
+#endif
+                                        }
+                                        catch (Exception)
+                                        {
+
+                                        }
+                                    }
+                                    else
+                                    {
+                                        if (profilOut)
+                                        {
+                                            outLeaderboard = false;
+                                            GameObject.Find("Meni profil").GetComponent<Animation>().enabled = true;
+                                            GameObject.Find("Meni profil").GetComponent<Animation>().Play("Meni profil se zatvara");
+                                            profilOut = false;
+                                        }
+                                        StartCoroutine(saloniAnim2());
+                                    }
+                                }
+                            }
+                        }
+                    }
+                    else
+                    {
+                        if (Input.GetMouseButtonDown(0) && !kraj)
+                        {
+                            clickedOn = RaycastFunct(Input.mousePosition);
+                            if (clickedOn != null)
+                            {
+                                AnimateButton(clickedOn, 1);
+                            }
+                        }
+                        if (Input.GetKeyUp(KeyCode.Escape))
+                        {
+                            if (!profilOut)
+                            {
+
+                                if (waitForContinue)
+                                {
+                                    if (!pauzirano)
+                                    {
+                                        pauzirano = true;
+                                        ContinueButton.GetComponent<Renderer>().enabled = false;
+                                        ContinueButton.GetComponent<Collider>().enabled = false;
+                                        if (MenuScript.soundOn)
+                                        {
+                                            GameObject.Find("KarakterPauza").GetComponent<AudioSource>().Play();
+                                        }
+                                        if (!playingAdds)
+                                        {
+                                            GameObject.Find("Karakter telo").GetComponent<Animation>().Play("Karakter pauza");
+                                        }
+                                        StopCoroutine("KarakterAnimator");
+                                        Debug.Log("StopKarakterAnimator");
+                                        GameObject.Find("Meni profil").GetComponent<Animation>()["leaderBoard"].layer = 7;
+                                        GameObject.Find("Meni profil").GetComponent<Animation>()["leaderBoard"].speed = 0;
+                                        GameObject.Find("Meni profil").GetComponent<Animation>()["leaderBoard"].normalizedTime = 0;
+                                        GameObject.Find("Meni profil").GetComponent<Animation>().Play("leaderBoard");
+                                        GameObject.Find("shortcutNum").GetComponent<TextMesh>().text = PlayerInfo.shortcuts.ToString();
+                                        GameObject.Find("removeNum").GetComponent<TextMesh>().text = PlayerInfo.removeQuestion.ToString();
+                                        GameObject.Find("slowNum").GetComponent<TextMesh>().text = PlayerInfo.slowDowns.ToString();
+                                        GameObject.Find("speedNum").GetComponent<TextMesh>().text = PlayerInfo.speedUps.ToString();
+                                        GameObject.Find("stopNum").GetComponent<TextMesh>().text = PlayerInfo.stops.ToString();
+                                        GameObject.Find("tokenNum").GetComponent<TextMesh>().text = PlayerInfo.tokens.ToString();
+                                        GameObject.Find("Plane20Net").GetComponent<Renderer>().enabled = JeziciAnimacije.cantFindConnection;
+
+                                        MenuScript.namesList = GetComponent<XMLParser>().retunrNamesTexts();
+                                        MenuScript.levelList[0] = (PlayerInfo.level + 2) + "";
+                                        MenuScript.levelList[1] = (PlayerInfo.level + 1) + "";
+                                        MenuScript.levelList[2] = (PlayerInfo.level + 1) + "";
+                                        MenuScript.levelList[3] = (PlayerInfo.level) + "";
+                                        MenuScript.levelList[4] = (Mathf.Clamp(PlayerInfo.level - 1, 0, 50000)) + "";
+                                        ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].normalizedTime = 1;
+                                        ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].speed = -3;
+                                        ContinueButton.GetComponent<Animation>().Play("VelikoPlayDugme");
+                                        GameObject.Find("P1").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                        GameObject.Find("P1").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[0];
+                                        GameObject.Find("P1").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija - 3) + ".";
+                                        GameObject.Find("P2").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                        GameObject.Find("P2").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[1];
+                                        GameObject.Find("P2").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija - 2) + ".";
+                                        GameObject.Find("P3").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                        GameObject.Find("P3").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[2];
+                                        GameObject.Find("P3").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija - 1) + ".";
+                                        GameObject.Find("P4").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                        GameObject.Find("P4").transform.Find("name").GetComponent<TextMesh>().text = PlayerInfo.name;
+                                        GameObject.Find("P4").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija) + ".";
+                                        GameObject.Find("P5").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                        GameObject.Find("P5").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[3];
+                                        GameObject.Find("P5").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija + 1) + ".";
+                                        GameObject.Find("P6").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                        GameObject.Find("P6").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[4];
+                                        GameObject.Find("P6").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija + 2) + ".";
+                                        GameObject.Find("NoraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[0]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[0]), 0, 100)) + 2) + "]"; ;
+                                        GameObject.Find("Nora").GetComponent<TextMesh>().text = MenuScript.firstNames[0];
+                                        GameObject.Find("TobiLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[1]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[1]), 0, 100)) + 2) + "]"; ;
+                                        GameObject.Find("Tobi").GetComponent<TextMesh>().text = MenuScript.firstNames[1];
+                                        GameObject.Find("VeraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[2]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[2]), 0, 100)) + 2) + "]"; ;
+                                        GameObject.Find("Vera").GetComponent<TextMesh>().text = MenuScript.firstNames[2];
+                                        GameObject.Find("Meni profil").GetComponent<Animation>().enabled = true;
+                                        GameObject.Find("Meni profil").GetComponent<Animation>().Play("Meni profil se otvara");
+                                        profilOut = true;
+                                        dugmePauza.transform.parent.GetComponent<Animation>().enabled = true;
+                                        dugmePauza.transform.parent.GetComponent<Animation>()["dugmePauzaOdlazi"].speed = 1;
+                                        dugmePauza.transform.parent.GetComponent<Animation>()["dugmePauzaOdlazi"].normalizedTime = 0;
+                                        dugmePauza.transform.parent.GetComponent<Animation>().Play("dugmePauzaOdlazi");
+                                        Time.timeScale = 1;
+                                        ContinueButton.GetComponent<Collider>().enabled = true;
+                                        ContinueButton.GetComponent<Renderer>().enabled = true;
+
+                                        StartCoroutine("KarakterAnimator");
+
+                                        pauzirano = false;
+                                    }
+                                    else
+                                    {
+                                        Time.timeScale = 1;
+                                        ContinueButton.GetComponent<Collider>().enabled = true;
+                                        ContinueButton.GetComponent<Renderer>().enabled = true;
+                                        StartCoroutine("KarakterAnimator");
+                                        pauzirano = false;
+                                    }
+                                }
+                            }
+                            else
+                            {
+                                GameObject.Find("Meni profil").GetComponent<Animation>().enabled = true;
+                                GameObject.Find("Meni profil").GetComponent<Animation>().Play("Meni profil se zatvara");
+                                profilOut = false;
+                                outLeaderboard = false;
+                                if (!pauzirano)
+                                {
+                                    ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].normalizedTime = 0;
+                                    Debug.Log("Continue");
+                                    ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].speed = 1;
+                                    ContinueButton.GetComponent<Animation>().Play("VelikoPlayDugme");
+                                }
+                            }
+
+                        }
+                        if (Input.GetMouseButtonUp(0) && !kraj)
+                        {
+                            GameObject det = RaycastFunct(Input.mousePosition);
+                            if (clickedOn != null)
+                            {
+                                AnimateButton(clickedOn, 2);
+                            }
+                            if (det != null && det == clickedOn)
+                            {
+                                if (det.name == "Dugme profil2" && !clickOnPower && !firstquestion)
+                                {
+                                    if (Time.timeScale == 1)
+                                    {
+                                        pauzirano = true;
+                                        ContinueButton.GetComponent<Renderer>().enabled = false;
+                                        ContinueButton.GetComponent<Collider>().enabled = false;
+                                        if (MenuScript.soundOn)
+                                        {
+                                            GameObject.Find("KarakterPauza").GetComponent<AudioSource>().Play();
+                                        }
+                                        if (!playingAdds)
+                                        {
+                                            GameObject.Find("Karakter telo").GetComponent<Animation>().Play("Karakter pauza");
+                                        }
+                                        StopCoroutine("KarakterAnimator");
+                                        Debug.Log("StopKarakterAnimator");
+                                        GameObject.Find("Meni profil").GetComponent<Animation>()["leaderBoard"].layer = 7;
+                                        GameObject.Find("Meni profil").GetComponent<Animation>()["leaderBoard"].speed = 0;
+                                        GameObject.Find("Meni profil").GetComponent<Animation>()["leaderBoard"].normalizedTime = 0;
+                                        GameObject.Find("Meni profil").GetComponent<Animation>().Play("leaderBoard");
+                                        GameObject.Find("shortcutNum").GetComponent<TextMesh>().text = PlayerInfo.shortcuts.ToString();
+                                        GameObject.Find("removeNum").GetComponent<TextMesh>().text = PlayerInfo.removeQuestion.ToString();
+                                        GameObject.Find("slowNum").GetComponent<TextMesh>().text = PlayerInfo.slowDowns.ToString();
+                                        GameObject.Find("speedNum").GetComponent<TextMesh>().text = PlayerInfo.speedUps.ToString();
+                                        GameObject.Find("stopNum").GetComponent<TextMesh>().text = PlayerInfo.stops.ToString();
+                                        GameObject.Find("tokenNum").GetComponent<TextMesh>().text = PlayerInfo.tokens.ToString();
+                                        GameObject.Find("Plane20Net").GetComponent<Renderer>().enabled = JeziciAnimacije.cantFindConnection;
+
+                                        MenuScript.namesList = GetComponent<XMLParser>().retunrNamesTexts();
+                                        MenuScript.levelList[0] = (PlayerInfo.level + 2) + "";
+                                        MenuScript.levelList[1] = (PlayerInfo.level + 1) + "";
+                                        MenuScript.levelList[2] = (PlayerInfo.level + 1) + "";
+                                        MenuScript.levelList[3] = (PlayerInfo.level) + "";
+                                        MenuScript.levelList[4] = (Mathf.Clamp(PlayerInfo.level - 1, 0, 50000)) + "";
+                                        ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].normalizedTime = 1;
+                                        ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].speed = -3;
+                                        ContinueButton.GetComponent<Animation>().Play("VelikoPlayDugme");
+                                        GameObject.Find("P1").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                        GameObject.Find("P1").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[0];
+                                        GameObject.Find("P1").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija - 3) + ".";
+                                        GameObject.Find("P2").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                        GameObject.Find("P2").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[1];
+                                        GameObject.Find("P2").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija - 2) + ".";
+                                        GameObject.Find("P3").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                        GameObject.Find("P3").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[2];
+                                        GameObject.Find("P3").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija - 1) + ".";
+                                        GameObject.Find("P4").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                        GameObject.Find("P4").transform.Find("name").GetComponent<TextMesh>().text = PlayerInfo.name;
+                                        GameObject.Find("P4").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija) + ".";
+                                        GameObject.Find("P5").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                        GameObject.Find("P5").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[3];
+                                        GameObject.Find("P5").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija + 1) + ".";
+                                        GameObject.Find("P6").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                        GameObject.Find("P6").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[4];
+                                        GameObject.Find("P6").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija + 2) + ".";
+                                        GameObject.Find("NoraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[0]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[0]), 0, 100)) + 2) + "]"; ;
+                                        GameObject.Find("Nora").GetComponent<TextMesh>().text = MenuScript.firstNames[0];
+                                        GameObject.Find("TobiLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[1]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[1]), 0, 100)) + 2) + "]"; ;
+                                        GameObject.Find("Tobi").GetComponent<TextMesh>().text = MenuScript.firstNames[1];
+                                        GameObject.Find("VeraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[2]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[2]), 0, 100)) + 2) + "]"; ;
+                                        GameObject.Find("Vera").GetComponent<TextMesh>().text = MenuScript.firstNames[2];
+                                        GameObject.Find("Meni profil").GetComponent<Animation>().enabled = true;
+                                        GameObject.Find("Meni profil").GetComponent<Animation>().Play("Meni profil se otvara");
+                                        profilOut = true;
+                                        dugmePauza.transform.parent.GetComponent<Animation>().enabled = true;
+                                        dugmePauza.transform.parent.GetComponent<Animation>()["dugmePauzaOdlazi"].speed = 1;
+                                        dugmePauza.transform.parent.GetComponent<Animation>()["dugmePauzaOdlazi"].normalizedTime = 0;
+                                        dugmePauza.transform.parent.GetComponent<Animation>().Play("dugmePauzaOdlazi");
+                                    }
+                                    else
+                                    {
+                                        Time.timeScale = 1;
+                                        ContinueButton.GetComponent<Collider>().enabled = true;
+                                        ContinueButton.GetComponent<Renderer>().enabled = true;
+                                        StartCoroutine("KarakterAnimator");
+                                        pauzirano = false;
+                                    }
+                                }
+                                if (det.name == "Dugme back profil")
+                                {
+                                    Debug.Log("3333");
+                                    GameObject.Find("Meni profil").GetComponent<Animation>().enabled = true;
+                                    GameObject.Find("Meni profil").GetComponent<Animation>().Play("Meni profil se zatvara");
+                                    profilOut = false;
+                                    outLeaderboard = false;
+                                    if (!pauzirano)
+                                    {
+                                        ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].normalizedTime = 0;
+                                        Debug.Log("Continue");
+                                        ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].speed = 1;
+                                        ContinueButton.GetComponent<Animation>().Play("VelikoPlayDugme");
+                                    }
+                                }
+                                if (det.name == "Dugme shop" && !clickOnPower)
+                                {
+                                    GameObject.Find("saloni kolica3").GetComponent<Animation>()["zavesa spusta"].normalizedTime = 0.5f;
+                                    GameObject.Find("saloni kolica3").GetComponent<Animation>()["zavesa spusta"].speed = 0f;
+                                    GameObject.Find("saloni kolica3").GetComponent<Animation>().Play("zavesa spusta");
+                                    profilOut = false;
+                                    outLeaderboard = false;
+                                    GameObject.Find("Prodavac telo").GetComponent<Animation>().Play("Prodavac idle");
+                                    profilOut = false;
+                                    GameObject.Find("Inapp kolca").GetComponent<Animation>()["Inapp Dolazi"].normalizedTime = 0;
+                                    GameObject.Find("Inapp kolca").GetComponent<Animation>()["Inapp Dolazi"].speed = 1;
+                                    GameObject.Find("Inapp kolca").GetComponent<Animation>().Play("Inapp Dolazi");
+                                    coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+
+                                    InAppOut = true;
+                                }
+                                if (det.name == "Dugme profil")
+                                {
+                                    GameObject.Find("shortcutNum").GetComponent<TextMesh>().text = PlayerInfo.shortcuts.ToString();
+                                    GameObject.Find("removeNum").GetComponent<TextMesh>().text = PlayerInfo.removeQuestion.ToString();
+                                    GameObject.Find("slowNum").GetComponent<TextMesh>().text = PlayerInfo.slowDowns.ToString();
+                                    GameObject.Find("speedNum").GetComponent<TextMesh>().text = PlayerInfo.speedUps.ToString();
+                                    GameObject.Find("stopNum").GetComponent<TextMesh>().text = PlayerInfo.stops.ToString();
+                                    GameObject.Find("tokenNum").GetComponent<TextMesh>().text = PlayerInfo.tokens.ToString();
+                                    GameObject.Find("Plane20Net").GetComponent<Renderer>().enabled = JeziciAnimacije.cantFindConnection;
+
+                                    MenuScript.namesList = GetComponent<XMLParser>().retunrNamesTexts();
+                                    MenuScript.levelList[0] = (PlayerInfo.level + 2) + "";
+                                    MenuScript.levelList[1] = (PlayerInfo.level + 1) + "";
+                                    MenuScript.levelList[2] = (PlayerInfo.level + 1) + "";
+                                    MenuScript.levelList[3] = (PlayerInfo.level) + "";
+                                    MenuScript.levelList[4] = (Mathf.Clamp(PlayerInfo.level - 1, 0, 50000)) + "";
+                                    GameObject.Find("P1").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                    GameObject.Find("P1").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[0];
+                                    GameObject.Find("P1").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija - 3) + ".";
+                                    GameObject.Find("P2").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                    GameObject.Find("P2").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[1];
+                                    GameObject.Find("P2").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija - 2) + ".";
+                                    GameObject.Find("P3").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                    GameObject.Find("P3").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[2];
+                                    GameObject.Find("P3").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija - 1) + ".";
+                                    GameObject.Find("P4").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                    GameObject.Find("P4").transform.Find("name").GetComponent<TextMesh>().text = PlayerInfo.name;
+                                    GameObject.Find("P4").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija) + ".";
+                                    GameObject.Find("P5").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                    GameObject.Find("P5").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[3];
+                                    GameObject.Find("P5").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija + 1) + ".";
+                                    GameObject.Find("P6").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                    GameObject.Find("P6").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[4];
+                                    GameObject.Find("P6").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija + 2) + ".";
+                                    GameObject.Find("NoraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[0]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[0]), 0, 100)) + 2) + "]"; ;
+                                    GameObject.Find("Nora").GetComponent<TextMesh>().text = MenuScript.firstNames[0];
+                                    GameObject.Find("TobiLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[1]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[1]), 0, 100)) + 2) + "]"; ;
+                                    GameObject.Find("Tobi").GetComponent<TextMesh>().text = MenuScript.firstNames[1];
+                                    GameObject.Find("VeraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[2]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[2]), 0, 100)) + 2) + "]"; ;
+                                    GameObject.Find("Vera").GetComponent<TextMesh>().text = MenuScript.firstNames[2];
+                                    GameObject.Find("Meni profil").GetComponent<Animation>().enabled = true;
+                                    GameObject.Find("Meni profil").GetComponent<Animation>().Play("Meni profil se otvara");
+                                    profilOut = true;
+
+                                }
+                                if (det.name == "Dugme profil22" && !firstquestion)
+                                {
+                                    GameObject.Find("shortcutNum").GetComponent<TextMesh>().text = PlayerInfo.shortcuts.ToString();
+                                    GameObject.Find("removeNum").GetComponent<TextMesh>().text = PlayerInfo.removeQuestion.ToString();
+                                    GameObject.Find("slowNum").GetComponent<TextMesh>().text = PlayerInfo.slowDowns.ToString();
+                                    GameObject.Find("speedNum").GetComponent<TextMesh>().text = PlayerInfo.speedUps.ToString();
+                                    GameObject.Find("stopNum").GetComponent<TextMesh>().text = PlayerInfo.stops.ToString();
+                                    GameObject.Find("tokenNum").GetComponent<TextMesh>().text = PlayerInfo.tokens.ToString();
+                                    GameObject.Find("Plane20Net").GetComponent<Renderer>().enabled = JeziciAnimacije.cantFindConnection;
+
+                                    MenuScript.namesList = GetComponent<XMLParser>().retunrNamesTexts();
+                                    MenuScript.levelList[0] = (PlayerInfo.level + 2) + "";
+                                    MenuScript.levelList[1] = (PlayerInfo.level + 1) + "";
+                                    MenuScript.levelList[2] = (PlayerInfo.level + 1) + "";
+                                    MenuScript.levelList[3] = (PlayerInfo.level) + "";
+                                    MenuScript.levelList[4] = (Mathf.Clamp(PlayerInfo.level - 1, 0, 50000)) + "";
+                                    ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].normalizedTime = 1;
+                                    ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].speed = -3;
+                                    ContinueButton.GetComponent<Animation>().Play("VelikoPlayDugme");
+                                    GameObject.Find("P1").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                    GameObject.Find("P1").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[0];
+                                    GameObject.Find("P1").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija - 3) + ".";
+                                    GameObject.Find("P2").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                    GameObject.Find("P2").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[1];
+                                    GameObject.Find("P2").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija - 2) + ".";
+                                    GameObject.Find("P3").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                    GameObject.Find("P3").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[2];
+                                    GameObject.Find("P3").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija - 1) + ".";
+                                    GameObject.Find("P4").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                    GameObject.Find("P4").transform.Find("name").GetComponent<TextMesh>().text = PlayerInfo.name;
+                                    GameObject.Find("P4").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija) + ".";
+                                    GameObject.Find("P5").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                    GameObject.Find("P5").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[3];
+                                    GameObject.Find("P5").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija + 1) + ".";
+                                    GameObject.Find("P6").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
+                                    GameObject.Find("P6").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[4];
+                                    GameObject.Find("P6").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija + 2) + ".";
+                                    GameObject.Find("NoraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[0]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[0]), 0, 100)) + 2) + "]"; ;
+                                    GameObject.Find("Nora").GetComponent<TextMesh>().text = MenuScript.firstNames[0];
+                                    GameObject.Find("TobiLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[1]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[1]), 0, 100)) + 2) + "]"; ;
+                                    GameObject.Find("Tobi").GetComponent<TextMesh>().text = MenuScript.firstNames[1];
+                                    GameObject.Find("VeraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[2]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[2]), 0, 100)) + 2) + "]"; ;
+                                    GameObject.Find("Vera").GetComponent<TextMesh>().text = MenuScript.firstNames[2];
+                                    GameObject.Find("Meni profil").GetComponent<Animation>().enabled = true;
+                                    GameObject.Find("Meni profil").GetComponent<Animation>().Play("Meni profil se otvara");
+                                    profilOut = true;
+                                }
+                                if (det.name == "Dugme resume")
+                                {
+                                    PlayerPrefs.SetInt("energy", PlayerInfo.energy);
+                                    StartCoroutine("KarakterAnimator");
+                                    ContinueButton.GetComponent<Renderer>().enabled = true;
+                                    ContinueButton.GetComponent<Collider>().enabled = true;
+                                    Time.timeScale = 1;
+
+                                    pauzirano = false;
+
+                                    PlayerPrefs.Save();
+                                    dugmePauza.transform.parent.GetComponent<Animation>().enabled = true;
+                                    dugmePauza.transform.parent.GetComponent<Animation>()["dugmePauza"].speed = 1;
+                                    dugmePauza.transform.parent.GetComponent<Animation>()["dugmePauza"].normalizedTime = 0;
+                                    dugmePauza.transform.parent.GetComponent<Animation>().Play("dugmePauza");
+                                }
+                                if (det.name == "Dugme quit")
+                                {
+                                    PlayerPrefs.SetInt("energy", PlayerInfo.energy);
+                                    PlayerPrefs.SetInt("energy", PlayerInfo.energy);
+
+                                    PlayerPrefs.SetInt("minutes", JeziciAnimacije.currentDate.Minute);
+                                    PlayerPrefs.SetInt("hours", JeziciAnimacije.currentDate.Hour);
+                                    PlayerPrefs.SetInt("year", JeziciAnimacije.currentDate.Year);
+                                    PlayerPrefs.SetInt("day", JeziciAnimacije.currentDate.Day);
+                                    PlayerPrefs.SetInt("month", JeziciAnimacije.currentDate.Month);
+                                    PlayerPrefs.Save();
+                                    ZenvirixCMS.Instance.StartCMSAction("Exit");
+                                }
+                                if (det.name == "Dugme main")
+                                {
+                                    PlayerPrefs.SetInt("energy", PlayerInfo.energy);
+                                    GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().enabled = true;
+                                    GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().Play("igracianimOdlaze");
+                                    GamePlayTorba.GetComponent<Animation>().enabled = true;
+                                    GamePlayTorba.GetComponent<Animation>().Play("torbaanimacijaOdlazi");
+                                    GameObject.Find("Disconect ikone").GetComponent<Animation>()["LogOff"].speed = 1f;
+                                    GameObject.Find("Disconect ikone").GetComponent<Animation>()["LogOff"].normalizedTime = 0f;
+                                    GameObject.Find("Disconect ikone").GetComponent<Animation>().Play("LogOff");
+
+                                    disconectBool = true;
+                                    GameObject.Find("Karakter telo").GetComponent<Animation>().Play("Karakter tuzan");
+
+                                    PlayerPrefs.SetInt("minutes", JeziciAnimacije.currentDate.Minute);
+                                    PlayerPrefs.SetInt("level", PlayerInfo.level);
+                                    PlayerPrefs.SetInt("expiriance", PlayerInfo.expiriance);
+                                    PlayerPrefs.SetInt("totalExpiriance", PlayerInfo.totalExpiriance);
+                                    PlayerPrefs.Save();
+
+
+
+                                    PlayerPrefs.SetInt("minutes", JeziciAnimacije.currentDate.Minute);
+                                    PlayerPrefs.SetInt("hours", JeziciAnimacije.currentDate.Hour);
+                                    PlayerPrefs.SetInt("year", JeziciAnimacije.currentDate.Year);
+                                    PlayerPrefs.SetInt("day", JeziciAnimacije.currentDate.Day);
+                                    PlayerPrefs.SetInt("month", JeziciAnimacije.currentDate.Month);
+                                    PlayerPrefs.Save();
+                                    StopCoroutine("KarakterAnimator");
+                                    Debug.Log("StopKarakterAnimator");
+                                }
+                                if (det.name == "Dugme muzika")
+                                {
+                                    MenuScript.musicOn = !MenuScript.musicOn;
+                                    if (!MenuScript.musicOn)
+                                    {
+                                        if (MenuScript.soundOn)
+                                        {
+                                            StartCoroutine(GameObject.Find("Meni gramfon").GetComponent<Animation>().PlayTimescale("Gramofon zvuk", false, (a) => { }));
+                                        }
+                                        else
+                                        {
+                                            GameObject.Find("Meni gramfon").GetComponent<Animation>().Stop();
+                                            GramofonSystem.Stop();
+                                        }
+                                        GameObject.Find("Dugme muzika").GetComponent<MeshFilter>().mesh = GameObject.Find("Dugme muzika ne").GetComponent<MeshFilter>().mesh;
+                                        PlayerPrefs.SetInt("music", 0);
+                                        GameObject.Find(AuticScript.whatmusic).GetComponent<AudioSource>().Stop();
+                                    }
+                                    else
+                                    {
+                                        GameObject.Find(AuticScript.whatmusic).GetComponent<AudioSource>().Play();
+                                        if (!MenuScript.soundOn)
+                                        {
+                                            GramofonSystem.Play();
+                                        }
+                                        StartCoroutine(GameObject.Find("Meni gramfon").GetComponent<Animation>().PlayTimescale("Gramofon muzika", false, (a) => { }));
+                                        GameObject.Find("Dugme muzika").GetComponent<MeshFilter>().mesh = GameObject.Find("Dugme muzika2").GetComponent<MeshFilter>().mesh;
+                                        PlayerPrefs.SetInt("music", 1);
+                                    }
+                                }
+                                if (det.name == "Dugme sound")
+                                {
+                                    MenuScript.soundOn = !MenuScript.soundOn;
+                                    if (!MenuScript.soundOn)
+                                    {
+                                        if (!MenuScript.musicOn)
+                                        {
+                                            GameObject.Find("Meni gramfon").GetComponent<Animation>().Stop();
+                                            GramofonSystem.Stop();
+                                        }
+                                        GameObject.Find("Dugme sound").GetComponent<MeshFilter>().mesh = GameObject.Find("Dugme sound ne").GetComponent<MeshFilter>().mesh;
+                                        PlayerPrefs.SetInt("sound", 0);
+                                    }
+                                    else
+                                    {
+                                        if (!MenuScript.musicOn)
+                                        {
+                                            StartCoroutine(GameObject.Find("Meni gramfon").GetComponent<Animation>().PlayTimescale("Gramofon zvuk", false, (a) => { }));
+                                            GramofonSystem.Play();
+                                        }
+                                        GameObject.Find("Dugme sound").GetComponent<MeshFilter>().mesh = GameObject.Find("Dugme sound2").GetComponent<MeshFilter>().mesh;
+                                        PlayerPrefs.SetInt("sound", 1);
+                                    }
+                                }
+                                if (det.name == "Plane11" && waitForContinue)
+                                {
+                                    cameraScriptRef.FollowSomePlayer(player1.transform.GetChild(0));
+                                }
+                                if (det.name == "Plane64" && waitForContinue)
+                                {
+                                    cameraScriptRef.FollowSomePlayer(player2.transform.GetChild(0));
+                                }
+                                if (det.name == "Plane65" && waitForContinue)
+                                {
+                                    cameraScriptRef.FollowSomePlayer(player3.transform.GetChild(0));
+                                }
+                                if (det.name == "Plane66" && waitForContinue)
+                                {
+                                    cameraScriptRef.FollowSomePlayer(player4.transform.GetChild(0));
+                                }
+                                if (det.name == "dontShare")
+                                {
+                                    shareQuestion = false;
+                                    GameObject.Find("shareQuestion").GetComponent<Animation>()["rateApp"].normalizedTime = 1;
+                                    GameObject.Find("shareQuestion").GetComponent<Animation>()["rateApp"].speed = -1;
+                                    GameObject.Find("shareQuestion").GetComponent<Animation>().Play("rateApp");
+                                }
+                                if (det.name == "faceShare")
+                                {
+                                    GameObject.Find("FacebookManager").GetComponent<FacebookManager>().FeedShare();
+                                }
+                                if (det.name == "Dugme veliko play" && !clickOnPower)
+                                {
+                                    if (stopTutorialSlow)
+                                    {
+                                        stopTutorialSlow = false;
+                                        GameObject.Find("Tutorial text").GetComponent<Animation>().Stop();
+                                        GameObject.Find("Tutorial text").GetComponent<Animation>()["Tutorial pojavljuje"].speed = -1;
+                                        GameObject.Find("Tutorial text").GetComponent<Animation>()["Tutorial pojavljuje"].normalizedTime = 1;
+                                        GameObject.Find("Tutorial text").GetComponent<Animation>().Play("Tutorial pojavljuje");
+                                    }
+                                    ContinueButton.GetComponent<Collider>().enabled = false;
+                                    if (!ContinueButton.GetComponent<Animation>().IsPlaying("VelikoPlayDugme"))
+                                    {
+                                        if (playTutorial)
+                                        {
+                                            if (questionsInAGame < 2)
+                                            {
+                                                GameObject.Find("Tutorial text").GetComponent<Animation>()["Tutorial pojavljuje"].speed = -1;
+                                                GameObject.Find("Tutorial text").GetComponent<Animation>()["Tutorial pojavljuje"].normalizedTime = 1;
+                                                GameObject.Find("Tutorial text").GetComponent<Animation>().Play("Tutorial pojavljuje");
+                                            }
+                                        }
+                                        if (shareQuestion)
+                                        {
+                                            shareQuestion = false;
+                                            GameObject.Find("shareQuestion").GetComponent<Animation>()["rateApp"].normalizedTime = 1;
+                                            GameObject.Find("shareQuestion").GetComponent<Animation>()["rateApp"].speed = -1;
+                                            GameObject.Find("shareQuestion").GetComponent<Animation>().Play("rateApp");
+                                        }
+                                        player4.transform.GetChild(0).GetChild(0).GetChild(0).Find("Pozicija").GetComponent<ParticleSystem>().Stop();
+                                        player3.transform.GetChild(0).GetChild(0).GetChild(0).Find("Pozicija").GetComponent<ParticleSystem>().Stop();
+                                        player2.transform.GetChild(0).GetChild(0).GetChild(0).Find("Pozicija").GetComponent<ParticleSystem>().Stop();
+                                        dugmePauza.transform.GetComponent<Collider>().enabled = false;
+                                        if (PlayerInfo.energy > 0)
+                                        {
+                                            GamePlayTorba.transform.Find("Dugme Slow").GetComponent<Renderer>().enabled = false;
+                                            GamePlayTorba.transform.Find("Dugme Slow").GetChild(0).GetComponent<Renderer>().enabled = false;
+                                            GamePlayTorba.transform.Find("Dugme Slow").GetChild(1).GetComponent<Renderer>().enabled = false;
+                                            GamePlayTorba.transform.Find("Dugme stop").GetComponent<Renderer>().enabled = false;
+                                            GamePlayTorba.transform.Find("Dugme stop").GetChild(0).GetComponent<Renderer>().enabled = false;
+                                            GamePlayTorba.transform.Find("Dugme stop").GetChild(1).GetComponent<Renderer>().enabled = false;
+                                        }
+                                        cameraScriptRef.FollowPlayerYes();
+                                        StopCoroutine("setPitanje");
+                                        StartCoroutine("setPitanje");
+                                        playAll = true;
+                                        waitForContinue = false;
+                                    }
+
+
+                                }
+                                if (det.name == "Dugme Slow")
+                                {
+                                    if (clickOnPower)
+                                    {
+                                        clickOnPower = false;
+                                        GameObject.Find("Tutorial text").GetComponent<Animation>().Stop();
+                                        GameObject.Find("Tutorial text").GetComponent<Animation>()["Tutorial pojavljuje"].speed = -1;
+                                        GameObject.Find("Tutorial text").GetComponent<Animation>()["Tutorial pojavljuje"].normalizedTime = 1;
+                                        GameObject.Find("Tutorial text").GetComponent<Animation>().Play("Tutorial pojavljuje");
+                                    }
+                                    if (!slowee || sloweeBot)
+                                    {
+                                        if (PlayerInfo.slowDowns > 0)
+                                        {
+                                            slowee = true;
+                                            reverseSlow4 = reverseSlow2 = reverseSlow3 = false;
+                                            if (MenuScript.achievments[5] < 5)
+                                            {
+                                                MenuScript.achievments[5] = Mathf.Clamp(MenuScript.achievments[5] + 1, 0, 5);
+                                                if (MenuScript.achievments[5] == 5)
+                                                {
+                                                    string achivtTString = string.Empty;
+                                                    int i = 0;
+                                                    for (i = 0; i < MenuScript.achievments.Length - 1; i++)
+                                                    {
+                                                        achivtTString += MenuScript.achievments[i] + "|";
+                                                    }
+                                                    achivtTString += MenuScript.achievments[i];
+                                                    PlayerPrefs.SetString("achievements", achivtTString);
+                                                    PlayerPrefs.Save();
+                                                }
+                                            }
+
+                                            player2Icon.GetComponent<Renderer>().material = IkonaSlow;
+                                            player2Icon.GetComponent<Renderer>().enabled = true;
+                                            player2Icon.Play();
+                                            player2Maker.transform.Find("slow").GetComponent<Renderer>().enabled = true;
+                                            player3Maker.transform.Find("slow").GetComponent<Renderer>().enabled = true;
+                                            player4Maker.transform.Find("slow").GetComponent<Renderer>().enabled = true;
+                                            player4Icon.GetComponent<Renderer>().material = IkonaSlow;
+                                            player4Icon.GetComponent<Renderer>().enabled = true;
+                                            player4Icon.Play();
+                                            player3Icon.GetComponent<Renderer>().material = IkonaSlow;
+                                            player3Icon.GetComponent<Renderer>().enabled = true;
+                                            player3Icon.Play();
+
+                                            GamePlayTorba.GetComponent<Animation>()["Zamka slow bacena"].layer = 3;
+                                            GamePlayTorba.GetComponent<Animation>().Play("Zamka slow bacena");
+
+                                            if (!playingAdds)
+                                            {
+                                                GameObject.Find("Karakter telo").GetComponent<Animation>().Play("Karakter tapse");
+
+                                            }
+                                            if (MenuScript.soundOn)
+                                            {
+                                                GameObject.Find("KarakterTapse").GetComponent<AudioSource>().Play();
+                                            }
+                                            GamePlayTorba.transform.Find("Dugme Slow").GetComponent<Renderer>().material = powerOff;
+                                            GamePlayTorba.transform.Find("Dugme Slow").Find("Bljesak kruzni").GetComponent<ParticleSystem>().Stop();
+                                            PlayerInfo.slowDowns--;
+                                            PlayerPrefs.SetInt("slowDowns", PlayerInfo.slowDowns);
+                                            noHelp = false;
+                                            GamePlayTorbaSlow.text = PlayerInfo.slowDowns <= 0 ? "30@" : PlayerInfo.slowDowns.ToString();
+#if (UNITY_ANDROID && !UNITY_EDITOR)
+                using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                    {
+                        jo.Call("ClickedOnPowers","slow");
+                    }
+#endif
+
+                                        }
+                                        else if (PlayerInfo.coins >= 30)
+                                        {
+                                            coinspartikli4.Emit(7);
+                                            slowee = true;
+                                            reverseSlow4 = reverseSlow2 = reverseSlow3 = false;
+                                            if (MenuScript.achievments[5] < 5)
+                                            {
+                                                MenuScript.achievments[5] = Mathf.Clamp(MenuScript.achievments[5] + 1, 0, 5);
+                                                if (MenuScript.achievments[5] == 5)
+                                                {
+                                                    string achivtTString = string.Empty;
+                                                    int i = 0;
+                                                    for (i = 0; i < MenuScript.achievments.Length - 1; i++)
+                                                    {
+                                                        achivtTString += MenuScript.achievments[i] + "|";
+                                                    }
+                                                    achivtTString += MenuScript.achievments[i];
+                                                    PlayerPrefs.SetString("achievements", achivtTString);
+                                                    PlayerPrefs.Save();
+                                                }
+                                            }
+
+                                            player2Icon.GetComponent<Renderer>().material = IkonaSlow;
+                                            player2Icon.GetComponent<Renderer>().enabled = true;
+                                            player2Icon.Play();
+                                            player2Maker.transform.Find("slow").GetComponent<Renderer>().enabled = true;
+                                            player3Maker.transform.Find("slow").GetComponent<Renderer>().enabled = true;
+                                            player4Maker.transform.Find("slow").GetComponent<Renderer>().enabled = true;
+                                            player4Icon.GetComponent<Renderer>().material = IkonaSlow;
+                                            player4Icon.GetComponent<Renderer>().enabled = true;
+                                            player4Icon.Play();
+                                            player3Icon.GetComponent<Renderer>().material = IkonaSlow;
+                                            player3Icon.GetComponent<Renderer>().enabled = true;
+                                            player3Icon.Play();
+
+                                            GamePlayTorba.GetComponent<Animation>()["Zamka slow bacena"].layer = 3;
+                                            GamePlayTorba.GetComponent<Animation>().Play("Zamka slow bacena");
+
+                                            if (!playingAdds)
+                                            {
+                                                GameObject.Find("Karakter telo").GetComponent<Animation>().Play("Karakter tapse");
+                                            }
+                                            if (MenuScript.soundOn)
+                                            {
+                                                GameObject.Find("KarakterTapse").GetComponent<AudioSource>().Play();
+                                            }
+                                            GamePlayTorba.transform.Find("Dugme Slow").GetComponent<Renderer>().material = powerOff;
+                                            GamePlayTorba.transform.Find("Dugme Slow").Find("Bljesak kruzni").GetComponent<ParticleSystem>().Stop();
+                                            PlayerInfo.coins -= 30;
+                                            PlayerPrefs.SetInt("coins", PlayerInfo.coins);
+                                            noHelp = false;
+                                            if (MenuScript.soundOn)
+                                            {
+                                                GameObject.Find("coinsZvuk").GetComponent<AudioSource>().Play();
+                                            }
+                                            coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                                            GamePlayTorbaSlow.text = PlayerInfo.slowDowns <= 0 ? "30@" : PlayerInfo.slowDowns.ToString();
+                                            try
+                                            {
+#if (UNITY_ANDROID && !UNITY_EDITOR)
+                using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                    {
+                        jo.Call("ClickedOnPowers","slow");
+                    }
+#endif
+                                            }
+                                            catch (Exception)
+                                            {
+
+                                            }
+
+                                        }
+                                        else
+                                        {
+                                            StartCoroutine(saloniAnim2());
+                                        }
+                                    }
+                                }
+                                if (det.name == "Dugme stop")
+                                {
+                                    if (clickOnPower)
+                                    {
+                                        clickOnPower = false;
+                                        GameObject.Find("Tutorial text").GetComponent<Animation>().Stop();
+                                        GameObject.Find("Tutorial text").GetComponent<Animation>()["Tutorial pojavljuje"].speed = -1;
+                                        GameObject.Find("Tutorial text").GetComponent<Animation>()["Tutorial pojavljuje"].normalizedTime = 1;
+                                        GameObject.Find("Tutorial text").GetComponent<Animation>().Play("Tutorial pojavljuje");
+                                    }
+                                    if (!stopee)
+                                    {
+
+                                        if (PlayerInfo.stops > 0)
+                                        {
+                                            stopee = true;
+
+                                            if (order[0] == 1 && stopee || order[0] == 0 && order[1] == 1 && stopee)
+                                            {
+                                                player2Icon.GetComponent<Renderer>().material = IkonaStop;
+                                                player2Icon.GetComponent<Renderer>().enabled = true;
+                                                player2Icon.Play();
+                                                player2Maker.transform.Find("stop").GetComponent<Renderer>().enabled = true;
+                                            }
+                                            if (order[0] == 3 && stopee || order[0] == 0 && order[1] == 3 && stopee)
+                                            {
+                                                player4Icon.GetComponent<Renderer>().material = IkonaStop;
+                                                player4Icon.GetComponent<Renderer>().enabled = true;
+                                                player4Icon.Play();
+                                                player4Maker.transform.Find("stop").GetComponent<Renderer>().enabled = true;
+                                            }
+                                            if (order[0] == 2 && stopee || order[0] == 0 && order[1] == 2 && stopee)
+                                            {
+                                                player3Icon.GetComponent<Renderer>().material = IkonaStop;
+                                                player3Icon.GetComponent<Renderer>().enabled = true;
+                                                player3Icon.Play();
+                                                player3Maker.transform.Find("stop").GetComponent<Renderer>().enabled = true;
+                                            }
+                                            GamePlayTorba.GetComponent<Animation>()["zamka stop bacena"].layer = 4;
+                                            GamePlayTorba.GetComponent<Animation>().Play("zamka stop bacena");
+                                            if (!playingAdds)
+                                            {
+                                                GameObject.Find("Karakter telo").GetComponent<Animation>().Play("Karakter tapse");
+
+                                            }
+                                            if (MenuScript.soundOn)
+                                            {
+                                                GameObject.Find("KarakterTapse").GetComponent<AudioSource>().Play();
+                                            }
+                                            PlayerInfo.stops--;
+                                            PlayerPrefs.SetInt("stops", PlayerInfo.stops);
+                                            noHelp = false;
+
+                                            GamePlayTorba.transform.Find("Dugme stop").GetComponent<Renderer>().material = powerOff;
+                                            GamePlayTorba.transform.Find("Dugme stop").Find("Bljesak kruzni").GetComponent<ParticleSystem>().Stop();
+                                            GamePlayTorbaStop.text = PlayerInfo.stops <= 0 ? "50@" : PlayerInfo.stops.ToString();
+#if (UNITY_ANDROID && !UNITY_EDITOR)
+                using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                    {
+                        jo.Call("ClickedOnPowers","stop");
+                    }
+#endif
+                                        }
+                                        else if (PlayerInfo.coins >= 50)
+                                        {
+                                            coinspartikli4.Emit(7);
+                                            stopee = true;
+                                            if (order[0] == 1 && stopee || order[0] == 0 && order[1] == 1 && stopee)
+                                            {
+                                                player2Icon.GetComponent<Renderer>().material = IkonaStop;
+                                                player2Icon.GetComponent<Renderer>().enabled = true;
+                                                player2Icon.Play();
+                                                player2Maker.transform.Find("stop").GetComponent<Renderer>().enabled = true;
+                                            }
+                                            if (order[0] == 3 && stopee || order[0] == 0 && order[1] == 3 && stopee)
+                                            {
+                                                player4Icon.GetComponent<Renderer>().material = IkonaStop;
+                                                player4Icon.GetComponent<Renderer>().enabled = true;
+                                                player4Icon.Play();
+                                                player4Maker.transform.Find("stop").GetComponent<Renderer>().enabled = true;
+                                            }
+                                            if (order[0] == 2 && stopee || order[0] == 0 && order[1] == 2 && stopee)
+                                            {
+                                                player3Icon.GetComponent<Renderer>().material = IkonaStop;
+                                                player3Icon.GetComponent<Renderer>().enabled = true;
+                                                player3Icon.Play();
+                                                player3Maker.transform.Find("stop").GetComponent<Renderer>().enabled = true;
+                                            }
+                                            GamePlayTorba.GetComponent<Animation>()["zamka stop bacena"].layer = 4;
+                                            GamePlayTorba.GetComponent<Animation>().Play("zamka stop bacena");
+                                            if (!playingAdds)
+                                            {
+                                                GameObject.Find("Karakter telo").GetComponent<Animation>().Play("Karakter tapse");
+                                            }
+                                            if (MenuScript.soundOn)
+                                            {
+                                                GameObject.Find("KarakterTapse").GetComponent<AudioSource>().Play();
+                                            }
+                                            if (MenuScript.soundOn)
+                                            {
+                                                GameObject.Find("coinsZvuk").GetComponent<AudioSource>().Play();
+                                            }
+                                            PlayerInfo.coins -= 50;
+                                            PlayerPrefs.SetInt("coins", PlayerInfo.coins);
+                                            noHelp = false;
+                                            coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
+                                            GamePlayTorba.transform.Find("Dugme stop").GetComponent<Renderer>().material = powerOff;
+                                            GamePlayTorba.transform.Find("Dugme stop").Find("Bljesak kruzni").GetComponent<ParticleSystem>().Stop();
+                                            GamePlayTorbaStop.text = PlayerInfo.stops <= 0 ? "50@" : PlayerInfo.stops.ToString();
+                                            try
+                                            {
+#if (UNITY_ANDROID && !UNITY_EDITOR)
+                using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                    {
+                        jo.Call("ClickedOnPowers","stop");
+                    }
+#endif
+                                            }
+                                            catch (Exception)
+                                            {
+
+                                            }
+
+                                        }
+                                        else
+                                        {
+                                            StartCoroutine(saloniAnim2());
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+                else if (Input.GetMouseButtonUp(0))
+                {
+                    stopEverything = false;
+                    helpHolder.GetComponent<Animation>()["HelpHolder"].speed = -1;
+                    helpHolder.GetComponent<Animation>()["HelpHolder"].normalizedTime = 1;
+                    helpHolder.GetComponent<Animation>().Play("HelpHolder");
+                }
+            }
+        }
+    }
+}
