@@ -8,12 +8,6 @@ using UnityEngine.SceneManagement;
 
 public partial class Manager : MonoBehaviour
 {
-    /// <summary>
-    /// Shared countdown of players still moving. Each player's routine decrements it once and then
-    /// waits until it reaches zero, so all moves finish before anyone continues.
-    /// </summary>
-    int waitForOthers;
-
     IEnumerator WaitForPlayer4()
     {
         bool speedLocal = false;

@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 
 */
 
-public class Manager : MonoBehaviour
+public partial class Manager : MonoBehaviour
 {
 
 	/// <summary>
@@ -514,7 +514,7 @@ public class Manager : MonoBehaviour
 
 	}
 	/*Informacije preuzete sa stanka prema kojima se treba da se iskoci na dve linije*/
-	private string NapraviTekstPitanja(string originalniTekst, int granica)
+	internal static string NapraviTekstPitanja(string originalniTekst, int granica)
 	{
 		//Pre svega granicu postavljamo tako da je kucicu tekst kao dva puta višlje
 		//kucica ima 26 slova u jednoj liniji i to odgovara broju 26
@@ -583,49 +583,4 @@ public class Manager : MonoBehaviour
 		}
 		return tekstStabilni;
 	}
-
-    private bool dontHide;
-    public Material powerOn;
-    private bool buyEnergy;
-    private TextMesh TimerText;
-    private Transform EnergyHolder;
-    private Material IkonaStop;
-    private ParticleSystem player1Icon;
-    private TextMesh coinsText2;
-    public string[] pitanje;
-    private GameObject dugmePauza;
-    private bool reverseStop1;
-    public MeshFilter stop;
-    public MeshFilter speed;
-    public MeshFilter coins;
-    private int pokusaj;
-    private string[] tutorijali;
-    public int tacanOdgovor;
-    private int timerTextInt;
-    private bool clickAble;
-    private XMLParser parserRef;
-    private TextMesh timer;
-    private GameObject player1Maker;
-    private GameObject GamePlayTorba;
-    private bool ply2stop;
-    private bool ply3stop;
-    private bool ply4stop;
-    private bool buySmall;
-    private GameObject ContinueButton;
-    private int questionsInAGame;
-    private TextMesh EnergyLeftText;
-    private ParticleSystem MunjicePlus;
-    private ParticleSystem MunjiceMinus;
-    private bool clickOnPower;
-    private bool hiding;
-    private bool playingAdds;
-    private bool playTutorial;
-    private bool rejtuj;
-    private bool playPitanja;
-    private bool removerTutorijal;
-    private Vector3 scaleSave;
-    private float tezina;
-    private bool firstquestion;
-    private int waitForOthers;
-    private float energyTimer;
 }

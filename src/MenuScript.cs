@@ -1,8 +1,58 @@
 using UnityEngine;
 using System.Text;
+using System.Collections;
 
 public partial class MenuScript : MonoBehaviour
 {
+	public static int[] achievments;
+	public static bool soundOn = true;
+	public static bool musicOn = true;
+	public static int pozicija;
+	public static string[] namesList;
+	public static string[] firstList;
+	public static string[] levelList;
+	public static string[] firstNames;
+	public static bool doShow;
+	// Awake adds one before LoadMenu reads it, so the first menu of a run reads 0 and is counted for
+	// the rate prompt, and later menus of the same run are not.
+	public static int rater = -1;
+	public bool menuClickable = true;
+	public Material matOn;
+	public Material matOff;
+	public Font otherFont;
+	public Font otherFont2;
+	// The language order of the Options arrows. The last three (above index 12) have sprite flags.
+	static string[] nizJezika = { "_ar", "_zh", "_ko", "_it", "_pt", "_es", "_en", "_en2", "_de", "_fr", "_ru", "_swe", "_jp", "_srb", "_tur", "_po" };
+	private int izabraniJezikInt = System.Array.IndexOf (nizJezika, JeziciAnimacije.izabraniJezik);
+	private MeshFilter IzabraniJezik;
+	private SpriteRenderer IzabraniJezik2;
+	private GameObject[] switchFontReference;
+	private string[] changeFontReference;
+	private string[] addLanguages;
+	private string[] pomocText;
+	private string compleated;
+	private bool normalFont;
+	private GameObject helpHolder;
+	private GameObject achHelpHolder;
+	private GameObject intro;
+	private string clickedOn = string.Empty;
+	private string clicker = string.Empty;
+	private TextMesh coinsText;
+	private TextMesh coinsText2;
+	private TextMesh PlayerName;
+	private ParticleSystem coinspartikli;
+	private TouchScreenKeyboard keyBoard;
+	// Screen width over height, as CameraScript measures it; swipe deltas are divided by it.
+	private float aspectRatio = (float)Screen.width / Screen.height;
+	private float force, StartY, EndY, timeClicked;
+	private bool clicked, moved, NotClickable, stopEverything, stopAch;
+	private bool profilAktivan, inAppAktivan, outLeaderboard;
+	private bool onlyRate, playingAdds, outAdd, hiding, quitApp, aprvoeNoNet;
+	private bool loading, loadingDontMove, waitForCheck, fistMenuSc;
+	private bool coinsbuy, noSaloni;
+	private int pticicaClick;
+	private string iTunesLink = string.Empty;
+	private Vector3 scaleSave;
 	/// <summary>
 	/// Builds the whole main menu in one pass: claim gift, cached text objects, font layout per
 	/// language, saved achievements, saved or new player profile, simulated leaderboard, flag,
@@ -324,8 +374,6 @@ public partial class MenuScript : MonoBehaviour
 		PlayerPrefs.SetString ("achievements", achiev);
 		PlayerPrefs.Save ();
 		
-		setTexts ();
-		
 		// "PlayerInfo" only works as a marker that a profile was saved; its value is never read.
 		// Without it every stat is reset to starting values and stored.
 		if (PlayerPrefs.HasKey ("PlayerInfo")) {
@@ -398,6 +446,8 @@ public partial class MenuScript : MonoBehaviour
 				}
 			}
 		}
+		
+		setTexts ();
 		
 		// Both coin labels show the same total, taken only after the profile is loaded or created.
 		coinsText2.text = coinsText.text = PlayerInfo.coins.ToString ();
@@ -700,13 +750,12 @@ public partial class MenuScript : MonoBehaviour
 		
 		PlayerName = GameObject.Find ("PlayerName").GetComponent<TextMesh> ();
 		
-		// These two checks use the same condition, so with no fBookId the collider always ends up
-		// disabled.
+		// Without a Facebook id the name can be tapped to rename; a Facebook name stays as it is.
 		if (PlayerInfo.fBookId == string.Empty) {
 			PlayerName.GetComponent<Collider> ().enabled = true;
 		}
 		
-		if (PlayerInfo.fBookId == string.Empty) {
+		if (PlayerInfo.fBookId != string.Empty) {
 			PlayerName.GetComponent<Collider> ().enabled = false;
 		}
 		
@@ -789,5 +838,291 @@ public partial class MenuScript : MonoBehaviour
 		foreach (TextMesh textMesh in textMeshArr) {	
 			textMesh.BroadcastMessage ("ReorderTexts", SendMessageOptions.DontRequireReceiver);
 		}
+	}
+
+	/// <summary>
+	/// Fills the menu's texts for the chosen language from its "Tekst za Geografiju" file: the labels,
+	/// the achievement descriptions (a badge that shows the old word for "completed" gets the new
+	/// one), the help tips and the rate prompt; PlayerName (slot 20) shows the player's name.
+	/// </summary>
+	void setTexts ()
+	{
+		string[] texts = GetComponent<XMLParser> ().retunrMenuTexts ();
+		for (int i = 0; i < 6; i++) {
+			pomocText [i] = texts [4 + i];
+		}
+		for (int i = 0; i < 4; i++) {
+			changeFontReference [i] = texts [28 + i];
+		}
+		for (int i = 4; i < 20; i++) {
+			changeFontReference [i] = texts [8 + i];
+		}
+		changeFontReference [20] = PlayerInfo.name;
+		changeFontReference [21] = texts [34];
+		changeFontReference [22] = texts [35];
+		string oldCompleated = compleated;
+		compleated = texts [32];
+		for (int i = 0; i < switchFontReference.Length; i++) {
+			TextMesh label = switchFontReference [i].GetComponent<TextMesh> ();
+			if (i >= 4 && i < 20 && label.text == oldCompleated) {
+				label.text = compleated;
+			} else {
+				label.text = changeFontReference [i];
+			}
+		}
+		GameObject.Find ("rateappText").GetComponent<TextMesh> ().text = NapraviTekstPitanja (texts [33], 13);
+	}
+
+	/// <summary>
+	/// Offers the extra-coins gift that a pause in a race scheduled (Manager.OnApplicationPause keeps
+	/// its time in "GetPast"): once the web time has passed it, the "claim" key is set and the
+	/// Claimholder opens, and the schedule is cleared with today as the last gift day.
+	/// </summary>
+	void GetTime ()
+	{
+		string past = PlayerPrefs.GetString ("GetPast", "0");
+		if (past == "0" || JeziciAnimacije.currentDate.Ticks < long.Parse (past)) {
+			return;
+		}
+		PlayerPrefs.SetString ("GetPast", "0");
+		PlayerPrefs.DeleteKey ("WaitForIt");
+		PlayerPrefs.SetInt ("checkExtraCoinsDan", JeziciAnimacije.currentDate.Day);
+		PlayerPrefs.SetInt ("checkExtraCoinsMesec", JeziciAnimacije.currentDate.Month);
+		PlayerPrefs.SetInt ("checkExtraCoinsGodina", JeziciAnimacije.currentDate.Year);
+		PlayerPrefs.SetInt ("claim", 1);
+		PlayerPrefs.Save ();
+		GameObject.Find ("Claimholder").GetComponent<Collider> ().enabled = true;
+		GameObject.Find ("Claimholder").GetComponent<Animation> () ["claim"].speed = 1;
+		GameObject.Find ("Claimholder").GetComponent<Animation> () ["claim"].normalizedTime = 0.0f;
+		GameObject.Find ("Claimholder").GetComponent<Animation> ().Play ("claim");
+		GameObject.Find ("poklon1").GetComponent<Animation> ().Play ();
+	}
+
+	/// <summary>
+	/// Returns the name of the first collider hit within 200 units, or empty.
+	/// </summary>
+	string RaycastFunct (Vector3 v)
+	{
+		Ray ray = Camera.main.ScreenPointToRay (v + Vector3.forward * 10f);
+		RaycastHit hit;
+		if (Physics.Raycast (ray, out hit, 200f)) {
+			return hit.transform.name;
+		}
+		return string.Empty;
+	}
+
+	/// <summary>
+	/// Onoff 1 presses the button (click sound, 92% scale) and any other value restores it, as in
+	/// Manager; "Leaderbord pozadina" is never scaled.
+	/// </summary>
+	void AnimateButton (GameObject btn, int Onoff)
+	{
+		if (btn.name != "Leaderbord pozadina") {
+			if (Onoff == 1) {
+				if (soundOn) {
+					GameObject.Find ("clickSound").GetComponent<AudioSource> ().Play ();
+				}
+				scaleSave = btn.transform.localScale;
+				btn.transform.localScale = scaleSave * 0.92f;
+			} else {
+				btn.transform.localScale = scaleSave;
+			}
+		}
+	}
+
+	string NapraviTekstPitanja (string originalniTekst, int granica)
+	{
+		return Manager.NapraviTekstPitanja (originalniTekst, granica);
+	}
+
+	/// <summary>
+	/// Drops the shop's curtain and swaps its buttons between the items and the coin packs (coinsbuy
+	/// tells which are shown), as Manager does; noSaloni blocks another swap until this one ends.
+	/// </summary>
+	IEnumerator saloniAnim ()
+	{
+		noSaloni = true;
+		yield return new WaitForSeconds (0.1f);
+		GameObject.Find ("saloni kolica3").GetComponent<Animation> () ["zavesa spusta"].normalizedTime = 0;
+		GameObject.Find ("saloni kolica3").GetComponent<Animation> () ["zavesa spusta"].speed = 1;
+		GameObject.Find ("saloni kolica3").GetComponent<Animation> ().Play ("zavesa spusta");
+		yield return new WaitForSeconds (0.35f);
+		foreach (string b in new string[] { "buy coins1", "buy coins2", "buy coins3", "buy coins4" }) {
+			GameObject.Find (b).GetComponent<Collider> ().enabled = !coinsbuy;
+			GameObject.Find (b).GetComponent<Renderer> ().enabled = !coinsbuy;
+		}
+		foreach (string b in new string[] { "buy ?", "buy energy", "buy shortcut", "buy slow", "buy stop", "buy token", "buy turbo" }) {
+			GameObject.Find (b).GetComponent<Collider> ().enabled = coinsbuy;
+			GameObject.Find (b).GetComponent<Renderer> ().enabled = coinsbuy;
+		}
+		coinsbuy = !coinsbuy;
+		yield return new WaitForSeconds (0.4f);
+		noSaloni = false;
+	}
+
+	/// <summary>
+	/// Adds coins earned outside the shop (a GetJar offer, a rewarded video).
+	/// </summary>
+	void AnimInApp (int kolko)
+	{
+		coinspartikli.Emit (5);
+		if (soundOn) {
+			GameObject.Find ("coinsZvuk").GetComponent<AudioSource> ().Play ();
+		}
+		PlayerInfo.coins += kolko;
+		PlayerPrefs.SetInt ("coins", PlayerInfo.coins);
+		coinsText2.text = coinsText.text = PlayerInfo.coins.ToString ();
+	}
+
+	/// <summary>
+	/// Grants a purchase as Manager does in a race: "Removeads", the coin pack "mega", or a menu
+	/// package (GeoQuiz3D-Big, -Traps and -Helps give power-ups, GeoQuiz3D-Energy unlimited energy).
+	/// </summary>
+	void AnimInApp (string what)
+	{
+		switch (what) {
+		case "Removeads":
+			PlayerInfo.removeAdds = true;
+			PlayerPrefs.SetInt ("removeAdds", 1);
+			PlayerPrefs.Save ();
+			return;
+		case "mega":
+			AnimInApp (1200);
+			PlayerPrefs.Save ();
+			return;
+		case "GeoQuiz3D-Energy":
+			PlayerInfo.energy = 25;
+			PlayerInfo.unlimitedEnergy = true;
+			PlayerPrefs.SetInt ("energy", 25);
+			PlayerPrefs.SetInt ("unlimitedEnergy", 1);
+			GameObject.Find ("EnergyLeftText").GetComponent<TextMesh> ().text = "25/25";
+			GameObject.Find ("Inapp Energija2").SetActive (false);
+			break;
+		case "GeoQuiz3D-Traps":
+			PlayerInfo.shortcuts += 5;
+			PlayerInfo.slowDowns += 5;
+			PlayerInfo.stops += 5;
+			PlayerInfo.tokens += 5;
+			break;
+		case "GeoQuiz3D-Helps":
+			PlayerInfo.shortcuts += 2;
+			PlayerInfo.removeQuestion += 2;
+			PlayerInfo.speedUps += 2;
+			PlayerInfo.tokens += 2;
+			break;
+		case "GeoQuiz3D-Big":
+			PlayerInfo.shortcuts += 10;
+			PlayerInfo.slowDowns += 10;
+			PlayerInfo.stops += 10;
+			PlayerInfo.removeQuestion += 10;
+			PlayerInfo.speedUps += 10;
+			PlayerInfo.tokens += 10;
+			break;
+		default:
+			return;
+		}
+		PlayerPrefs.SetInt ("shortcuts", PlayerInfo.shortcuts);
+		PlayerPrefs.SetInt ("slowDowns", PlayerInfo.slowDowns);
+		PlayerPrefs.SetInt ("stops", PlayerInfo.stops);
+		PlayerPrefs.SetInt ("removeQuestion", PlayerInfo.removeQuestion);
+		PlayerPrefs.SetInt ("speedUps", PlayerInfo.speedUps);
+		PlayerPrefs.SetInt ("tokens", PlayerInfo.tokens);
+		PlayerPrefs.Save ();
+		if (soundOn) {
+			GameObject.Find ("slotsWin").GetComponent<AudioSource> ().Play ();
+		}
+		AndroidExtension.CallMethod ("BoughtInApp", what + "_" + PlayerInfo.level);
+	}
+
+	/// <summary>
+	/// Sent by LoadMenu when it opens the rate prompt: Update then takes only the prompt's taps.
+	/// </summary>
+	void OnRate ()
+	{
+		onlyRate = true;
+	}
+
+	/// <summary>
+	/// Opens the rate prompt ("moreApps"), as LoadMenu does on every fifth counted start.
+	/// </summary>
+	void RateApp ()
+	{
+		GameObject.Find ("RateApp").GetComponent<Animation> () ["LogOff"].normalizedTime = 0;
+		GameObject.Find ("RateApp").GetComponent<Animation> () ["LogOff"].speed = 1;
+		GameObject.Find ("RateApp").GetComponent<Animation> ().Play ("LogOff");
+		OnRate ();
+	}
+
+	/// <summary>
+	/// Sent by LoadMenu on each menu start. After a race that showed ads (Manager sets doShow unless
+	/// the ads were removed) the cross-promotion banner rolls in once and takes the taps until closed.
+	/// </summary>
+	void timeToPlayBanner ()
+	{
+		if (!doShow) {
+			return;
+		}
+		doShow = false;
+		iTunesLink = "https://quizgame.example/";
+		playingAdds = true;
+		outAdd = true;
+		GameObject.Find ("Baner").GetComponent<Animation> () ["Dolaze kolica"].speed = 1;
+		GameObject.Find ("Baner").GetComponent<Animation> () ["Dolaze kolica"].normalizedTime = 0;
+		GameObject.Find ("Baner").GetComponent<Animation> ().Play ("Dolaze kolica");
+	}
+
+	/// <summary>
+	/// Rolls the banner back out and gives the menu its taps again.
+	/// </summary>
+	void stopZezancija ()
+	{
+		playingAdds = false;
+		outAdd = false;
+		GameObject.Find ("Baner").GetComponent<Animation> () ["Dolaze kolica"].speed = -1;
+		GameObject.Find ("Baner").GetComponent<Animation> () ["Dolaze kolica"].normalizedTime = 1;
+		GameObject.Find ("Baner").GetComponent<Animation> ().Play ("Dolaze kolica");
+	}
+
+	/// <summary>
+	/// Invoked by name after the quit dialog has saved the progress.
+	/// </summary>
+	void quitt ()
+	{
+		Application.Quit ();
+	}
+
+	/// <summary>
+	/// Started by name from the play button. Turns the planet back to y = 0, then zooms into it; the
+	/// clip's event (LoadMenu.LoadPlayFunction) loads the race.
+	/// </summary>
+	IEnumerator ReversePlanetAndPlay ()
+	{
+		if (soundOn) {
+			GameObject.Find ("startGame").GetComponent<AudioSource> ().Play ();
+		}
+		loadingDontMove = true;
+		while (intro.transform.eulerAngles.y > 0.5f || intro.transform.eulerAngles.y < -0.5f) {
+			intro.transform.eulerAngles = Vector3.RotateTowards (intro.transform.eulerAngles, Vector3.zero, 4f, 10f);
+			yield return new WaitForEndOfFrame ();
+		}
+		intro.GetComponent<Animation> () ["ZoomPlanet"].normalizedTime = 0;
+		intro.GetComponent<Animation> () ["ZoomPlanet"].speed = 1;
+		intro.GetComponent<Animation> ().Play ("ZoomPlanet");
+	}
+
+	/// <summary>
+	/// Called by FacebookManager once a login in the menu has succeeded (it sets the name itself):
+	/// unlocks and saves achievement 12 and shows its badge as done.
+	/// </summary>
+	public void LogedIn ()
+	{
+		loading = false;
+		PlayerPrefs.SetInt ("AutoLogin", 1);
+		achievments [12] = 1;
+		PlayerPrefs.SetString ("achievements", string.Join ("|", achievments));
+		PlayerPrefs.Save ();
+		GameObject.Find ("Achievements12").GetComponent<Renderer> ().material = matOn;
+		GameObject.Find ("Achievements12").transform.GetChild (0).GetComponent<ParticleSystem> ().Play ();
+		GameObject.Find ("Achievements12").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = compleated;
 	}
 }

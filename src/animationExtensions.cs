@@ -11,7 +11,7 @@ internal static class AnimationExtensions {
 	/// <param name="clipName">Clip name.</param>
 	/// <param name="numberOfFrames">Number of frames.</param>
 	/// <param name="frameCount">Frame count.</param>
-	public static IEnumerator Play( this Animation animation, string clipName,  float numberOfFrames, float frameCount, bool player) {
+	public static IEnumerator Play( this Animation animation, string clipName,  float numberOfFrames, float frameCount) {
 		// Advances the clip 1/frameCount of its length on each rendered frame. For example,
 		// frameCount 240 and numberOfFrames 60 move normalizedTime by 0.25. A negative count plays
 		// the clip backwards.
