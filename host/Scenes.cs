@@ -54,10 +54,21 @@ public static partial class Scenes
         return g;
     }
 
+    /// <summary>A localised text: it turns its lines around when the language is Arabic.</summary>
+    static GameObject Label(string name, Transform parent = null)
+    {
+        var g = Make(name, parent);
+        g.AddComponent<TextMesh>();
+        g.AddComponent<ArabianScript>();
+        return g;
+    }
+
     static void DefineClips()
     {
         // The intro turns the start screen into the menu: the menu scene is asked for early, the
         // intro waits for it, then the menu's play button and prompts come in.
+        // Each language flag's place on the carousel is its time on this clip; the carousel wraps around.
+        Engine.Clips.Define("JezikPrvi", 1f, WrapMode.Loop);
         Engine.Clips.Define("Intro", 1.5f);
         Engine.Clips.Event("Intro", 0.3f, "LoadMenuFunction");
         Engine.Clips.Event("Intro", 0.6f, "LoadPauseToLoad");
@@ -122,8 +133,11 @@ public static partial class Scenes
         for (int i = 0; i < 16; i++)
         {
             var badge = Make("Achievements" + i);
-            Make("label", Make("badge", badge.transform).transform).AddComponent<TextMesh>();
+            Label("label", Make("badge", badge.transform).transform);
         }
+        // The localised labels turn their lines around for Arabic.
+        foreach (string label in new[] { "InvertoryText", "optionsText", "language", "login", "moreText", "privacyPolicyText", "rateappText", "HelpTextHolder", "achTextHolder" })
+            Label(label);
         var claim = Make("Claimholder");
         claim.AddComponent<Collider>().enabled = false;
 

@@ -297,8 +297,8 @@ namespace EngineStandIn
             return objects.Where(g => g.name == objectName && g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
         }
 
-        /// <summary>The names of the clips an animation is playing.</summary>
-        public static string[] PlayingClips(Animation a) { return a.states.Where(s => s.playing).Select(s => s.name).ToArray(); }
+        /// <summary>The clips an animation is playing, with their normalized times.</summary>
+        public static string[] PlayingClips(Animation a) { return a.states.Where(s => s.playing).Select(s => s.name + " at " + s.normalizedTime.ToString("0.000", System.Globalization.CultureInfo.InvariantCulture)).ToArray(); }
 
         /// <summary>Sets the default clip that Animation.Play() with no name plays.</summary>
         public static void DefaultClip(Animation a, string clip) { a.defaultClip = clip; }
