@@ -66,10 +66,13 @@ public static class Program
     {
         var g = GameObject.Find(name);
         if (g == null) return name + ": not on screen";
-        var t = g.GetComponent<TextMesh>();
-        var clips = g.GetComponent<Animation>();
-        return name + ": text \"" + t.text + "\", drawn " + g.GetComponent<Renderer>().enabled + ", tappable " + g.GetComponent<Collider>().enabled
-            + ", playing [" + string.Join(", ", Engine.PlayingClips(clips)) + "]";
+        var mesh = Engine.Existing<TextMesh>(g);
+        var ui = Engine.Existing<UnityEngine.UI.Text>(g);
+        var clips = Engine.Existing<Animation>(g);
+        var collider = Engine.Existing<Collider>(g);
+        var renderer = Engine.Existing<Renderer>(g);
+        return name + ": text \"" + (mesh != null ? mesh.text : ui != null ? ui.text : "") + "\", drawn " + (renderer == null || renderer.enabled)
+            + ", tappable " + (collider == null || collider.enabled) + ", playing [" + (clips == null ? "" : string.Join(", ", Engine.PlayingClips(clips))) + "]";
     }
 
     static void Print()

@@ -153,5 +153,7 @@ public static partial class Scenes
         privacy.privacyPolicyText = Make("Policy body", privacy.contentHolder.transform).AddComponent<UnityEngine.UI.Text>();
         privacy.privacyPolicyLink = Make("Policy link", privacy.contentHolder.transform).AddComponent<UnityEngine.UI.Text>();
         privacy.privacyPolicyEmail = Make("Policy email", privacy.contentHolder.transform).AddComponent<UnityEngine.UI.Text>();
+        Engine.Button(privacy.privacyPolicyLink.gameObject, privacy.GoToSitePrivacyPolicy);
+        Engine.Button(Make("Policy close", panel.transform), privacy.DisablePanel);
     }
 }

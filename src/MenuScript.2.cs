@@ -779,12 +779,12 @@ public partial class MenuScript : MonoBehaviour {
 							}
 						}
 						
-						// Energy refill is offered only below 25 and needs at least 2 coins. It
+						// Energy refill is offered only below 25 and costs 2 coins per missing point. It
 						// always leaves the bar full at 25/25.
 						if(grrr == "buy energy" && PlayerInfo.energy < 25){
-							if (PlayerInfo.coins >= 2){
-								PlayerInfo.energy = Mathf.Clamp(PlayerInfo.coins / 2, 0, 50);
-								PlayerInfo.coins -= Mathf.Clamp((25 - PlayerInfo.energy) * 2, 0, 50);
+							if (PlayerInfo.coins >= (25 - PlayerInfo.energy) * 2){
+								PlayerInfo.coins -= (25 - PlayerInfo.energy) * 2;
+								PlayerInfo.energy = 25;
 								GameObject.Find("fillEnergyHolder").GetComponent<Animation>().Play();
 								coinspartikli.Emit(7);
 								if(soundOn){

@@ -92,6 +92,7 @@ public class PrivacyPolicyLoader : MonoBehaviour
 		}
 
 		privacyPolicyLink.text = linkPrivacyPolicy;
+		privacyPolicyText.text = textPrivacyPolicy;
 		privacyPolicyText.supportRichText = true;
 		privacyPolicyEmail.text = emailPrivacyPolicy;
 		// Each yield lets one frame pass between toggles; the holder ends up active after three

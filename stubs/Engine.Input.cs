@@ -1,7 +1,9 @@
 // The engine stand-in's input: the host taps, holds and types as a player would. A tap presses on
 // one frame and releases on the next, over the object of that name (Physics.Raycast hits it while it
-// is active with an enabled collider); the back key is released on one frame.
+// is active with an enabled collider, and a UI button's click runs); the back key is released on one frame.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace EngineStandIn
@@ -19,6 +21,24 @@ namespace EngineStandIn
             }
         }
 
+        static readonly Dictionary<GameObject, Action> buttons = new Dictionary<GameObject, Action>();
+
+        /// <summary>Makes the object a UI button (the editor wires its click to a script's method): a tap on
+        /// it calls the action while it is active and no CanvasGroup above it blocks it.</summary>
+        public static void Button(GameObject g, Action onClick) { buttons[g] = onClick; }
+
+        static void Click(string name)
+        {
+            foreach (var b in buttons.ToList())
+            {
+                if (b.Key.name != name || !b.Key.activeInHierarchy) continue;
+                bool open = true;
+                for (var t = b.Key.transform; t != null; t = t.parent)
+                    foreach (var c in t.gameObject.components.OfType<CanvasGroup>()) open &= c.interactable && c.blocksRaycasts;
+                if (open) b.Value();
+            }
+        }
+
         /// <summary>Presses on the object of that name for one frame and releases it on the next.</summary>
         public static void Tap(string name) { Hold(name, 0); }
 
@@ -32,6 +52,7 @@ namespace EngineStandIn
             Pointer = name;
             Input.held = false;
             Input.up = true;
+            Click(name);
             Step();
         }
 

@@ -12,7 +12,7 @@ namespace EngineStandIn
         public static class Screen
         {
             static readonly List<string> lines = new List<string>();
-            static readonly List<TextMesh> texts = new List<TextMesh>();
+            static readonly List<Component> texts = new List<Component>();
             static readonly List<string> clipsPlayed = new List<string>();
 
             /// <summary>Every error and exception the game raised in this run.</summary>
@@ -36,13 +36,17 @@ namespace EngineStandIn
                 Error(e.GetType().Name + " in " + s.GetType().Name + "." + method + " (" + s.name + "): " + e.Message + "\n" + e.StackTrace);
             }
 
-            internal static void TextSet(TextMesh t) { if (!texts.Contains(t)) texts.Add(t); }
+            internal static void TextSet(Component t) { if (!texts.Contains(t)) texts.Add(t); }
             internal static void ClipPlayed(Animation a, string clip) { clipsPlayed.Add(a.name + ": " + clip); }
 
-            /// <summary>Whether a text is on screen: its object is active and its renderer enabled.</summary>
-            public static bool Visible(TextMesh t)
+            /// <summary>Whether a text is on screen: its object is active, its renderer enabled, and no
+            /// CanvasGroup above a UI text hides it.</summary>
+            public static bool Visible(Component t)
             {
-                return !t.destroyed && t.gameObject.activeInHierarchy && t.gameObject.components.OfType<Renderer>().All(r => r.enabled);
+                bool shown = !t.destroyed && t.gameObject.activeInHierarchy && t.gameObject.components.OfType<Renderer>().All(r => r.enabled);
+                for (var p = t.transform; p != null && t is UnityEngine.UI.Text; p = p.parent)
+                    shown &= p.gameObject.components.OfType<CanvasGroup>().All(c => c.alpha > 0);
+                return shown;
             }
 
             static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
@@ -51,7 +55,7 @@ namespace EngineStandIn
             /// and clips started ("object: clip").</summary>
             public static (List<string> log, List<string> texts, List<string> clips) Drain()
             {
-                var result = (lines.ToList(), texts.Where(Visible).Select(t => Path(t.transform) + ": " + t.text).ToList(), clipsPlayed.Distinct().ToList());
+                var result = (lines.ToList(), texts.Where(Visible).Select(t => Path(t.transform) + ": " + (t is TextMesh m ? m.text : ((UnityEngine.UI.Text)t).text)).ToList(), clipsPlayed.Distinct().ToList());
                 lines.Clear(); texts.Clear(); clipsPlayed.Clear();
                 return result;
             }

@@ -38,7 +38,7 @@ namespace EngineStandIn
         public static void Reset()
         {
             objects.Clear(); scripts.Clear(); removedNames.Clear(); invokes.Clear(); lateDestroys.Clear();
-            Prefabs.Clear(); Coroutines.Clear(); Clips.Clear(); Scenes.Clear(); Screen.Clear();
+            Prefabs.Clear(); buttons.Clear(); Coroutines.Clear(); Clips.Clear(); Scenes.Clear(); Screen.Clear();
             Frame = 0; QuitRequested = false; Pointer = null; pendingAwake = null;
             Time.time = 0; Time.deltaTime = 0; Time.realtimeSinceStartup = 0; Time.timeScale = 1;
             Input.down = Input.held = Input.up = Input.backUp = false;
@@ -296,6 +296,9 @@ namespace EngineStandIn
         {
             return objects.Where(g => g.name == objectName && g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
         }
+
+        /// <summary>The component of that type the object has, without making one.</summary>
+        public static T Existing<T>(GameObject g) where T : class { return g.components.OfType<T>().FirstOrDefault(); }
 
         /// <summary>The clips an animation is playing, with their normalized times.</summary>
         public static string[] PlayingClips(Animation a) { return a.states.Where(s => s.playing).Select(s => s.name + " at " + s.normalizedTime.ToString("0.000", System.Globalization.CultureInfo.InvariantCulture)).ToArray(); }

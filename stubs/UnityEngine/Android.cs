@@ -28,7 +28,8 @@ namespace UnityEngine.UI
     /// <summary>Stand-in for a UI text label: it keeps its text.</summary>
     public class Text : Component
     {
-        public string text;
+        string value;
+        public string text { get { return value; } set { this.value = value; EngineStandIn.Engine.Screen.TextSet(this); } }
         public bool supportRichText;
     }
 }
