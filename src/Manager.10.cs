@@ -1322,6 +1322,7 @@ public partial class Manager : MonoBehaviour
 
                                     PlayerPrefs.SetInt("minutes", JeziciAnimacije.currentDate.Minute);
                                     PlayerPrefs.SetInt("level", PlayerInfo.level);
+                                    PlayerPrefs.SetInt("prevLevelExp", PlayerInfo.prevLevelExp);
                                     PlayerPrefs.SetInt("expiriance", PlayerInfo.expiriance);
                                     PlayerPrefs.SetInt("totalExpiriance", PlayerInfo.totalExpiriance);
                                     parserRef.saveLists();
@@ -1817,6 +1818,7 @@ public partial class Manager : MonoBehaviour
                                             }
 
                                             PlayerPrefs.SetInt("level", PlayerInfo.level);
+                                            PlayerPrefs.SetInt("prevLevelExp", PlayerInfo.prevLevelExp);
                                             PlayerPrefs.SetInt("expiriance", PlayerInfo.expiriance);
                                             PlayerPrefs.SetInt("totalExpiriance", PlayerInfo.totalExpiriance);
                                             PlayerPrefs.Save();
@@ -2509,6 +2511,7 @@ public partial class Manager : MonoBehaviour
 
                                     PlayerPrefs.SetInt("minutes", JeziciAnimacije.currentDate.Minute);
                                     PlayerPrefs.SetInt("level", PlayerInfo.level);
+                                    PlayerPrefs.SetInt("prevLevelExp", PlayerInfo.prevLevelExp);
                                     PlayerPrefs.SetInt("expiriance", PlayerInfo.expiriance);
                                     PlayerPrefs.SetInt("totalExpiriance", PlayerInfo.totalExpiriance);
                                     PlayerPrefs.Save();

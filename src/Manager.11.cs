@@ -332,7 +332,7 @@ public partial class Manager : MonoBehaviour
 
 			GameObject kazino_aparat = GameObject.Find ("Kazino aparat nov");
 			AparatOut = false;
-			totalFrames = 2860f;
+			totalFrames = 4080f;
 			StartCoroutine ("resumePitanje", "Animacija Putanje");
 			kazino_aparat.GetComponent<Animation> ().enabled = true;
 			kazino_aparat.GetComponent<Animation> ().Play ("AparatIzlazi");

@@ -212,6 +212,7 @@ public partial class Manager : MonoBehaviour
 					}
 					// Level and experience are saved whether or not a level was gained.
 					PlayerPrefs.SetInt("level", PlayerInfo.level);
+					PlayerPrefs.SetInt("prevLevelExp", PlayerInfo.prevLevelExp);
 					PlayerPrefs.SetInt("expiriance", PlayerInfo.expiriance);
 					PlayerPrefs.SetInt("totalExpiriance", PlayerInfo.totalExpiriance);
 					PlayerPrefs.Save();
@@ -289,6 +290,7 @@ public partial class Manager : MonoBehaviour
 						// +20 stays in memory until a later save.
 						PlayerPrefs.SetInt("coins", PlayerInfo.coins);
 						PlayerPrefs.SetInt("level", PlayerInfo.level);
+						PlayerPrefs.SetInt("prevLevelExp", PlayerInfo.prevLevelExp);
 						PlayerPrefs.SetInt("expiriance", PlayerInfo.expiriance);
 						PlayerPrefs.SetInt("totalExpiriance", PlayerInfo.totalExpiriance);
 						PlayerPrefs.Save();

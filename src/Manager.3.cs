@@ -174,6 +174,7 @@ public partial class Manager : MonoBehaviour {
 		}
 		MunjicePlus=GameObject.Find("Munjice+").GetComponent<ParticleSystem>();
 		MunjiceMinus=GameObject.Find("Munjice-").GetComponent<ParticleSystem>();
+		GramofonSystem=GameObject.Find("Notice").GetComponent<ParticleSystem>();
 		EnergyLeftText=GameObject.Find("EnergyLeftText").GetComponent<TextMesh>();
 		helpHolder=GameObject.Find("HelpTextHolder");
 		TimerText=GameObject.Find("TimerText").GetComponent<TextMesh>();

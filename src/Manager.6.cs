@@ -393,9 +393,9 @@ public partial class Manager : MonoBehaviour
             }
         }
 
-        // This stop requires order[0] to be 1. It only raises stopee and the player 2 icons, and
-        // stopPl3 is left unchanged.
-        if (whatAnimation3 == "Animacija Putanje" && whatAnimation3 == "Animacija Putanje" && stopPl3 && order[0] == 1 && (int)(player3.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 4080) > (int)(player3.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 4080) + 800 && UnityEngine.Random.Range(0, 10) > 3)
+        // When order[0] is 1 and player 2 leads this racer by more than 800 units, there is a 60%
+        // roll to stop player 2.
+        if (whatAnimation2 == "Animacija Putanje" && whatAnimation3 == "Animacija Putanje" && stopPl3 && order[0] == 1 && (int)(player2.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 4080) > (int)(player3.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 4080) + 800 && UnityEngine.Random.Range(0, 10) > 3)
         {
             stopee = true;
             for (int i = 0; i < player3Mock.childCount; i++)

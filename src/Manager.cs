@@ -412,6 +412,7 @@ public partial class Manager : MonoBehaviour {
 			
 			PlayerPrefs.SetString ("achievements", tekstSave);
 			PlayerPrefs.SetInt ("level",PlayerInfo.level);
+			PlayerPrefs.SetInt ("prevLevelExp", PlayerInfo.prevLevelExp);
 			PlayerPrefs.SetInt ("expiriance", PlayerInfo.expiriance);
 			PlayerPrefs.SetInt ("totalExpiriance", PlayerInfo.totalExpiriance);
 			PlayerPrefs.Save ();
