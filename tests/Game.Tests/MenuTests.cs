@@ -211,4 +211,16 @@ public class MenuTests : GameRun
         Assert.True(Clips("Meni profil").IsPlaying("Meni profil se otvara"));
         Assert.False(MenuScript.doShow);
     }
+
+    [Fact]
+    public void PlayWithNoEnergyLeftStillStartsTheRaceWithOne()
+    {
+        ToMenu();
+        PlayerInfo.energy = 0;
+        Engine.Tap("Dugme veliko play");
+        Assert.Equal(1, PlayerPrefs.GetInt("energy"));
+        Assert.True(Engine.RunUntil(() => GameObject.Find("Intro").GetComponent<Animation>().IsPlaying("ZoomPlanet"), 5));
+        Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Play", 5));
+        Assert.True(Engine.RunUntil(() => PlayerInfo.energy == 0, 30));
+    }
 }
