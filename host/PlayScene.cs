@@ -100,6 +100,7 @@ public static partial class Scenes
             var carrier = Make(racer);
             carrier.AddComponent<Animation>();
             var car = Make("Auto", carrier.transform);
+            car.transform.localPosition = new Vector3(0, 0, 1);
             car.AddComponent<AuticScript>();
             var body = Make("Kolca", Make("Kolca holder", car.transform).transform);
             body.AddComponent<KolcaScript>();
@@ -116,7 +117,9 @@ public static partial class Scenes
         Make("winnerName", card.transform);
         Make("winnertext", card.transform);
 
-        Trigger("Kraj").enabled = false;
+        var end = Trigger("Kraj");
+        end.enabled = false;
+        end.transform.position = new Vector3(0, 0, 100);
         var tokens = Make("zetonHolder");
         foreach (float frame in Tokens) triggers.Add(("Animacija Putanje", frame / 4080f, Trigger("Zeton 3d", tokens.transform)));
         foreach (var (clip, frame, name) in Track) triggers.Add((clip, frame / 4080f, name == "Kraj" ? GameObject.Find("Kraj").GetComponent<Collider>() : Trigger(name)));

@@ -1086,11 +1086,11 @@ public class XMLParser : MonoBehaviour
             }
             else
             {
-                // A count of 0 means the type just drawn would be its third in a row. The do-while
-                // below then draws again.
-                brojPrethodnihTipPitanja = 0;                             
+                // A count of 3 means the type just drawn would be its third in a row. The do-while
+                // below then draws again, and the run of two stays counted for that draw.
+                brojPrethodnihTipPitanja = 3;                             
             }
-        } while (brojPrethodnihTipPitanja == 0);
+        } while (brojPrethodnihTipPitanja == 3);
         //prozivod likvidan random tip pitanja izmedju city, landmark, flag, language, teritory, dopuna
 
         int randomId = 0; //promenjiva narednog id-ja za prolazak kroz XML
