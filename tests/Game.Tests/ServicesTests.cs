@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>The outside services through their stand-ins: sign-in, billing, the phone's GetJar offer,
 /// and the time server with the extra-coins gift it dates.</summary>
-public class ServicesTests : GameRun
+public class ServicesTests : RaceRun
 {
     [Fact]
     public void FacebookLoginPutsTheSignedInNameOnTheProfile()
@@ -119,5 +119,57 @@ public class ServicesTests : GameRun
         Assert.Equal(1050, PlayerInfo.coins);
         Assert.False(PlayerPrefs.HasKey("claim"));
         Assert.Equal(DateTime.Now.Day, PlayerPrefs.GetInt("checkExtraCoinsDan"));
+    }
+
+    [Fact]
+    public void SharingTheQuestionLogsInFirstThenSharesForTwoTokens()
+    {
+        ToRace();
+        Assert.Equal("share", PlayOn(() => false, "share"));
+        int tokens = PlayerInfo.tokens;
+        Engine.Run(1.2f);
+        Engine.Tap("faceShare");
+        Assert.Contains("facebook: login (public_profile)", Engine.Screen.Lines);
+        Assert.Contains(Engine.Screen.Lines, l => l.StartsWith("facebook: share https://quizgame.example/") && l.Contains(manager.pitanje[2]));
+        Assert.Equal(tokens + 2, PlayerPrefs.GetInt("tokens"));
+        Assert.Equal(-1, GameObject.Find("shareQuestion").GetComponent<Animation>()["rateApp"].speed);
+    }
+
+    [Fact]
+    public void SharingTheScoreOnTheEndCardGivesTwoTokens()
+    {
+        ToRace();
+        Assert.Equal("end", PlayOn(() => false, "end", "casino"));
+        Assert.True(Engine.RunUntil(() => !GameObject.Find("KRAJ kartica").GetComponent<Animation>().isPlaying, 20));
+        Engine.Tap("KRAJ kartica");
+        Engine.Run(1);
+        int tokens = PlayerInfo.tokens;
+        Engine.Tap("Dugme face");
+        Assert.Contains("facebook: login (public_profile)", Engine.Screen.Lines);
+        Assert.Equal(tokens + 2, PlayerPrefs.GetInt("tokens"));
+        Assert.False(GameObject.Find("Dugme face").GetComponent<Collider>().enabled);
+    }
+
+    [Fact]
+    public void PausingARaceSchedulesTheRemindersAndResumingCreditsTheMinutesAway()
+    {
+        using var server = new TimeServer(0);
+        Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + server.Port);
+        ToMenu();
+        PlayerInfo.energy = 20;
+        ToRaceFromMenu();
+        Engine.SendToAll("OnApplicationPause", true);
+        Assert.Contains("android: sendNotification(\"Your energy is full. You can Play Now!\", 720, 1)", Engine.Screen.Lines);
+        Assert.Contains("android: sendNotification(\"Your 50 extra coins are ready!\", 10800, 3)", Engine.Screen.Lines);
+        Assert.Equal(1, PlayerPrefs.GetInt("WaitForIt"));
+        Assert.Equal(JeziciAnimacije.currentDate.AddHours(3).Ticks.ToString(), PlayerPrefs.GetString("GetPast"));
+        DateTime away = DateTime.Now.AddMinutes(-10);
+        foreach (var (key, value) in new[] { ("year", away.Year), ("month", away.Month), ("day", away.Day), ("hours", away.Hour), ("minutes", away.Minute) })
+            PlayerPrefs.SetInt(key, value);
+        Engine.SendToAll("OnApplicationPause", false);
+        Engine.Run(0.5f);
+        Assert.Equal(19 + 5, PlayerInfo.energy);
+        Assert.Equal("24/25", Text("energyText"));
+        Assert.Equal(24, PlayerPrefs.GetInt("energy"));
     }
 }
