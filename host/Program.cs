@@ -16,9 +16,8 @@ public static class Program
         if (args.Length == 2 && args[0] == "--time-server")
         {
             using var server = new TimeServer(int.Parse(args[1], CultureInfo.InvariantCulture));
-            Console.WriteLine("time server on 127.0.0.1:" + server.Port + " (point HTTP_PROXY at it); Enter stops it");
-            Console.ReadLine();
-            return 0;
+            Console.WriteLine("time server on 127.0.0.1:" + server.Port + " (point HTTP_PROXY at it); Ctrl+C stops it");
+            System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
         }
         Scenes.Boot();
         Engine.Run(0.5f);
