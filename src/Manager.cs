@@ -113,6 +113,10 @@ public partial class Manager : MonoBehaviour {
 	private string kojaPrecica;
 	private string dodatniTekst = "Regular";
 	private bool SwapWait=true;
+	/// <summary>
+	/// Shared countdown of players still moving. Each player's routine decrements it once and then
+	/// waits until it reaches zero, so all moves finish before anyone continues.
+	/// </summary>
 	private int waitForOthers =4;
 	private bool clickAble=false;
 	private XMLParser parserRef;
