@@ -12,8 +12,6 @@ namespace EngineStandIn
     {
         internal static class Taps
         {
-            internal static void BeginFrame() { }
-
             internal static void EndFrame()
             {
                 Input.down = Input.up = Input.backUp = false;

@@ -244,7 +244,6 @@ namespace EngineStandIn
             Time.deltaTime = FrameTime * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.realtimeSinceStartup += FrameTime;
-            Taps.BeginFrame();
 
             foreach (var s in Running())
             {
@@ -302,8 +301,5 @@ namespace EngineStandIn
 
         /// <summary>The clips an animation is playing, with their normalized times.</summary>
         public static string[] PlayingClips(Animation a) { return a.states.Where(s => s.playing).Select(s => s.name + " at " + s.normalizedTime.ToString("0.000", System.Globalization.CultureInfo.InvariantCulture)).ToArray(); }
-
-        /// <summary>Sets the default clip that Animation.Play() with no name plays.</summary>
-        public static void DefaultClip(Animation a, string clip) { a.defaultClip = clip; }
     }
 }

@@ -167,7 +167,6 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         internal readonly List<AnimationState> states = new List<AnimationState>();
-        internal string defaultClip;
 
         public AnimationState this[string clipName]
         {
@@ -188,7 +187,7 @@ namespace UnityEngine
 
         public bool Play()
         {
-            string clip = defaultClip ?? states.Select(s => s.name).FirstOrDefault() ?? gameObject.name;
+            string clip = states.Select(s => s.name).FirstOrDefault() ?? gameObject.name;
             return Play(clip);
         }
 
