@@ -44,8 +44,8 @@ namespace EngineStandIn
             /// <summary>Puts an event on a clip: passing that time sends the method to the object's scripts.</summary>
             public static void Event(string clip, float time, string method) { Get(clip).events.Add((time, method)); }
 
-            internal static float Length(Animation a, string name) { return clips.TryGetValue(name, out var c) ? c.length : 1f; }
-            internal static WrapMode Wrap(Animation a, string name) { return clips.TryGetValue(name, out var c) ? c.wrap : WrapMode.Default; }
+            internal static float Length(string name) { return clips.TryGetValue(name, out var c) ? c.length : 1f; }
+            internal static WrapMode Wrap(string name) { return clips.TryGetValue(name, out var c) ? c.wrap : WrapMode.Default; }
 
             internal static void Moved(Animation a, AnimationState s, float before, bool playing)
             {

@@ -146,7 +146,7 @@ namespace UnityEngine
         public WrapMode wrapMode = WrapMode.Default;
         public bool enabled { get { return playing; } set { playing = value; } }
 
-        public float length { get { return Engine.Clips.Length(owner, name); } }
+        public float length { get { return Engine.Clips.Length(name); } }
 
         public float time
         {
@@ -175,7 +175,7 @@ namespace UnityEngine
                 var s = states.FirstOrDefault(x => x.name == clipName);
                 if (s == null)
                 {
-                    s = new AnimationState { owner = this, name = clipName, wrapMode = Engine.Clips.Wrap(this, clipName) };
+                    s = new AnimationState { owner = this, name = clipName, wrapMode = Engine.Clips.Wrap(clipName) };
                     states.Add(s);
                 }
                 return s;

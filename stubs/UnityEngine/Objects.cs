@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using EngineStandIn;
 
 namespace UnityEngine
@@ -57,12 +56,7 @@ namespace UnityEngine
         public string tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name)
-        {
-            this.name = name;
-            components.Add(new Transform { gameObjectRef = this });
-            Engine.Register(this);
-        }
+        public GameObject(string name) : this(name, false) { }
 
         internal GameObject(string name, bool prefab)
         {
