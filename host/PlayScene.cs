@@ -40,10 +40,13 @@ public static partial class Scenes
     }
 
     /// <summary>What the editor's clips and colliders do beyond events: the continue button can be
-    /// tapped once its clip brings it in, and a racer whose path clip passes a trigger enters it.</summary>
+    /// tapped once its clip brings it in, the countdown's tick shows it, an answer panel can be tapped
+    /// while it is in, and a racer whose path clip passes a trigger enters it.</summary>
     static void Moved(Animation a, AnimationState state, float before, float after)
     {
         if (state.name == "VelikoPlayDugme") a.GetComponent<Collider>().enabled = state.speed > 0;
+        if (a.name == "Timer") a.GetComponent<Renderer>().enabled = true;
+        if (state.name == "Odgovori odlaze" || state.name == "Odgovori dolaze") a.transform.GetChild(0).GetComponent<Collider>().enabled = state.name == "Odgovori dolaze";
         if (!Racers.Contains(a.name) || !state.enabled || after <= before || after - before > 0.03f) return;
         foreach (var (clip, at, trigger) in triggers)
         {
@@ -86,8 +89,14 @@ public static partial class Scenes
         {
             var panel = Make("Odgovor " + i, answers.transform);
             panel.AddComponent<Animation>();
-            Make("pitanje", Make("odgovor " + i, panel.transform).transform).AddComponent<TextMesh>();
+            Label("pitanje", Make("odgovor " + i, panel.transform).transform);
         }
+        Label("Pitanje jezik pozadina", Make("Pitanje knjiga", Make("Pitanja nosi", camera.transform).transform).transform);
+        // The race's localised texts turn their lines around for Arabic, as the menu's do.
+        foreach (string label in new[] { "raceTekst", "removeText", "shareFace", "New Text33", "ZetonTeks2", "rateappText", "mainText", "tutorialplayTekst", "HelpTextHolder", "LevelText", "gamesText", "questionsText" })
+            Label(label);
+        Make("Dugme veliko play").AddComponent<Collider>().enabled = false;
+        CoinPacks();
 
         var follow = Make("Follow").AddComponent<FollowScript>();
         var rig = Make("par1").AddComponent<CameraScript>();
@@ -115,7 +124,8 @@ public static partial class Scenes
         var card = Make("KRAJ kartica");
         card.AddComponent<flipkartica>();
         Make("winnerName", card.transform);
-        Make("winnertext", card.transform);
+        Label("winnertext", card.transform);
+        Label("pickReward", card.transform).AddComponent<Renderer>().enabled = false;
 
         var end = Trigger("Kraj");
         end.enabled = false;

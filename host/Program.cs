@@ -67,10 +67,11 @@ public static class Program
         if (g == null) return name + ": not on screen";
         var mesh = Engine.Existing<TextMesh>(g);
         var ui = Engine.Existing<UnityEngine.UI.Text>(g);
+        var gui = Engine.Existing<GUIText>(g);
         var clips = Engine.Existing<Animation>(g);
         var collider = Engine.Existing<Collider>(g);
         var renderer = Engine.Existing<Renderer>(g);
-        return name + ": text \"" + (mesh != null ? mesh.text : ui != null ? ui.text : "") + "\", drawn " + (renderer == null || renderer.enabled)
+        return name + ": text \"" + (mesh != null ? mesh.text : ui != null ? ui.text : gui != null ? gui.text : "") + "\", drawn " + (renderer == null || renderer.enabled)
             + ", tappable " + (collider == null || collider.enabled) + ", playing [" + (clips == null ? "" : string.Join(", ", Engine.PlayingClips(clips))) + "]";
     }
 

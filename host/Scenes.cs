@@ -140,6 +140,11 @@ public static partial class Scenes
             Label(label);
         var claim = Make("Claimholder");
         claim.AddComponent<Collider>().enabled = false;
+        // What the scripts only ever switch on starts switched off: the level pictures and the coin packs.
+        foreach (string picture in new[] { "Slika1", "Slika2", "Slika3", "Slika4" })
+            Make(picture).AddComponent<Renderer>().enabled = false;
+        CoinPacks();
+        Make("FPS").AddComponent<GUIText>().gameObject.AddComponent<HUDFPS>();
 
         Make("Karakter telo").AddComponent<KarakterAnimacije>();
         Make("Baner").AddComponent<KarakterAnimacije>();
@@ -155,5 +160,16 @@ public static partial class Scenes
         privacy.privacyPolicyEmail = Make("Policy email", privacy.contentHolder.transform).AddComponent<UnityEngine.UI.Text>();
         Engine.Button(privacy.privacyPolicyLink.gameObject, privacy.GoToSitePrivacyPolicy);
         Engine.Button(Make("Policy close", panel.transform), privacy.DisablePanel);
+    }
+
+    /// <summary>The shop's coin packs, which the shop swaps in for its items: hidden at first.</summary>
+    static void CoinPacks()
+    {
+        foreach (string pack in new[] { "buy coins1", "buy coins2", "buy coins3", "buy coins4" })
+        {
+            var g = Make(pack);
+            g.AddComponent<Collider>().enabled = false;
+            g.AddComponent<Renderer>().enabled = false;
+        }
     }
 }

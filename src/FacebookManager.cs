@@ -212,5 +212,9 @@ public class FacebookManager : MonoBehaviour
 
             }
         }
+        if ((result.Error != null || !FB.IsLoggedIn) && Application.loadedLevelName == "Menu")
+        {
+            GameObject.Find("Main Camera").GetComponent<MenuScript>().NoConnection();
+        }
     }
 }

@@ -286,14 +286,6 @@ public partial class Manager : MonoBehaviour
 							// Five bursts only 0.005 s apart, all within 0.205 to 0.225 s.
 							Invoke("shootCoins", (0.2f + 0.005f * (i + 1)));
 						}
-						// On a loss, progress is saved only when a level is gained. Otherwise the
-						// +20 stays in memory until a later save.
-						PlayerPrefs.SetInt("coins", PlayerInfo.coins);
-						PlayerPrefs.SetInt("level", PlayerInfo.level);
-						PlayerPrefs.SetInt("prevLevelExp", PlayerInfo.prevLevelExp);
-						PlayerPrefs.SetInt("expiriance", PlayerInfo.expiriance);
-						PlayerPrefs.SetInt("totalExpiriance", PlayerInfo.totalExpiriance);
-						PlayerPrefs.Save();
 						MenuScript.achievments[1] = PlayerInfo.level;
 						MenuScript.achievments[2] = PlayerInfo.level;
 						MenuScript.achievments[3] = PlayerInfo.level;
@@ -301,6 +293,13 @@ public partial class Manager : MonoBehaviour
 						MenuScript.achievments[17] = PlayerInfo.level;
 
 					}
+					// Progress is saved whether or not a level was gained.
+					PlayerPrefs.SetInt("coins", PlayerInfo.coins);
+					PlayerPrefs.SetInt("level", PlayerInfo.level);
+					PlayerPrefs.SetInt("prevLevelExp", PlayerInfo.prevLevelExp);
+					PlayerPrefs.SetInt("expiriance", PlayerInfo.expiriance);
+					PlayerPrefs.SetInt("totalExpiriance", PlayerInfo.totalExpiriance);
+					PlayerPrefs.Save();
 					ScoreText.text = string.Empty;
 					zvezdice.GetComponent<Animation>().Play();
 					Invoke("krajanimacija", 3f);

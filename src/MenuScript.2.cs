@@ -784,6 +784,7 @@ public partial class MenuScript : MonoBehaviour {
 						if(grrr == "buy energy" && PlayerInfo.energy < 25){
 							if (PlayerInfo.coins >= (25 - PlayerInfo.energy) * 2){
 								PlayerInfo.coins -= (25 - PlayerInfo.energy) * 2;
+								coinsText2.text = coinsText.text = PlayerInfo.coins.ToString();
 								PlayerInfo.energy = 25;
 								GameObject.Find("fillEnergyHolder").GetComponent<Animation>().Play();
 								coinspartikli.Emit(7);

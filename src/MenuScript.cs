@@ -23,7 +23,7 @@ public partial class MenuScript : MonoBehaviour
 	public Font otherFont2;
 	// The language order of the Options arrows. The last three (above index 12) have sprite flags.
 	static string[] nizJezika = { "_ar", "_zh", "_ko", "_it", "_pt", "_es", "_en", "_en2", "_de", "_fr", "_ru", "_swe", "_jp", "_srb", "_tur", "_po" };
-	private int izabraniJezikInt = System.Array.IndexOf (nizJezika, JeziciAnimacije.izabraniJezik);
+	private int izabraniJezikInt;
 	private MeshFilter IzabraniJezik;
 	private SpriteRenderer IzabraniJezik2;
 	private GameObject[] switchFontReference;
@@ -78,6 +78,7 @@ public partial class MenuScript : MonoBehaviour
 		if (JeziciAnimacije.izabraniJezik == string.Empty) {
 			JeziciAnimacije.izabraniJezik = "_en";
 		}
+		izabraniJezikInt = System.Array.IndexOf (nizJezika, JeziciAnimacije.izabraniJezik);
 		pomocText = new string[6];
 		switchFontReference = new GameObject[23];
 		switchFontReference [0] = GameObject.Find ("InvertoryText");
@@ -1124,5 +1125,14 @@ public partial class MenuScript : MonoBehaviour
 		GameObject.Find ("Achievements12").GetComponent<Renderer> ().material = matOn;
 		GameObject.Find ("Achievements12").transform.GetChild (0).GetComponent<ParticleSystem> ().Play ();
 		GameObject.Find ("Achievements12").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = compleated;
+	}
+
+	/// <summary>
+	/// Called by FacebookManager when a login in the menu has failed: its no-connection notice
+	/// stays up until OK or back closes it.
+	/// </summary>
+	public void NoConnection ()
+	{
+		aprvoeNoNet = true;
 	}
 }

@@ -66,6 +66,7 @@ public class BootTests : GameRun
         Assert.Equal("Inventario", Text("InvertoryText"));
         Assert.True(GameObject.Find("IzabraniJezik").GetComponent<Renderer>().enabled);
         Assert.False(GameObject.Find("IzabraniJezik2").GetComponent<Renderer>().enabled);
+        Assert.False(GameObject.Find("Slika1").GetComponent<Renderer>().enabled);
     }
 
     [Fact]
@@ -86,15 +87,5 @@ public class BootTests : GameRun
         Assert.Equal(990, PlayerInfo.coins);
         Assert.Equal(6, PlayerInfo.tokens);
         Assert.Equal("990", Text("coinsText"));
-    }
-
-    [Fact]
-    public void ArabicMenuLabelsAreTurnedAround()
-    {
-        PlayerPrefs.SetString("IzabraniJezik", "_ar");
-        PlayerPrefs.Save();
-        ToMenu();
-        string[] texts = GameObject.Find("Main Camera").GetComponent<XMLParser>().retunrMenuTexts();
-        Assert.Equal(new string(texts[28].Reverse().ToArray()), Text("InvertoryText"));
     }
 }

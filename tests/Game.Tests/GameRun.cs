@@ -25,10 +25,12 @@ public abstract class GameRun : IDisposable
         Engine.Run(0.5f);
     }
 
-    /// <summary>Boots and confirms the centred language, as a new player does, until the menu takes taps.</summary>
-    protected MenuScript ToMenu()
+    /// <summary>Boots and confirms the centred language, as a new player does (or confirms while the
+    /// carousel is between two flags), until the menu takes taps.</summary>
+    protected MenuScript ToMenu(bool betweenFlags = false)
     {
         Boot();
+        if (betweenFlags) { Engine.Tap("Dugme skrolDesno"); Engine.Run(0.05f); }
         Engine.Tap("Dugme veliko play");
         Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "Menu" && !GameObject.Find("Intro").GetComponent<Animation>().isPlaying, 10));
         Engine.Run(0.5f);

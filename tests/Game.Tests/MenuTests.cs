@@ -65,7 +65,7 @@ public class MenuTests : GameRun
     [Fact]
     public void OptionsArrowsChangeTheLanguageTextsAndFlagAndSaveIt()
     {
-        ToMenu();
+        ToMenu(betweenFlags: true);   // no language: English
         Engine.Tap("Dugme setup");
         Engine.Run(1);
         Engine.Tap("Dugme skrol Desno");
@@ -102,6 +102,7 @@ public class MenuTests : GameRun
         ToMenu();
         Engine.Tap("Inapp dugme");
         Engine.Run(1.5f);
+        Assert.False(GameObject.Find("buy coins1").GetComponent<Collider>().enabled);
         foreach (string item in new[] { "buy ?", "buy token", "buy slow", "buy turbo", "buy stop", "buy shortcut" }) Engine.Tap(item);
         Assert.Equal(1000 - 10 - 10 - 30 - 40 - 50 - 50, PlayerInfo.coins);
         Assert.Equal("810", Text("coinsText"));
@@ -111,6 +112,7 @@ public class MenuTests : GameRun
         PlayerInfo.energy = 20;
         Engine.Tap("buy energy");
         Assert.Equal(800, PlayerInfo.coins);
+        Assert.Equal("800", Text("coinsText"));
         Assert.Equal(25, PlayerPrefs.GetInt("energy"));
         PlayerInfo.coins = 20;
         PlayerInfo.energy = 10;

@@ -30,7 +30,7 @@ public class RaceTests : RaceRun
     }
 
     [Fact]
-    public void AQuestionSpendsEnergyShowsItsAnswersAndTimesOutWithoutPay()
+    public void AQuestionSpendsEnergyShowsItsAnswersAndTimesOutWithoutPayUntilTheRaceIsLost()
     {
         ToRace();
         Assert.Equal("24/25", Text("energyText"));
@@ -42,6 +42,11 @@ public class RaceTests : RaceRun
         Assert.True(ContinueIn(30));
         Assert.Equal(1000, PlayerInfo.coins);
         Assert.Equal(0, PlayerPrefs.GetInt("answeredQuestions"));
+
+        Engine.Tap("Dugme veliko play");
+        while (PlayOn(() => false, "answers", "end") == "answers") Engine.Run(22);
+        Assert.Equal("+20exp", Text("Exp"));
+        Assert.Equal(new[] { 20, 20, 1, 0 }, new[] { "expiriance", "totalExpiriance", "level", "gamesWon" }.Select(k => PlayerPrefs.GetInt(k)));
     }
 
     [Fact]
@@ -52,6 +57,9 @@ public class RaceTests : RaceRun
         AnswerRight();
         Assert.Equal("+10exp", Text("Exp"));
         Assert.Equal(1, PlayerPrefs.GetInt("answeredQuestions"));
+        Engine.Run(0.6f);
+        Engine.Tap("Dugme veliko play");   // not in yet
+        Assert.Equal("24/25", Text("energyText"));
         Assert.True(ContinueIn(30));
         Assert.Equal(1003, PlayerPrefs.GetInt("coins"));
         Assert.Equal("1003", Text("coinsText"));
@@ -60,11 +68,13 @@ public class RaceTests : RaceRun
 
         Engine.Tap("Dugme veliko play");
         Assert.True(AnswersIn(10));
-        Engine.Run(0.3f);
+        Engine.Run(1.2f);
+        Assert.True(GameObject.Find("Timer").GetComponent<Renderer>().enabled);
         int wrong = (manager.tacanOdgovor + 1) % 4 + 1;
         AnswerWrong();
         Assert.True(Clips("Odgovor " + wrong).IsPlaying("Odgovori odlaze"));
         Assert.Equal(1, PlayerInfo.answeredQuestions);
+        AnswerWrong();   // gone: no second try
         AnswerRight();
         Assert.Equal("+5exp", Text("Exp"));
         Assert.True(ContinueIn(30));
@@ -312,6 +322,7 @@ public class RaceTests : RaceRun
         Assert.Equal(1, MenuScript.achievments[0]);
 
         Assert.True(Engine.RunUntil(() => !Clips("KRAJ kartica").isPlaying, 20));
+        Assert.False(GameObject.Find("pickReward").GetComponent<Renderer>().enabled);
         Engine.Tap("KRAJ kartica");
         Engine.Run(1);
         Assert.True(GameObject.Find("pickReward").GetComponent<Renderer>().enabled);
@@ -368,6 +379,19 @@ public class RaceTests : RaceRun
         Engine.Tap("Dugme Slow");
         Engine.Tap("Dugme veliko play");
         Assert.Equal("done", PlayOn(() => Tutorial() == steps[4]));   // until a rival uses one on the player
+    }
+
+    [Fact]
+    public void ArabicMenuAndRaceTextsAreTurnedAround()
+    {
+        PlayerPrefs.SetString("IzabraniJezik", "_ar");
+        PlayerPrefs.Save();
+        ToMenu();
+        var parser = GameObject.Find("Main Camera").GetComponent<XMLParser>();
+        Assert.Equal(new string(parser.retunrMenuTexts()[28].Reverse().ToArray()), Text("InvertoryText"));
+        ToRaceFromMenu();
+        Assert.Equal(new string(parser.retunrGameTexts()[16].Reverse().ToArray()), Text("raceTekst"));
+        Assert.Equal(new string(OneLine(manager.pitanje[2]).Reverse().ToArray()), AnswerText(manager.tacanOdgovor + 1));
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using EngineStandIn;
 using UnityEngine;
 using Xunit;
@@ -36,6 +37,9 @@ public class ServicesTests : RaceRun
             Assert.True(GameObject.Find("nointernet").GetComponent<Animation>().IsPlaying("NoConnection"));
             Assert.Equal(name, PlayerInfo.name);
             Assert.Equal(0, MenuScript.achievments[12]);
+            Engine.Run(1);
+            Engine.Tap("OK");
+            Assert.Equal(-1, GameObject.Find("nointernet").GetComponent<Animation>()["NoConnection"].speed);
         }
         finally { Environment.SetEnvironmentVariable("FACEBOOK_LOGIN", null); }
     }
@@ -79,6 +83,18 @@ public class ServicesTests : RaceRun
         Assert.Equal(1025, PlayerInfo.coins);
         Assert.Equal("1025", Text("coinsText"));
         Assert.Equal(1025, PlayerPrefs.GetInt("coins"));
+
+        Engine.Tap("Dugme back inapp");   // back to the items, then out
+        Engine.Run(1);
+        Engine.Tap("Dugme back inapp");
+        Engine.Run(1.5f);
+        ToRaceFromMenu();
+        Assert.Equal("shop", PlayOn(() => false, "shop"));
+        Engine.Run(1.2f);
+        Engine.Tap("buy coins dugme");
+        Engine.Run(1.5f);
+        Engine.Tap("buy coins1");
+        Assert.Equal(2, Engine.Screen.Lines.Count(l => l == "android: GetJar()"));
     }
 
     [Fact]
