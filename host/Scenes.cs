@@ -144,7 +144,9 @@ public static partial class Scenes
         foreach (string picture in new[] { "Slika1", "Slika2", "Slika3", "Slika4" })
             Make(picture).AddComponent<Renderer>().enabled = false;
         CoinPacks();
-        Make("FPS").AddComponent<GUIText>().gameObject.AddComponent<HUDFPS>();
+        var fps = Make("FPS");
+        fps.AddComponent<GUIText>();
+        fps.AddComponent<HUDFPS>();
 
         Make("Karakter telo").AddComponent<KarakterAnimacije>();
         Make("Baner").AddComponent<KarakterAnimacije>();
