@@ -208,7 +208,7 @@ public class AuticScript : MonoBehaviour {
 			GameObject.Find("Main Camera").GetComponent<Manager>().Precica(collision.transform.name, player);
 
 		}
-		if(collision.transform.name=="Kraj" && Application.loadedLevelName == "Play"){
+		if(collision.transform.name=="Kraj" && Application.loadedLevelName == "Play" && transform.parent.name=="Nosi animaciju Putanje"){
 			transform.GetChild(0).GetChild(0).GetComponent<Animation>().Play("Kraj Animacija");
 			GameObject.Find("Main Camera").SendMessage("TheEnd","auto1",SendMessageOptions.DontRequireReceiver);
 			Invoke("StopSound", 1f);

@@ -87,7 +87,11 @@ public class FacebookManager : MonoBehaviour
     public string userName;
     private void SetUserNameCallback(IResult result)
     {
-        // Throws if the response has no first_name key, such as on an error result.
+        // An error result (no network, say) has no first_name: the name stays as it was.
+        if (result.Error != null)
+        {
+            return;
+        }
         userName = result.ResultDictionary["first_name"].ToString();
         PlayerInfo.name = userName;
         // Persisted so the name survives restarts without a new lookup.

@@ -103,11 +103,13 @@ public class JeziciAnimacije : MonoBehaviour
         // Started by name, so renaming GetTime breaks the call silently with no compile error.
         StartCoroutine("GetTime");
 
-        // Found by name, but spawned from the inspector prefab, so the prefab's object must be
-        // named "SoundsHolder" or a new copy is made on every load.
+        // Found by name, so the copy spawned from the inspector prefab is named "SoundsHolder"
+        // (not "...(Clone)"); a later load finds it and makes no second copy.
         if(GameObject.Find("SoundsHolder") == null)
         {
-            DontDestroyOnLoad(Instantiate(soundsHolder));
+            GameObject sounds = Instantiate(soundsHolder);
+            sounds.name = "SoundsHolder";
+            DontDestroyOnLoad(sounds);
         }
     }
     

@@ -86,7 +86,7 @@ public partial class Manager : MonoBehaviour
                         if (PlayerInfo.coins >= 2)
                         {
                             int pocetna = PlayerInfo.energy;
-                            PlayerInfo.energy = Mathf.Clamp(PlayerInfo.coins / 2, 0, 25);
+                            PlayerInfo.energy = Mathf.Clamp(pocetna + PlayerInfo.coins / 2, 0, 25);
                             PlayerInfo.coins -= (PlayerInfo.energy - pocetna) * 2;
                             if (PlayerInfo.coins < 0)
                             {
@@ -1360,11 +1360,13 @@ public partial class Manager : MonoBehaviour
                                     outLeaderboard = !outLeaderboard;
                                     if (outLeaderboard)
                                     {
+#if (UNITY_ANDROID && !UNITY_EDITOR)
                                         using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
                                         using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
                                         {
                                             jo.Call("LeaderBoardOpen");
                                         }
+#endif
                                     }
                                 }
                                 if (det.name == "Leaderbord pozadina")

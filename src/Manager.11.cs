@@ -131,6 +131,7 @@ public partial class Manager : MonoBehaviour
 					GameObject.Find ("KarakterSrecanKratko").GetComponent<AudioSource> ().Play ();
 				// This prize updates a serialized label instead of finding the object by name.
 				GamePlayTorbaPomoc2x.text = PlayerInfo.speedUps <= 0 ? "40@" : PlayerInfo.speedUps.ToString ();
+				PlayerPrefs.SetInt ("speedUps", PlayerInfo.speedUps);
 				MenuScript.achievments [4]++;
 				string saveReady = string.Empty;
 				int i2;
@@ -139,8 +140,6 @@ public partial class Manager : MonoBehaviour
 				saveReady += MenuScript.achievments [i2].ToString ();
 				PlayerPrefs.SetString ("achievements", saveReady);
 				PlayerPrefs.Save ();
-				// The speedUps value is set after Save, so it is stored only by a later save.
-				PlayerPrefs.SetInt ("speedUps", PlayerInfo.speedUps);
 			} else if (randCasino < 18) {
 				Debug.Log ("tokes");
 				ugao = 120;

@@ -191,7 +191,8 @@ void EndPlay()
 				}
 			}
 		} else {
-			loading = true;
+			JeziciAnimacije.cantFindConnection = true;
+			CancelLogin ();
 		}
 	}
     public static int ugao = 0;

@@ -717,6 +717,7 @@ public partial class Manager : MonoBehaviour {
 
         if (reverseStop3)
         {
+            reverseStop3 = false;
 
             player3Icon.Stop();
 

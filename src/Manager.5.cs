@@ -153,11 +153,11 @@ public partial class Manager : MonoBehaviour {
 
         bool slowDown = false;
         // The slow state is copied before the wait below, because slowee is cleared after this
-        // player's move.
-        if (slowee) {
+        // player's move. A slow this player cast itself (skipSlow2) does not halve its own move.
+        if (slowee && !skipSlow2) {
             slowDown = true;
         }
-        if (slowee2 && !skipSlow2) {
+        if (slowee2 && skipSlow2) {
             skipSlow2 = false;
         }
 
@@ -227,7 +227,7 @@ public partial class Manager : MonoBehaviour {
 	                // keeps the race close.
 	                if (GetCurrentPoints(0) + 500 < GetCurrentPoints(1)) vred /= 2;
 	            }
-	            if (vrednostNeka >= 20 && vrednostNeka < 40) {
+	            else if (vrednostNeka >= 20 && vrednostNeka < 40) {
 	                if (GetCurrentPoints(0) > GetCurrentPoints(1)) {
 	                    // moveBy plus a random offset, clamped to 200 to 300. Example: moveBy 250
 	                    // with -50 gives 200, and with +79 gives 329, clamped to 300.

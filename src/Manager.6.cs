@@ -17,11 +17,11 @@ public partial class Manager : MonoBehaviour
         bool speedLocal = false;
         bool slowDown = false;
 
-            if (slowee )
+            if (slowee && !skipSlow3)
             {
             slowDown = true;
         }
-        if (slowee2 && !skipSlow3)
+        if (slowee2 && skipSlow3)
         {
             skipSlow3 = false;
         }
@@ -128,7 +128,7 @@ public partial class Manager : MonoBehaviour
                         vred /= 2;
                     }
                 }
-                if (vrednostNeka>=00 && vrednostNeka<10 || vrednostNeka >= 50 && vrednostNeka < 60)
+                else if (vrednostNeka>=00 && vrednostNeka<10 || vrednostNeka >= 50 && vrednostNeka < 60)
                 {
                     if (GetCurrentPoints(0) > GetCurrentPoints(2))
                     {

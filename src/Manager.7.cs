@@ -14,8 +14,8 @@ public partial class Manager : MonoBehaviour
 
         bool slowDown = false;
 
-        // A slow set on an earlier turn halves this move.
-        if (slowee)
+        // A slow set on an earlier turn halves this move, unless player 4 cast it itself.
+        if (slowee && !skipSlow4)
             slowDown = true;
 
         // A slow from the second flag is ignored once when skipSlow4 is set. Player 4 sets
@@ -124,7 +124,7 @@ public partial class Manager : MonoBehaviour
                         vred /= 2;
                 }
 
-                if ((vrednostNeka >= 10 && vrednostNeka < 20) || (vrednostNeka >= 40 && vrednostNeka < 50))
+                else if ((vrednostNeka >= 10 && vrednostNeka < 20) || (vrednostNeka >= 40 && vrednostNeka < 50))
                 {
                     if (GetCurrentPoints(0) > GetCurrentPoints(2))
                     {
@@ -148,7 +148,7 @@ public partial class Manager : MonoBehaviour
                     if (GetCurrentPoints(0) > GetCurrentPoints(2))
                     {
                         // Widest spread, -40 to 139, used when player index 0 is ahead of index 2
-                        // outside the 10s and 40s bands.
+                        // outside the bands above.
                         vred = Mathf.Clamp(moveBy + UnityEngine.Random.Range(-40, 140), 200, 300);
 
                         if (pokusaj == 4)
@@ -487,9 +487,8 @@ public partial class Manager : MonoBehaviour
         {
             if (order[0] != 3)
             {
-                // This surprise stop is gated on stopPl2, not stopPl4, and skips the path and
-                // distance checks.
-                if (stopPl2)
+                // This surprise stop is gated on stopPl4 and skips the path and distance checks.
+                if (stopPl4)
                 {                   
                     for (int v = 0; v < player4Mock.childCount; v++)
                     {

@@ -467,12 +467,15 @@ public partial class Manager : MonoBehaviour {
             dugmePauza.transform.parent.GetComponent<Animation>().Play("dugmePauza");
             dugmePauza.transform.GetComponent<Collider>().enabled = true;
 
-            GamePlayTorba.transform.Find("Dugme stop").GetComponent<Renderer>().material = powerOn;
-            GamePlayTorba.transform.Find("Dugme Slow").GetComponent<Renderer>().material = powerOn;
-            GamePlayTorba.transform.Find("Dugme stop").Find("Bljesak kruzni").GetComponent<ParticleSystem>().Play();
-            GamePlayTorba.transform.Find("Dugme Slow").Find("Bljesak kruzni").GetComponent<ParticleSystem>().Play();
-            GamePlayTorba.GetComponent<Animation>().enabled = true;
-            GamePlayTorba.GetComponent<Animation>().Play("gamePlayTorbaCrveno");
+            if ((playTutorial && questionsInAGame > 1) || !playTutorial)
+            {
+                GamePlayTorba.transform.Find("Dugme stop").GetComponent<Renderer>().material = powerOn;
+                GamePlayTorba.transform.Find("Dugme Slow").GetComponent<Renderer>().material = powerOn;
+                GamePlayTorba.transform.Find("Dugme stop").Find("Bljesak kruzni").GetComponent<ParticleSystem>().Play();
+                GamePlayTorba.transform.Find("Dugme Slow").Find("Bljesak kruzni").GetComponent<ParticleSystem>().Play();
+                GamePlayTorba.GetComponent<Animation>().enabled = true;
+                GamePlayTorba.GetComponent<Animation>().Play("gamePlayTorbaCrveno");
+            }
             
             // Makes the mascot play its continue gesture on the next pass of KarakterAnimator.
             playContinue = true;

@@ -612,6 +612,12 @@ public partial class Manager : MonoBehaviour {
 
 		string timeTekst = www.text;
 		string[] fDate = timeTekst.Split('/');
+		// Offline, or a reply that is not five numbers: the time away is unknown, so nothing is
+		// credited and the energy stays as it was.
+		if (!string.IsNullOrEmpty (www.error) || fDate.Length != 5 || !System.Array.TrueForAll (fDate, f => int.TryParse (f, out hours))) {
+			JeziciAnimacije.cantFindConnection = true;
+			yield break;
+		}
 		day=int.Parse(fDate[0]);
 		month=int.Parse(fDate[1]);
 		year=int.Parse(fDate[2]);

@@ -940,27 +940,27 @@ public class XMLParser : MonoBehaviour
         xmlDoc.LoadXml(aset.ToString());
         brojac = xmlDoc.FirstChild.ChildNodes.Count;
         XmlNode temp = xmlDoc.FirstChild;
-        // The upper bound brojac-1 is exclusive, so indices run from 0 to brojac-2. The list needs
-        // at least four children, or the redraw loops below cannot finish.
-        int i = Random.Range(0, brojac - 1);
+        // The upper bound brojac is exclusive, so indices run from 0 to brojac-1. The list needs
+        // at least three children, or the redraw loops below cannot finish.
+        int i = Random.Range(0, brojac);
         names[0] = temp.ChildNodes[i].InnerText;
-        int j = Random.Range(0, brojac - 1);//dok se ne razlikuju 1.i i 2.j
+        int j = Random.Range(0, brojac);//dok se ne razlikuju 1.i i 2.j
         while (i == j)
         {
-            j = Random.Range(0, brojac - 1);
+            j = Random.Range(0, brojac);
         }
         names[1] = temp.ChildNodes[j].InnerText;
-        int k = Random.Range(0, brojac - 1);//dok se ne razlikuju  1.i i 3.k  2.j i 3.k
+        int k = Random.Range(0, brojac);//dok se ne razlikuju  1.i i 3.k  2.j i 3.k
         while (i == k || j == k)
         {
-            k = Random.Range(0, brojac - 1);
+            k = Random.Range(0, brojac);
         }
         names[2] = temp.ChildNodes[k].InnerText;
         return names;
     }
 
     /// <summary>
-    /// Same scheme as retunr3Names, with five distinct names. NameList needs at least six children
+    /// Same scheme as retunr3Names, with five distinct names. NameList needs at least five children
     /// for the loops to finish.
     /// </summary>
     public string[] retunrNamesTexts()
@@ -972,36 +972,36 @@ public class XMLParser : MonoBehaviour
         brojac = xmlDoc.FirstChild.ChildNodes.Count;
         XmlNode temp = xmlDoc.FirstChild;
 
-        int i = Random.Range(0, brojac - 1);
+        int i = Random.Range(0, brojac);
         names[0] = temp.ChildNodes[i].InnerText;
 
-        int j = Random.Range(0, brojac - 1);//dok se ne razlikuju 1.i i 2.j
+        int j = Random.Range(0, brojac);//dok se ne razlikuju 1.i i 2.j
         while (i == j)
         {
-            j = Random.Range(0, brojac - 1);
+            j = Random.Range(0, brojac);
         }
         names[1] = temp.ChildNodes[j].InnerText;
 
-        int k = Random.Range(0, brojac - 1);//dok se ne razlikuju  1.i i 3.k  2.j i 3.k
+        int k = Random.Range(0, brojac);//dok se ne razlikuju  1.i i 3.k  2.j i 3.k
         while (i == k || j == k)
         {
-            k = Random.Range(0, brojac - 1);
+            k = Random.Range(0, brojac);
         }
         names[2] = temp.ChildNodes[k].InnerText;
 
         // g is redrawn until it differs from i, j and k.
-        int g = Random.Range(0, brojac - 1);//dok se ne razlikuju  1.i,2 i 4.g  2.j,3 i 4.g  3.k,1 i 4.g
+        int g = Random.Range(0, brojac);//dok se ne razlikuju  1.i,2 i 4.g  2.j,3 i 4.g  3.k,1 i 4.g
         while (i == g || j == g || k == g)
         {
-            g = Random.Range(0, brojac - 1);
+            g = Random.Range(0, brojac);
         }
         names[3] = temp.ChildNodes[g].InnerText;
 
-        int v = Random.Range(0, brojac - 1);//dok se ne razlikuju  1.i,2 i 4.g  2.j,3 i 4.g  3.k,1 i 4.g
+        int v = Random.Range(0, brojac);//dok se ne razlikuju  1.i,2 i 4.g  2.j,3 i 4.g  3.k,1 i 4.g
         // v is redrawn until it differs from all four earlier picks.
         while (i == v || j == v || k == v || g == v)
         {
-            v = Random.Range(0, brojac - 1);
+            v = Random.Range(0, brojac);
         }
         names[4] = temp.ChildNodes[v].InnerText;
 

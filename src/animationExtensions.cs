@@ -119,7 +119,8 @@ internal static class AnimationExtensions {
 		totalFramesPlay = 250;
 
 		AnimationState _currState = animation[clipName];
-		float numFram = numberOfFrames;
+		// The speed is a size: a negative count plays backwards through step below.
+		float numFram = Mathf.Abs(numberOfFrames);
 
 
 		if( player == 1 ) {
@@ -204,15 +205,15 @@ internal static class AnimationExtensions {
 					frames = 1;
 				}
 			
-				// This chain always overwrites frames, easing the last 34 counter units down to
-				// 0.8, then 0.6, then 0.3.
+				// This chain eases the last 34 counter units down to 0.8, then 0.6, then 0.3, and
+				// keeps the ease-in above for the first 20.
 				if (counter > numberOfFrames - 8) {
 					frames = 0.3f;
 				} else if (counter > numberOfFrames - 18) {
 					frames = 0.6f;
 				} else if (counter > numberOfFrames - 34) {
 					frames = 0.8f;
-				} else {
+				} else if (counter >= 20) {
 					frames = 1f;
 				}
 			}
@@ -296,10 +297,11 @@ internal static class AnimationExtensions {
 	public static IEnumerator PlayP( this Animation animation, string clipName, float numberOfFrames, float frameCount, bool speedUp, bool doubleSpeed, Action<bool> onComplete, int player) {
 
 		AnimationState _currState = animation[clipName];
-		float numFram = numberOfFrames;
+		float numFram = Mathf.Abs(numberOfFrames);
 		// Player 1 only has its braker cleared here; its speed stays at the animSpeed1 left by an
 		// earlier call.
-		braker1 = false;
+		if( player == 1 )
+			braker1 = false;
 
 		if( player == 2 ) {
 			animSpeed2 = (float)numFram/totalFramesPlay;
@@ -384,7 +386,7 @@ internal static class AnimationExtensions {
 					frames = 0.6f;
 				} else if (counter > numberOfFrames - 34) {
 					frames = 0.8f;
-				} else {
+				} else if (counter >= 20) {
 					frames = 1f;
 				}
 			}
@@ -547,7 +549,7 @@ internal static class AnimationExtensions {
 					frames = 0.6f;
 				} else if (counter > numberOfFrames - 34) {
 					frames = 0.8f;
-				} else {
+				} else if (counter >= 20) {
 					frames = 1f;
 				}
 			}
@@ -760,7 +762,7 @@ internal static class AnimationExtensions {
 				_progressTime += deltaTime;
 				// Play, Sample and Stop run on every frame, so the pose comes only from the
 				// manually set time.
-				animation.Play();
+				animation.Play(clipName);
 				_currState.normalizedTime = 1.0f - _progressTime / _currState.length;
 				animation.Sample();
 				animation.Stop();

@@ -64,7 +64,8 @@ public class RaceTests : RaceRun
         Assert.Equal(1003, PlayerPrefs.GetInt("coins"));
         Assert.Equal("1003", Text("coinsText"));
         Assert.Equal(10, PlayerPrefs.GetInt("expiriance"));
-        Assert.All(Racers, r => Assert.InRange(PathFrame(r), 150, 300));
+        Assert.All(Racers.Where(r => r != Racers[1]), r => Assert.InRange(PathFrame(r), 150, 300));
+        Assert.InRange(PathFrame(Racers[1]), 100, 150);   // this race's band of short moves is player 2's
 
         Engine.Tap("Dugme veliko play");
         Assert.True(AnswersIn(10));
@@ -133,7 +134,48 @@ public class RaceTests : RaceRun
         Assert.Equal("continue", PlayOn(() => false, "continue"));
         float[] moved = Enumerable.Range(1, 3).Select(i => PathFrame(Racers[i]) - before[i]).ToArray();
         Assert.Equal(1, moved.Count(m => m == 0));                            // the rival nearest the lead stands
-        Assert.All(moved.Where(m => m != 0), m => Assert.InRange(m, 100, 150)); // the others go half way
+        Assert.All(moved.Where(m => m != 0), m => Assert.InRange(m, 40, 150));  // the others go half way
+    }
+
+    [Theory]
+    [InlineData(1, 1)]    // the race's roll (vrednostNeka) falls in player 2's band
+    [InlineData(37, 2)]   // player 3's
+    [InlineData(30, 3)]   // player 4's
+    public void EachRollGivesOneRivalItsBandOfShortMoves(int seed, int rival)
+    {
+        ToRace(seed: seed);
+        Engine.Run(0.3f);
+        AnswerRight();
+        Assert.True(ContinueIn(30));
+        Assert.All(Racers.Where(r => r != Racers[rival]), r => Assert.InRange(PathFrame(r), 150, 300));
+        Assert.InRange(PathFrame(Racers[rival]), 100, 150);
+    }
+
+    [Theory]
+    [InlineData(11, 1)]
+    [InlineData(18, 2)]
+    [InlineData(17, 3)]
+    public void ARivalsSlowHalvesTheOthersNextMoveButNotItsOwn(int seed, int caster)
+    {
+        ToMenu();
+        PlayerPrefs.SetInt("FirstGame", 1);
+        PlayerInfo.speedUps = 9;
+        ToRaceFromMenu(seed: seed);
+        float[] moved;
+        do
+        {
+            float[] before = Racers.Select(r => PathFrame(r)).ToArray();
+            Engine.Run(0.3f);
+            Engine.Tap("Dugme pomoc 2x");   // the player pulls ahead until a rival slows the others
+            AnswerRight();
+            Assert.Equal("continue", PlayOn(() => false, "continue"));
+            moved = Enumerable.Range(0, 4).Select(i => PathFrame(Racers[i]) - before[i]).ToArray();
+            ContinueIn(5);
+            Engine.Tap("Dugme veliko play");
+            Assert.Equal("answers", PlayOn(() => false, "answers"));
+        } while (moved[0] > 300);
+        Assert.InRange(moved[caster], 200, 300);
+        Assert.All(Enumerable.Range(1, 3).Where(i => i != caster), i => Assert.InRange(moved[i], 50, 150));
     }
 
     [Fact]
@@ -220,14 +262,14 @@ public class RaceTests : RaceRun
         Assert.Equal(65, Time.time - countdown.Single(c => c.text == "1:05").at, 0);   // the point comes as the count runs out
         Assert.Equal("2:00", Text("TimerText"));   // and the next two minutes begin
 
-        int coins = PlayerInfo.coins;
-        Engine.Tap("buy energy2");
-        Assert.Equal(25, PlayerInfo.energy);
-        Assert.Equal("25/25", Text("energyText"));
-        Assert.Equal(coins - 24 * 2, PlayerPrefs.GetInt("coins"));
-        Assert.Equal(25, PlayerPrefs.GetInt("energy"));
+        PlayerInfo.coins = 30;
+        Engine.Tap("buy energy2");   // 2 coins a point, on top of the point the player has
+        Assert.Equal(16, PlayerInfo.energy);
+        Assert.Equal("16/25", Text("energyText"));
+        Assert.Equal(0, PlayerPrefs.GetInt("coins"));
+        Assert.Equal(16, PlayerPrefs.GetInt("energy"));
         Assert.Equal("answers", PlayOn(() => false, "answers"));
-        Assert.Equal("24/25", Text("energyText"));
+        Assert.Equal("15/25", Text("energyText"));
     }
 
     [Fact]

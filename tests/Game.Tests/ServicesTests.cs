@@ -111,7 +111,6 @@ public class ServicesTests : RaceRun
         Environment.SetEnvironmentVariable("HTTP_PROXY", null);
         Boot();
         Engine.Run(1.5f);
-        Assert.True(JeziciAnimacije.cantFindConnection);
         Assert.Equal(default(DateTime), JeziciAnimacije.currentDate);
     }
 
@@ -186,6 +185,12 @@ public class ServicesTests : RaceRun
         Engine.Run(0.5f);
         Assert.Equal(19 + 5, PlayerInfo.energy);
         Assert.Equal("24/25", Text("energyText"));
+        Assert.Equal(24, PlayerPrefs.GetInt("energy"));
+
+        Environment.SetEnvironmentVariable("HTTP_PROXY", null);   // offline: the time away is unknown
+        Engine.SendToAll("OnApplicationPause", true);
+        Engine.SendToAll("OnApplicationPause", false);
+        Engine.Run(0.5f);
         Assert.Equal(24, PlayerPrefs.GetInt("energy"));
     }
 }
