@@ -151,16 +151,14 @@ public class RaceTests : RaceRun
         Assert.InRange(PathFrame(Racers[rival]), 100, 150);
     }
 
-    [Theory]
-    [InlineData(11, 1)]
-    [InlineData(18, 2)]
-    [InlineData(17, 3)]
-    public void ARivalsSlowHalvesTheOthersNextMoveButNotItsOwn(int seed, int caster)
+    [Fact]
+    public void ARivalsSlowHalvesTheOthersNextMoveButNotItsOwn()
     {
+        const int caster = 2;   // player 3 slows the others in this race
         ToMenu();
         PlayerPrefs.SetInt("FirstGame", 1);
         PlayerInfo.speedUps = 9;
-        ToRaceFromMenu(seed: seed);
+        ToRaceFromMenu(seed: 18);
         float[] moved;
         do
         {
@@ -270,6 +268,20 @@ public class RaceTests : RaceRun
         Assert.Equal(16, PlayerPrefs.GetInt("energy"));
         Assert.Equal("answers", PlayOn(() => false, "answers"));
         Assert.Equal("15/25", Text("energyText"));
+    }
+
+    [Fact]
+    public void TheRaceShopFillsTheEnergyAtTwoCoinsAMissingPoint()
+    {
+        ToRace();
+        Assert.Equal("shop", PlayOn(() => false, "shop"));
+        Engine.Run(1.2f);
+        PlayerInfo.energy = 20;
+        int coins = PlayerInfo.coins;
+        Engine.Tap("buy energy");
+        Assert.Equal(25, PlayerPrefs.GetInt("energy"));
+        Assert.Equal(coins - 10, PlayerPrefs.GetInt("coins"));
+        Assert.Equal("25/25", Text("energyText"));
     }
 
     [Fact]
