@@ -111,6 +111,7 @@ public class ServicesTests : RaceRun
         Environment.SetEnvironmentVariable("HTTP_PROXY", null);
         Boot();
         Engine.Run(1.5f);
+        Assert.True(JeziciAnimacije.cantFindConnection);
         Assert.Equal(default(DateTime), JeziciAnimacije.currentDate);
     }
 
