@@ -129,7 +129,7 @@ public partial class Manager : MonoBehaviour
 					GameObject.Find ("Karakter telo").GetComponent<Animation> ().Play ("Karakter srecan kratko");
 				if (MenuScript.soundOn)
 					GameObject.Find ("KarakterSrecanKratko").GetComponent<AudioSource> ().Play ();
-				// This prize updates a serialized label instead of finding the object by name.
+				// This prize updates the label kept in a field instead of finding the object by name.
 				GamePlayTorbaPomoc2x.text = PlayerInfo.speedUps <= 0 ? "40@" : PlayerInfo.speedUps.ToString ();
 				PlayerPrefs.SetInt ("speedUps", PlayerInfo.speedUps);
 				MenuScript.achievments [4]++;

@@ -230,9 +230,9 @@ void EndPlay()
 		PlayerInfo.fBookId = data [0];
 		PlayerPrefs.SetString ("name", PlayerInfo.name);
 		PlayerPrefs.SetString ("fBookId", PlayerInfo.fBookId);
-		// With Wait2 set, a shuffled quiz question is posted. Otherwise a fixed promo text is
-		// posted and Wait2 is cleared.
-		if (Wait2) {
+		// With postQuestionAfterLogin set, a shuffled quiz question is posted. Otherwise a fixed promo text is
+		// posted and postQuestionAfterLogin is cleared.
+		if (postQuestionAfterLogin) {
 
 	        // i is 0 to 3 and rotates the four answers at pitanje[2..5] so each appears exactly
 	        // once. For i = 1: A = pitanje[4], B = pitanje[5], C = pitanje[2], D = pitanje[3].
@@ -274,7 +274,7 @@ void EndPlay()
 			PlayerPrefs.SetInt ("tokens", PlayerInfo.tokens);
 			PlayerPrefs.Save ();
 			Invoke ("CancelPost", 5);
-			Wait2 = false;
+			postQuestionAfterLogin = false;
 		}
 
 	}

@@ -42,14 +42,14 @@ public partial class Manager : MonoBehaviour
             }
             if (Input.GetMouseButtonUp(0))
             {
-                GameObject yeah = RaycastFunct(Input.mousePosition);
+                GameObject releasedOn = RaycastFunct(Input.mousePosition);
                 if (clickedOn != null)
                 {
                     AnimateButton(clickedOn, 2);
                 }
-                if (yeah != null)
+                if (releasedOn != null)
                 {
-                    if (yeah.name == "Plane75")
+                    if (releasedOn.name == "Plane75")
                     {
                         if (!GameObject.Find("buy energy2").GetComponent<Renderer>().enabled)
                         {
@@ -78,7 +78,7 @@ public partial class Manager : MonoBehaviour
                         }
 
                     }
-                    if (yeah.name == "buy energy2")
+                    if (releasedOn.name == "buy energy2")
                     {
                         GameObject.Find("fillEnergyHolder2").GetComponent<Animation>().Play();
                         Invoke("antT", 0.5f);
@@ -132,7 +132,7 @@ public partial class Manager : MonoBehaviour
                             StartCoroutine(saloniAnim2());
                         }
                     }
-                    if (yeah.name == "buy shortcut2")
+                    if (releasedOn.name == "buy shortcut2")
                     {
                         if (PlayerInfo.coins >= 50)
                         {
@@ -162,14 +162,14 @@ public partial class Manager : MonoBehaviour
                                 MenuScript.achievments[7] = Mathf.Clamp(MenuScript.achievments[7] + 1, 0, 5);
                                 if (MenuScript.achievments[7] == 5)
                                 {
-                                    string achivtTString = string.Empty;
+                                    string achievementsText = string.Empty;
                                     int i = 0;
                                     for (i = 0; i < MenuScript.achievments.Length - 1; i++)
                                     {
-                                        achivtTString += MenuScript.achievments[i] + "|";
+                                        achievementsText += MenuScript.achievments[i] + "|";
                                     }
-                                    achivtTString += MenuScript.achievments[i];
-                                    PlayerPrefs.SetString("achievements", achivtTString);
+                                    achievementsText += MenuScript.achievments[i];
+                                    PlayerPrefs.SetString("achievements", achievementsText);
                                     PlayerPrefs.Save();
                                 }
                             }
@@ -207,7 +207,7 @@ public partial class Manager : MonoBehaviour
                         }
                     }
 
-                    if (yeah.name == "buy stop2")
+                    if (releasedOn.name == "buy stop2")
                     {
                         if (PlayerInfo.coins >= 40)
                         {
@@ -299,7 +299,7 @@ public partial class Manager : MonoBehaviour
                         }
 
                     }
-                    if (yeah.name == "buy slow2")
+                    if (releasedOn.name == "buy slow2")
                     {
                         if (PlayerInfo.coins >= 30)
                         {
@@ -333,14 +333,14 @@ public partial class Manager : MonoBehaviour
                                 MenuScript.achievments[5] = Mathf.Clamp(MenuScript.achievments[5] + 1, 0, 5);
                                 if (MenuScript.achievments[5] == 5)
                                 {
-                                    string achivtTString = string.Empty;
+                                    string achievementsText = string.Empty;
                                     int i = 0;
                                     for (i = 0; i < MenuScript.achievments.Length - 1; i++)
                                     {
-                                        achivtTString += MenuScript.achievments[i] + "|";
+                                        achievementsText += MenuScript.achievments[i] + "|";
                                     }
-                                    achivtTString += MenuScript.achievments[i];
-                                    PlayerPrefs.SetString("achievements", achivtTString);
+                                    achievementsText += MenuScript.achievments[i];
+                                    PlayerPrefs.SetString("achievements", achievementsText);
                                     PlayerPrefs.Save();
                                 }
                             }
@@ -1139,11 +1139,11 @@ public partial class Manager : MonoBehaviour
                                     GameObject.Find("P6").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
                                     GameObject.Find("P6").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[4];
                                     GameObject.Find("P6").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija + 2) + ".";
-                                    GameObject.Find("NoraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[0]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[0]), 0, 100)) + 2) + "]"; ;
+                                    GameObject.Find("NoraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[0]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[0]), 0, 100)) + 2) + "]";
                                     GameObject.Find("Nora").GetComponent<TextMesh>().text = MenuScript.firstNames[0];
-                                    GameObject.Find("TobiLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[1]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[1]), 0, 100)) + 2) + "]"; ;
+                                    GameObject.Find("TobiLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[1]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[1]), 0, 100)) + 2) + "]";
                                     GameObject.Find("Tobi").GetComponent<TextMesh>().text = MenuScript.firstNames[1];
-                                    GameObject.Find("VeraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[2]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[2]), 0, 100)) + 2) + "]"; ;
+                                    GameObject.Find("VeraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[2]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[2]), 0, 100)) + 2) + "]";
                                     GameObject.Find("Vera").GetComponent<TextMesh>().text = MenuScript.firstNames[2];
 
                                     GameObject.Find("Meni profil").GetComponent<Animation>().enabled = true;
@@ -1415,7 +1415,7 @@ public partial class Manager : MonoBehaviour
 
                         }
                     }
-                    else if (kraj && kraj2)
+                    else if (kraj && endCardShown)
                     {
                         if (!flipKartice)
                         {
@@ -1543,11 +1543,11 @@ public partial class Manager : MonoBehaviour
                                         GameObject.Find("Tutorial text").GetComponent<Animation>().Play("Tutorial pojavljuje");
                                         removerTutorijal = false;
                                     }
-                                    if (!speeed)
+                                    if (!speed1)
                                     {
                                         if (PlayerInfo.speedUps > 0)
                                         {
-                                            speeed = true;
+                                            speed1 = true;
                                             PlayerInfo.speedUps--;
                                             noHelp = false;
                                             if (!playingAdds)
@@ -1573,14 +1573,14 @@ public partial class Manager : MonoBehaviour
                                                 MenuScript.achievments[6] = Mathf.Clamp(MenuScript.achievments[6] + 1, 0, 5);
                                                 if (MenuScript.achievments[6] == 5)
                                                 {
-                                                    string achivtTString = string.Empty;
+                                                    string achievementsText = string.Empty;
                                                     int i = 0;
                                                     for (i = 0; i < MenuScript.achievments.Length - 1; i++)
                                                     {
-                                                        achivtTString += MenuScript.achievments[i] + "|";
+                                                        achievementsText += MenuScript.achievments[i] + "|";
                                                     }
-                                                    achivtTString += MenuScript.achievments[i];
-                                                    PlayerPrefs.SetString("achievements", achivtTString);
+                                                    achievementsText += MenuScript.achievments[i];
+                                                    PlayerPrefs.SetString("achievements", achievementsText);
                                                     PlayerPrefs.Save();
                                                 }
                                             }
@@ -1595,7 +1595,7 @@ public partial class Manager : MonoBehaviour
                                         }
                                         else if (PlayerInfo.coins >= 40)
                                         {
-                                            speeed = true;
+                                            speed1 = true;
                                             coinspartikli4.Emit(7);
                                             PlayerInfo.coins -= 40;
                                             noHelp = false;
@@ -1624,14 +1624,14 @@ public partial class Manager : MonoBehaviour
                                                 MenuScript.achievments[6] = Mathf.Clamp(MenuScript.achievments[6] + 1, 0, 5);
                                                 if (MenuScript.achievments[6] == 5)
                                                 {
-                                                    string achivtTString = string.Empty;
+                                                    string achievementsText = string.Empty;
                                                     int i = 0;
                                                     for (i = 0; i < MenuScript.achievments.Length - 1; i++)
                                                     {
-                                                        achivtTString += MenuScript.achievments[i] + "|";
+                                                        achievementsText += MenuScript.achievments[i] + "|";
                                                     }
-                                                    achivtTString += MenuScript.achievments[i];
-                                                    PlayerPrefs.SetString("achievements", achivtTString);
+                                                    achievementsText += MenuScript.achievments[i];
+                                                    PlayerPrefs.SetString("achievements", achievementsText);
                                                     PlayerPrefs.Save();
                                                 }
                                             }
@@ -1787,30 +1787,30 @@ public partial class Manager : MonoBehaviour
                                             PlayerPrefs.Save();
                                             coinsText3.text = (coinsText.text = coinsText4.text = PlayerInfo.coins.ToString());
                                             transform.Find("Odgovor").GetChild(tacanOdgovor).GetChild(0).Find("Particle System").GetComponent<ParticleSystem>().Emit(coinNumber);
-                                            int multiplayer = 1;
-                                            if (speeed)
+                                            int multiplier = 1;
+                                            if (speed1)
                                             {
-                                                multiplayer = 2;
+                                                multiplier = 2;
                                             }
-                                            ScoreText.text = (multiplayer * (int)((400 - (pokusaj > 1 ? 80 * (pokusaj - 1) : 0)) * (0.7f + timerTextInt * 0.015f)) / 4) + "";
-                                            scoreOnLevel += (multiplayer * (int)((400 - (pokusaj > 1 ? 80 * (pokusaj - 1) : 0)) * (0.7f + timerTextInt * 0.015f)) / 4);
-                                            int EXPp = 10;
+                                            ScoreText.text = (multiplier * (int)((400 - (pokusaj > 1 ? 80 * (pokusaj - 1) : 0)) * (0.7f + timerTextInt * 0.015f)) / 4) + "";
+                                            scoreOnLevel += (multiplier * (int)((400 - (pokusaj > 1 ? 80 * (pokusaj - 1) : 0)) * (0.7f + timerTextInt * 0.015f)) / 4);
+                                            int expGained = 10;
                                             if (pokusaj == 2)
                                             {
-                                                EXPp = 5;
+                                                expGained = 5;
                                             }
                                             else if (pokusaj == 3)
                                             {
-                                                EXPp = 2;
+                                                expGained = 2;
                                             }
                                             else if (pokusaj == 4)
                                             {
-                                                EXPp = 1;
+                                                expGained = 1;
                                             }
-                                            expiriance.text = "+" + EXPp + "exp";
+                                            expiriance.text = "+" + expGained + "exp";
                                             expiriance.transform.GetComponent<Animation>().Play();
-                                            PlayerInfo.totalExpiriance += EXPp;
-                                            PlayerInfo.expiriance += EXPp;
+                                            PlayerInfo.totalExpiriance += expGained;
+                                            PlayerInfo.expiriance += expGained;
                                             if (PlayerInfo.expiriance > (PlayerInfo.level == 1 ? 50 : PlayerInfo.prevLevelExp + (PlayerInfo.level - 1) * 50 + 200))
                                             {
                                                 GameObject.Find("levelText2").GetComponent<TextMesh>().text = "" + (PlayerInfo.level + 1);
@@ -1838,14 +1838,14 @@ public partial class Manager : MonoBehaviour
                                                     MenuScript.achievments[9] = answersInARow;
                                                     if (MenuScript.achievments[9] == 5)
                                                     {
-                                                        string achivtTString = string.Empty;
+                                                        string achievementsText = string.Empty;
                                                         int i = 0;
                                                         for (i = 0; i < MenuScript.achievments.Length - 1; i++)
                                                         {
-                                                            achivtTString += MenuScript.achievments[i] + "|";
+                                                            achievementsText += MenuScript.achievments[i] + "|";
                                                         }
-                                                        achivtTString += MenuScript.achievments[i];
-                                                        PlayerPrefs.SetString("achievements", achivtTString);
+                                                        achievementsText += MenuScript.achievments[i];
+                                                        PlayerPrefs.SetString("achievements", achievementsText);
                                                         PlayerPrefs.Save();
                                                     }
                                                 }
@@ -1862,30 +1862,30 @@ public partial class Manager : MonoBehaviour
                                             {
                                                 playNetacno = true;
                                             }
-                                            int nemRand = 0;
+                                            int wrongAnswerIndex = 0;
                                             pokusaj++;
                                             if (det.transform.parent.name.Contains("1"))
                                             {
-                                                nemRand = 0;
+                                                wrongAnswerIndex = 0;
 
                                                 odgovori += "1";
                                             }
                                             else if (det.transform.parent.name.Contains("2"))
                                             {
-                                                nemRand = 1;
+                                                wrongAnswerIndex = 1;
                                                 odgovori += "2";
                                             }
                                             else if (det.transform.parent.name.Contains("3"))
                                             {
-                                                nemRand = 2;
+                                                wrongAnswerIndex = 2;
                                                 odgovori += "3";
                                             }
                                             else if (det.transform.parent.name.Contains("4"))
                                             {
-                                                nemRand = 3;
+                                                wrongAnswerIndex = 3;
                                                 odgovori += "4";
                                             }
-                                            transform.Find("Odgovor").GetChild(nemRand).GetComponent<Animation>().Play("Odgovori odlaze");
+                                            transform.Find("Odgovor").GetChild(wrongAnswerIndex).GetComponent<Animation>().Play("Odgovori odlaze");
                                         }
                                     }
                                 }
@@ -2001,14 +2001,14 @@ public partial class Manager : MonoBehaviour
                                             MenuScript.achievments[7] = Mathf.Clamp(MenuScript.achievments[7] + 1, 0, 5);
                                             if (MenuScript.achievments[7] == 5)
                                             {
-                                                string achivtTString = string.Empty;
+                                                string achievementsText = string.Empty;
                                                 int i = 0;
                                                 for (i = 0; i < MenuScript.achievments.Length - 1; i++)
                                                 {
-                                                    achivtTString += MenuScript.achievments[i] + "|";
+                                                    achievementsText += MenuScript.achievments[i] + "|";
                                                 }
-                                                achivtTString += MenuScript.achievments[i];
-                                                PlayerPrefs.SetString("achievements", achivtTString);
+                                                achievementsText += MenuScript.achievments[i];
+                                                PlayerPrefs.SetString("achievements", achievementsText);
                                                 PlayerPrefs.Save();
                                             }
                                         }
@@ -2066,14 +2066,14 @@ public partial class Manager : MonoBehaviour
                                             MenuScript.achievments[7] = Mathf.Clamp(MenuScript.achievments[7] + 1, 0, 5);
                                             if (MenuScript.achievments[7] == 5)
                                             {
-                                                string achivtTString = string.Empty;
+                                                string achievementsText = string.Empty;
                                                 int i = 0;
                                                 for (i = 0; i < MenuScript.achievments.Length - 1; i++)
                                                 {
-                                                    achivtTString += MenuScript.achievments[i] + "|";
+                                                    achievementsText += MenuScript.achievments[i] + "|";
                                                 }
-                                                achivtTString += MenuScript.achievments[i];
-                                                PlayerPrefs.SetString("achievements", achivtTString);
+                                                achievementsText += MenuScript.achievments[i];
+                                                PlayerPrefs.SetString("achievements", achievementsText);
                                                 PlayerPrefs.Save();
                                             }
                                         }
@@ -2210,11 +2210,11 @@ public partial class Manager : MonoBehaviour
                                         GameObject.Find("P6").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
                                         GameObject.Find("P6").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[4];
                                         GameObject.Find("P6").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija + 2) + ".";
-                                        GameObject.Find("NoraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[0]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[0]), 0, 100)) + 2) + "]"; ;
+                                        GameObject.Find("NoraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[0]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[0]), 0, 100)) + 2) + "]";
                                         GameObject.Find("Nora").GetComponent<TextMesh>().text = MenuScript.firstNames[0];
-                                        GameObject.Find("TobiLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[1]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[1]), 0, 100)) + 2) + "]"; ;
+                                        GameObject.Find("TobiLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[1]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[1]), 0, 100)) + 2) + "]";
                                         GameObject.Find("Tobi").GetComponent<TextMesh>().text = MenuScript.firstNames[1];
-                                        GameObject.Find("VeraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[2]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[2]), 0, 100)) + 2) + "]"; ;
+                                        GameObject.Find("VeraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[2]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[2]), 0, 100)) + 2) + "]";
                                         GameObject.Find("Vera").GetComponent<TextMesh>().text = MenuScript.firstNames[2];
                                         GameObject.Find("Meni profil").GetComponent<Animation>().enabled = true;
                                         GameObject.Find("Meni profil").GetComponent<Animation>().Play("Meni profil se otvara");
@@ -2322,11 +2322,11 @@ public partial class Manager : MonoBehaviour
                                         GameObject.Find("P6").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
                                         GameObject.Find("P6").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[4];
                                         GameObject.Find("P6").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija + 2) + ".";
-                                        GameObject.Find("NoraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[0]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[0]), 0, 100)) + 2) + "]"; ;
+                                        GameObject.Find("NoraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[0]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[0]), 0, 100)) + 2) + "]";
                                         GameObject.Find("Nora").GetComponent<TextMesh>().text = MenuScript.firstNames[0];
-                                        GameObject.Find("TobiLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[1]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[1]), 0, 100)) + 2) + "]"; ;
+                                        GameObject.Find("TobiLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[1]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[1]), 0, 100)) + 2) + "]";
                                         GameObject.Find("Tobi").GetComponent<TextMesh>().text = MenuScript.firstNames[1];
-                                        GameObject.Find("VeraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[2]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[2]), 0, 100)) + 2) + "]"; ;
+                                        GameObject.Find("VeraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[2]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[2]), 0, 100)) + 2) + "]";
                                         GameObject.Find("Vera").GetComponent<TextMesh>().text = MenuScript.firstNames[2];
                                         GameObject.Find("Meni profil").GetComponent<Animation>().enabled = true;
                                         GameObject.Find("Meni profil").GetComponent<Animation>().Play("Meni profil se otvara");
@@ -2410,11 +2410,11 @@ public partial class Manager : MonoBehaviour
                                     GameObject.Find("P6").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
                                     GameObject.Find("P6").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[4];
                                     GameObject.Find("P6").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija + 2) + ".";
-                                    GameObject.Find("NoraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[0]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[0]), 0, 100)) + 2) + "]"; ;
+                                    GameObject.Find("NoraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[0]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[0]), 0, 100)) + 2) + "]";
                                     GameObject.Find("Nora").GetComponent<TextMesh>().text = MenuScript.firstNames[0];
-                                    GameObject.Find("TobiLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[1]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[1]), 0, 100)) + 2) + "]"; ;
+                                    GameObject.Find("TobiLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[1]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[1]), 0, 100)) + 2) + "]";
                                     GameObject.Find("Tobi").GetComponent<TextMesh>().text = MenuScript.firstNames[1];
-                                    GameObject.Find("VeraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[2]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[2]), 0, 100)) + 2) + "]"; ;
+                                    GameObject.Find("VeraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[2]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[2]), 0, 100)) + 2) + "]";
                                     GameObject.Find("Vera").GetComponent<TextMesh>().text = MenuScript.firstNames[2];
                                     GameObject.Find("Meni profil").GetComponent<Animation>().enabled = true;
                                     GameObject.Find("Meni profil").GetComponent<Animation>().Play("Meni profil se otvara");
@@ -2458,11 +2458,11 @@ public partial class Manager : MonoBehaviour
                                     GameObject.Find("P6").transform.Find("level").GetComponent<TextMesh>().text = "[" + PlayerInfo.level + "]";
                                     GameObject.Find("P6").transform.Find("name").GetComponent<TextMesh>().text = MenuScript.namesList[4];
                                     GameObject.Find("P6").transform.Find("Poz").GetComponent<TextMesh>().text = (MenuScript.pozicija + 2) + ".";
-                                    GameObject.Find("NoraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[0]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[0]), 0, 100)) + 2) + "]"; ;
+                                    GameObject.Find("NoraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[0]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[0]), 0, 100)) + 2) + "]";
                                     GameObject.Find("Nora").GetComponent<TextMesh>().text = MenuScript.firstNames[0];
-                                    GameObject.Find("TobiLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[1]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[1]), 0, 100)) + 2) + "]"; ;
+                                    GameObject.Find("TobiLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[1]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[1]), 0, 100)) + 2) + "]";
                                     GameObject.Find("Tobi").GetComponent<TextMesh>().text = MenuScript.firstNames[1];
-                                    GameObject.Find("VeraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[2]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[2]), 0, 100)) + 2) + "]"; ;
+                                    GameObject.Find("VeraLevel").GetComponent<TextMesh>().text = "[" + ((int.Parse(MenuScript.firstList[2]) + Mathf.Clamp(PlayerInfo.level - int.Parse(MenuScript.firstList[2]), 0, 100)) + 2) + "]";
                                     GameObject.Find("Vera").GetComponent<TextMesh>().text = MenuScript.firstNames[2];
                                     GameObject.Find("Meni profil").GetComponent<Animation>().enabled = true;
                                     GameObject.Find("Meni profil").GetComponent<Animation>().Play("Meni profil se otvara");
@@ -2682,14 +2682,14 @@ public partial class Manager : MonoBehaviour
                                                 MenuScript.achievments[5] = Mathf.Clamp(MenuScript.achievments[5] + 1, 0, 5);
                                                 if (MenuScript.achievments[5] == 5)
                                                 {
-                                                    string achivtTString = string.Empty;
+                                                    string achievementsText = string.Empty;
                                                     int i = 0;
                                                     for (i = 0; i < MenuScript.achievments.Length - 1; i++)
                                                     {
-                                                        achivtTString += MenuScript.achievments[i] + "|";
+                                                        achievementsText += MenuScript.achievments[i] + "|";
                                                     }
-                                                    achivtTString += MenuScript.achievments[i];
-                                                    PlayerPrefs.SetString("achievements", achivtTString);
+                                                    achievementsText += MenuScript.achievments[i];
+                                                    PlayerPrefs.SetString("achievements", achievementsText);
                                                     PlayerPrefs.Save();
                                                 }
                                             }
@@ -2744,14 +2744,14 @@ public partial class Manager : MonoBehaviour
                                                 MenuScript.achievments[5] = Mathf.Clamp(MenuScript.achievments[5] + 1, 0, 5);
                                                 if (MenuScript.achievments[5] == 5)
                                                 {
-                                                    string achivtTString = string.Empty;
+                                                    string achievementsText = string.Empty;
                                                     int i = 0;
                                                     for (i = 0; i < MenuScript.achievments.Length - 1; i++)
                                                     {
-                                                        achivtTString += MenuScript.achievments[i] + "|";
+                                                        achievementsText += MenuScript.achievments[i] + "|";
                                                     }
-                                                    achivtTString += MenuScript.achievments[i];
-                                                    PlayerPrefs.SetString("achievements", achivtTString);
+                                                    achievementsText += MenuScript.achievments[i];
+                                                    PlayerPrefs.SetString("achievements", achievementsText);
                                                     PlayerPrefs.Save();
                                                 }
                                             }

@@ -21,7 +21,7 @@ public partial class Manager : MonoBehaviour {
      playTacno = playNetacno = playPobeda = playPitanja = false;
      // Counts reactions started in this pass. Any non-zero value restarts the idle timer below,
      // and it is zeroed at the end of every idle pass.
-     int varIdle = 0;
+     int reactionCount = 0;
      while (true)
      {
          yield return new WaitForSeconds(0.001f);
@@ -34,7 +34,7 @@ public partial class Manager : MonoBehaviour {
              // discarded.
              if (playContinue && !playingAdds)
              {
-                 varIdle = 0;
+                 reactionCount = 0;
                  playContinue = playTacno = playPitanja = playNetacno = false;
                  
                  if (!playingAdds)
@@ -52,7 +52,7 @@ public partial class Manager : MonoBehaviour {
                  // run in the same pass, and a later one stops and replaces an earlier one.
                  if (playPitanja && !playingAdds)
                  {
-                     varIdle++;
+                     reactionCount++;
                      if (!playingAdds)
                          GameObject.Find("Karakter telo").GetComponent<Animation>().Stop();
                      if (!playingAdds)
@@ -66,7 +66,7 @@ public partial class Manager : MonoBehaviour {
                  // isPlaying to go false, so stopping the Animation elsewhere ends a step early.
                  if (playTacno && !playingAdds)
                  {
-                     varIdle++;
+                     reactionCount++;
                      if (!playingAdds)
                          GameObject.Find("Karakter telo").GetComponent<Animation>().Stop();
                      if (!playingAdds)
@@ -109,7 +109,7 @@ public partial class Manager : MonoBehaviour {
                  // Play calls inside are still guarded.
                  if (playNetacno)
                  {
-                     varIdle++;
+                     reactionCount++;
                      if (!playingAdds)
                          GameObject.Find("Karakter telo").GetComponent<Animation>().Stop();
                      if (!playingAdds)
@@ -122,7 +122,7 @@ public partial class Manager : MonoBehaviour {
                  // timeIdle == 0 means no idle stretch is being timed. The clock starts only when
                  // no reaction ran this pass and neither the confused loop nor the thinking clip
                  // is playing.
-                 if (varIdle == 0)
+                 if (reactionCount == 0)
                  {
                      if (!GameObject.Find("Karakter telo").GetComponent<Animation>().IsPlaying("Karakter zbunjen loop") && !GameObject.Find("Karakter telo").GetComponent<Animation>().IsPlaying("Karakter razmislja"))
                      {
@@ -160,7 +160,7 @@ public partial class Manager : MonoBehaviour {
                      }
 
                  }
-                 varIdle = 0;
+                 reactionCount = 0;
 
                  // Once the body has stopped completely, the mascot goes back to "Karakter idle 1"
                  // and another idle prompt is allowed.
@@ -180,17 +180,17 @@ public partial class Manager : MonoBehaviour {
  }
 
  /// <summary>
- /// Finishes player 2's move for this question once playAll is false. A koe containing "Prec"
+ /// Finishes player 2's move for this question once playAll is false. A clipName containing "Prec"
  /// replays the move with Play, while any other value resumes it from pozTime2 with PlayContinue.
  /// waitForOthers is decremented exactly once on either path, and resumePitanje waits for that
  /// counter to reach zero.
  /// </summary>
- IEnumerator resumePitanje2(string koe)
+ IEnumerator resumePitanje2(string clipName)
     {
 
         while (playAll)
             yield return null;
-		if (koe.Contains("Prec"))
+		if (clipName.Contains("Prec"))
         {
             bool wait = true;
             // Stopping by name only affects a WaitForPlayer2 coroutine that was started by name.
@@ -234,11 +234,11 @@ public partial class Manager : MonoBehaviour {
     /// <summary>
     /// Same flow as resumePitanje2, for player 3.
     /// </summary>
-    IEnumerator resumePitanje3(string koe)
+    IEnumerator resumePitanje3(string clipName)
     {
         while (playAll)
             yield return null;
-        if (koe.Contains("Prec"))
+        if (clipName.Contains("Prec"))
         {
             bool wait = true;
             StopCoroutine("WaitForPlayer3");
@@ -275,11 +275,11 @@ public partial class Manager : MonoBehaviour {
     /// <summary>
     /// Same flow as resumePitanje2, for player 4.
     /// </summary>
-    IEnumerator resumePitanje4(string koe)
+    IEnumerator resumePitanje4(string clipName)
     {
         while(playAll)
             yield return null;
-        if (koe.Contains("Prec"))
+        if (clipName.Contains("Prec"))
         {
             bool wait = true;
             StopCoroutine("WaitForPlayer4");
@@ -317,20 +317,20 @@ public partial class Manager : MonoBehaviour {
 	/// sorts positions, silences vehicle sounds, and shows the continue button unless a ply*stop
 	/// flag is set. After that it clears the per-round power-up effects.
 	/// </summary>
-	IEnumerator resumePitanje(string koe){
+	IEnumerator resumePitanje(string clipName){
 		
 		
 		bool wait = true;
 		PitanjeZaPrecicu = false;
-		if (koe.Contains("Prec") )
+		if (clipName.Contains("Prec") )
 		{
-            // Player 1 uses PlayP and passes speeed, unlike players 2 to 4, which pass false.
-            StartCoroutine(player1.GetComponent<Animation>().PlayP(whatAnimation, leftToPlay, totalFrames, true, speeed, (bool what) => { wait = false; }, 1));
+            // Player 1 uses PlayP and passes speed1, unlike players 2 to 4, which pass false.
+            StartCoroutine(player1.GetComponent<Animation>().PlayP(whatAnimation, leftToPlay, totalFrames, true, speed1, (bool what) => { wait = false; }, 1));
 			
         }
         else
 		{
-            StartCoroutine(player1.GetComponent<Animation>().PlayContinue(whatAnimation, pozTime, leftToPlay, totalFrames, true, speeed, (bool what) => { wait = false; }, 1));
+            StartCoroutine(player1.GetComponent<Animation>().PlayContinue(whatAnimation, pozTime, leftToPlay, totalFrames, true, speed1, (bool what) => { wait = false; }, 1));
         }
 		pokusaj = 0;
 		
@@ -380,13 +380,13 @@ public partial class Manager : MonoBehaviour {
         }
         // The speed icon stays up for one more second before it is cleared.
         yield return new WaitForSeconds(1);
-		if (speeed)
+		if (speed1)
         {
 			player1Icon.Stop();
             player1Icon.GetComponent<Renderer>().enabled = false;
             player1Maker.transform.Find("speed").GetComponent<Renderer>().enabled = false;
         }
-		speeed = false;
+		speed1 = false;
 		Removee = 0;
 		while (waitForOthers > 0)
             yield return null;

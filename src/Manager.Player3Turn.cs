@@ -41,29 +41,29 @@ public partial class Manager : MonoBehaviour
         {
             yield return null;
         }
-        // helpneki caps how many speed boosts this racer may take. Random.Range with ints excludes
+        // maxSpeedBoosts caps how many speed boosts this racer may take. Random.Range with ints excludes
         // the upper bound: level 5 gives 0..2, level 10 gives 0..3, and other levels give 0..1.
-        int helpneki = 0;
-        if (vrednostNeka>=20 && vrednostNeka<30 || vrednostNeka>=40 && vrednostNeka<50)
+        int maxSpeedBoosts = 0;
+        if (raceRoll>=20 && raceRoll<30 || raceRoll>=40 && raceRoll<50)
         {
-            helpneki = UnityEngine.Random.Range(0, 2 + (PlayerInfo.level == 5 ? 1 : (PlayerInfo.level == 10 ? 2 : 0)));
+            maxSpeedBoosts = UnityEngine.Random.Range(0, 2 + (PlayerInfo.level == 5 ? 1 : (PlayerInfo.level == 10 ? 2 : 0)));
         }
-        else if (vrednostNeka >= 00 && vrednostNeka < 10 || vrednostNeka >= 50 && vrednostNeka < 60)
+        else if (raceRoll >= 00 && raceRoll < 10 || raceRoll >= 50 && raceRoll < 60)
         {
-                helpneki = UnityEngine.Random.Range(0, 2 + (PlayerInfo.level == 5 ? 1 : (PlayerInfo.level == 10 ? 2 : 0)));
+                maxSpeedBoosts = UnityEngine.Random.Range(0, 2 + (PlayerInfo.level == 5 ? 1 : (PlayerInfo.level == 10 ? 2 : 0)));
 
         }
         else
         {
-            helpneki = UnityEngine.Random.Range(0, 2 + (PlayerInfo.level == 5 ? 1 : (PlayerInfo.level == 10 ? 2 : 0)));
+            maxSpeedBoosts = UnityEngine.Random.Range(0, 2 + (PlayerInfo.level == 5 ? 1 : (PlayerInfo.level == 10 ? 2 : 0)));
         }
 
         if (!stopped)
         {
             // The roll passes when Random.Range(0,10) is below 1, 2 or 3, so there is a 10%, 20%
-            // or 30% chance by level. It also needs speedNumber3 under helpneki and more than 3
+            // or 30% chance by level. It also needs speedNumber3 under maxSpeedBoosts and more than 3
             // questions played.
-            if (UnityEngine.Random.Range(0,10)<(1+ (PlayerInfo.level == 5 ? 1 : (PlayerInfo.level == 10 ? 2 : 0))) && speedNumber3<helpneki && questionsInAGame > 3)
+            if (UnityEngine.Random.Range(0,10)<(1+ (PlayerInfo.level == 5 ? 1 : (PlayerInfo.level == 10 ? 2 : 0))) && speedNumber3<maxSpeedBoosts && questionsInAGame > 3)
             {
     
                 speedNumber3++;
@@ -98,95 +98,95 @@ public partial class Manager : MonoBehaviour
             // keeps its end animation.
             if (!player3.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().IsPlaying("Kraj Animacija"))
                 player3.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().Play(player3.transform.GetChild(0).GetComponent<AuticScript>().GetCurrentState() + " Move");
-            int vred;
+            int distance;
             // About 20% of turns take the fixed top distance of 300 and skip the score-based rules
             // below.
             if (UnityEngine.Random.Range(0, 100) < 20)
             {
-                vred = 300;
+                distance = 300;
             }
             else
             {
 
 
-                if (vrednostNeka>=20 && vrednostNeka <30 || vrednostNeka>=40 && vrednostNeka<50)
+                if (raceRoll>=20 && raceRoll <30 || raceRoll>=40 && raceRoll<50)
                 {
                     if (UnityEngine.Random.Range(0, 10) < 6)
                     {
-                        vred = UnityEngine.Random.Range(250, 300);
+                        distance = UnityEngine.Random.Range(250, 300);
 
                     }
                     else
                     {
-                        vred = UnityEngine.Random.Range(150, 230);
+                        distance = UnityEngine.Random.Range(150, 230);
 
                     }
                     // When player 0 trails player 1 by more than 500 points, the distance is
                     // halved, for example 260 becomes 130.
                     if(GetCurrentPoints(0) + 500 < GetCurrentPoints(1))
                     {
-                        vred /= 2;
+                        distance /= 2;
                     }
                 }
-                else if (vrednostNeka>=00 && vrednostNeka<10 || vrednostNeka >= 50 && vrednostNeka < 60)
+                else if (raceRoll>=00 && raceRoll<10 || raceRoll >= 50 && raceRoll < 60)
                 {
                     if (GetCurrentPoints(0) > GetCurrentPoints(2))
                     {
                         // The result stays within 200..300. For example, moveBy 250 plus 70 gives
                         // 320, which is clamped to 300. When pokusaj is 4, 50 more is added and
                         // the floor rises to 220.
-                        vred = Mathf.Clamp(moveBy + UnityEngine.Random.Range(-50, 80), 200, 300);
+                        distance = Mathf.Clamp(moveBy + UnityEngine.Random.Range(-50, 80), 200, 300);
                         if (pokusaj == 4)
                         {
-                            vred = Mathf.Clamp(vred + 50, 220, 300);
+                            distance = Mathf.Clamp(distance + 50, 220, 300);
                         }
 
                     }
                     else
-                    { vred = Mathf.Clamp(moveBy + UnityEngine.Random.Range(-50, 60), 200, 300); }
+                    { distance = Mathf.Clamp(moveBy + UnityEngine.Random.Range(-50, 60), 200, 300); }
 
 
 
                 }
                 else if (GetCurrentPoints(0) > GetCurrentPoints(2))
                 {
-                    vred = Mathf.Clamp(moveBy + UnityEngine.Random.Range(-40, 140), 200, 300);
+                    distance = Mathf.Clamp(moveBy + UnityEngine.Random.Range(-40, 140), 200, 300);
                     if (pokusaj == 4)
                     {
-                        vred = Mathf.Clamp(vred + 50, 220, 300);
+                        distance = Mathf.Clamp(distance + 50, 220, 300);
                     }
 
                 }
                 else
                 {
-                    vred = Mathf.Clamp(moveBy + UnityEngine.Random.Range(-50,100), 200, 300);
+                    distance = Mathf.Clamp(moveBy + UnityEngine.Random.Range(-50,100), 200, 300);
                 }
 
                 // Before the "FirstGame" key exists, distances shrink by 15%, for example 260
                 // becomes (int)221.0, which is 221.
                 if (!PlayerPrefs.HasKey("FirstGame"))
-                    vred = (int)(vred* 0.85f);
+                    distance = (int)(distance* 0.85f);
             }
             // Slow is applied before speed, so 260 becomes 130 and then (int)195.0, which is 195.
             // Because of this the result can fall below the 200 floor used above.
             if (slowDown)
             {
-                vred /= 2;
+                distance /= 2;
                 reverseSlow3 = true;
             }
             if (speed3)
             {
-                vred = (int)(vred * 1.5f);
+                distance = (int)(distance * 1.5f);
             }
             // ply3Add records the distance chosen for this turn.
-            ply3Add = vred;
-            // The track spans 4080 units of normalizedTime. If the current position plus vred
+            ply3Add = distance;
+            // The track spans 4080 units of normalizedTime. If the current position plus distance
             // passes 4080, this move reaches the end, so the camera turns to the finish.
-            if ((whatAnimation3=="Animacija Putanje") && (player3.GetComponent<Animation>()[whatAnimation3].normalizedTime * 4080f + vred) > 4080f)
+            if ((whatAnimation3=="Animacija Putanje") && (player3.GetComponent<Animation>()[whatAnimation3].normalizedTime * 4080f + distance) > 4080f)
             {
                 cameraScriptRef.LookAtEnd();
             }
-            StartCoroutine(player3.GetComponent<Animation>().Play(whatAnimation3,vred, totalFrames3,true,speedLocal, (what) => {
+            StartCoroutine(player3.GetComponent<Animation>().Play(whatAnimation3,distance, totalFrames3,true,speedLocal, (what) => {
                 wait = false;
                 return;
 

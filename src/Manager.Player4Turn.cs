@@ -43,23 +43,23 @@ public partial class Manager : MonoBehaviour
         while (playAll)
             yield return null;
 
-        int helpneki = 0;
+        int maxSpeedBoosts = 0;
 
         // Cap on how many boosts player 4 may use. Random.Range with ints excludes the upper
         // bound, so this gives 0 or 1 normally, up to 2 at level 5, and up to 3 at level 10.
-        if ((vrednostNeka >= 30 && vrednostNeka < 40) || (vrednostNeka >= 50 && vrednostNeka < 60))
-            helpneki = UnityEngine.Random.Range(0, 2 + (PlayerInfo.level == 5 ? 1 : (PlayerInfo.level == 10) ? 2 : 0));
-        else if ((vrednostNeka >= 10 && vrednostNeka < 20) || (vrednostNeka >= 40 && vrednostNeka < 50))
-            helpneki = UnityEngine.Random.Range(0, 2 + (PlayerInfo.level == 5 ? 1 : (PlayerInfo.level == 10) ? 2 : 0));
+        if ((raceRoll >= 30 && raceRoll < 40) || (raceRoll >= 50 && raceRoll < 60))
+            maxSpeedBoosts = UnityEngine.Random.Range(0, 2 + (PlayerInfo.level == 5 ? 1 : (PlayerInfo.level == 10) ? 2 : 0));
+        else if ((raceRoll >= 10 && raceRoll < 20) || (raceRoll >= 40 && raceRoll < 50))
+            maxSpeedBoosts = UnityEngine.Random.Range(0, 2 + (PlayerInfo.level == 5 ? 1 : (PlayerInfo.level == 10) ? 2 : 0));
         else
-            helpneki = UnityEngine.Random.Range(0, 2 + (PlayerInfo.level == 5 ? 1 : (PlayerInfo.level == 10) ? 2 : 0));
+            maxSpeedBoosts = UnityEngine.Random.Range(0, 2 + (PlayerInfo.level == 5 ? 1 : (PlayerInfo.level == 10) ? 2 : 0));
 
         if (!stopped)
         {
             // Boost chance is 1 in 10, 2 in 10 at level 5, or 3 in 10 at level 10. It is only
             // allowed after more than 3 questions and while fewer boosts than the cap have been
             // used.
-            if ((UnityEngine.Random.Range(0, 10) < 1 + (PlayerInfo.level == 5 ? 1 : (PlayerInfo.level == 10) ? 2 : 0)) && (speedNumber4 < helpneki) && questionsInAGame > 3)
+            if ((UnityEngine.Random.Range(0, 10) < 1 + (PlayerInfo.level == 5 ? 1 : (PlayerInfo.level == 10) ? 2 : 0)) && (speedNumber4 < maxSpeedBoosts) && questionsInAGame > 3)
             {
                 speedNumber4++;
                 speed4 = true;
@@ -101,46 +101,46 @@ public partial class Manager : MonoBehaviour
             if (!player4.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().IsPlaying("Kraj Animacija"))
                 player4.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().Play(player4.transform.GetChild(0).GetComponent<AuticScript>().GetCurrentState() + " Move"); 
 
-            int vred;
+            int distance;
 
             // One turn in five moves the full 300 and skips all the band and score logic below,
             // including the first-game reduction.
             if (UnityEngine.Random.Range(0, 100) < 20)
             {
-                vred = 300;
+                distance = 300;
             }
             else
             {
-                if ((vrednostNeka >= 30 && vrednostNeka < 40) || (vrednostNeka >= 50 && vrednostNeka < 60)) // dovoljno da doda ako ispere
+                if ((raceRoll >= 30 && raceRoll < 40) || (raceRoll >= 50 && raceRoll < 60)) // dovoljno da doda ako ispere
                 {
                     if (UnityEngine.Random.Range(0, 10) < 6) // za ispere, sansa u neku ruku
-                        vred = UnityEngine.Random.Range(250, 300);
+                        distance = UnityEngine.Random.Range(250, 300);
                     else // kada nije u radijusu ispere
-                        vred = UnityEngine.Random.Range(150, 230);
+                        distance = UnityEngine.Random.Range(150, 230);
 
                     // Halves the move when player index 0 trails index 1 by more than 500 points.
                     // For example, 1000 against 1600 turns 280 into 140.
                     if (GetCurrentPoints(0) + 500 < GetCurrentPoints(1)) // ako nije sto let naprateno u odnosu na 2og
-                        vred /= 2;
+                        distance /= 2;
                 }
 
-                else if ((vrednostNeka >= 10 && vrednostNeka < 20) || (vrednostNeka >= 40 && vrednostNeka < 50))
+                else if ((raceRoll >= 10 && raceRoll < 20) || (raceRoll >= 40 && raceRoll < 50))
                 {
                     if (GetCurrentPoints(0) > GetCurrentPoints(2))
                     {
                         // The move follows moveBy with noise from -50 to 79 and is clamped to
                         // 200..300. For example, moveBy 260 with +70 gives 330, which clamps to
                         // 300.
-                        vred = Mathf.Clamp(moveBy + UnityEngine.Random.Range(-50, 80), 200, 300);
+                        distance = Mathf.Clamp(moveBy + UnityEngine.Random.Range(-50, 80), 200, 300);
 
                         // On attempt 4 the move gets +50 and a raised floor of 220. For example,
                         // 200 becomes 250.
                         if (pokusaj == 4)
-                            vred = Mathf.Clamp(vred + 50, 220, 300);
+                            distance = Mathf.Clamp(distance + 50, 220, 300);
                     }
                     else
                     {
-                        vred = Mathf.Clamp(moveBy + UnityEngine.Random.Range(-50, 60), 200, 300);
+                        distance = Mathf.Clamp(moveBy + UnityEngine.Random.Range(-50, 60), 200, 300);
                     }
                 }
                 else
@@ -149,21 +149,21 @@ public partial class Manager : MonoBehaviour
                     {
                         // Widest spread, -40 to 139, used when player index 0 is ahead of index 2
                         // outside the bands above.
-                        vred = Mathf.Clamp(moveBy + UnityEngine.Random.Range(-40, 140), 200, 300);
+                        distance = Mathf.Clamp(moveBy + UnityEngine.Random.Range(-40, 140), 200, 300);
 
                         if (pokusaj == 4)
-                            vred = Mathf.Clamp(vred + 50, 220, 300);
+                            distance = Mathf.Clamp(distance + 50, 220, 300);
                     }
                     else
                     {
-                        vred = Mathf.Clamp(moveBy + UnityEngine.Random.Range(-50, 100), 200, 300);
+                        distance = Mathf.Clamp(moveBy + UnityEngine.Random.Range(-50, 100), 200, 300);
                     }
                 }
 
                 // Before the first game is recorded, the bot moves at 85%. For example, 300
                 // becomes 255.
                 if (!PlayerPrefs.HasKey("FirstGame"))
-                    vred = (int)((float)vred * .85f);
+                    distance = (int)(distance * .85f);
             }
 
            
@@ -171,29 +171,29 @@ public partial class Manager : MonoBehaviour
             // The slow is applied before the boost, so both together give 300 → 150 → 225.
             if (slowDown)
             {
-                vred /= 2;
+                distance /= 2;
                 // Marks the slow as consumed so it can be undone after this move.
                 reverseSlow4 = true;
             }
 
             if (speed4)
-                vred = (int)((float)vred * 1.5f);
+                distance = (int)(distance * 1.5f);
 
             // Stores the final distance for use after this routine.
-            ply4Add = vred;
+            ply4Add = distance;
 
             // The path clip is 4080 frames long. If this move would pass frame 4080, the camera
             // turns to the finish first. For example, normalizedTime 0.95 gives frame 3876, and
             // 3876 + 300 is past the end.
             if (whatAnimation4 == "Animacija Putanje")
             {
-                if (player4.GetComponent<Animation>()[whatAnimation4].normalizedTime * 4080 + vred > 4080)
+                if (player4.GetComponent<Animation>()[whatAnimation4].normalizedTime * 4080 + distance > 4080)
                     cameraScriptRef.LookAtEnd();
             }
 
             // The callback clears wait when the movement coroutine ends. The loop below holds this
             // turn until then.
-            StartCoroutine(player4.GetComponent<Animation>().Play(whatAnimation4, vred, totalFrames4, true, speedLocal, what =>
+            StartCoroutine(player4.GetComponent<Animation>().Play(whatAnimation4, distance, totalFrames4, true, speedLocal, what =>
             {
                 wait = false;
             }, 4));

@@ -16,7 +16,7 @@ public partial class Manager : MonoBehaviour {
     {
         rejtuj = false;
 
-        if (speeed)
+        if (speed1)
         {
             player1Icon.GetComponent<Renderer>().material = IkonaSpeed;
             player1Icon.GetComponent<Renderer>().enabled = true;
@@ -149,7 +149,7 @@ public partial class Manager : MonoBehaviour {
         // tezina grows by 0.2 / pokusaj: 0.2 on the first attempt, 0.1 on the second. The guard
         // keeps the division away from zero.
         if (pokusaj != 0)
-            tezina += (0.2f) / ((float)pokusaj);
+            tezina += 0.2f / pokusaj;
 
 
         // This keeps tezina within 0..4 however many questions are answered.
@@ -176,15 +176,15 @@ public partial class Manager : MonoBehaviour {
             // scaled by 0.7 plus 0.015 per unit of timerTextInt. One attempt with timerTextInt 10
             // gives 300 * 0.85 = 255. Two attempts with timerTextInt 0 give 240 * 0.7 = 168. The
             // cast truncates toward zero.
-            moveBy = (int)((300 - (pokusaj > 1 ? 60 * (pokusaj - 1) : 0)) * (0.7f + (float)timerTextInt * (60.0f / 4000f)));
+            moveBy = (int)((300 - (pokusaj > 1 ? 60 * (pokusaj - 1) : 0)) * (0.7f + timerTextInt * (60.0f / 4000f)));
         }
 
-        if (speeed)
+        if (speed1)
         {
             dodatniTekst = "Fast";
             // The speed boost is applied before any slow halving, so both can stack. 255 becomes
             // 382, and a slow then makes it 191.
-            moveBy = (int)((float)moveBy * 1.5f);
+            moveBy = (int)(moveBy * 1.5f);
 
         }
    
@@ -267,14 +267,14 @@ public partial class Manager : MonoBehaviour {
             if (MenuScript.achievments[10] >= 1000000)
             {
                 string ach = string.Empty;
-                int jjj = 0;
-                // The loop stops before the last element, so jjj ends on the last index. That
+                int i = 0;
+                // The loop stops before the last element, so i ends on the last index. That
                 // element is then appended without a trailing separator, for example "3|0|7".
-                for (jjj = 0; jjj < MenuScript.achievments.Length - 1; jjj++)
+                for (i = 0; i < MenuScript.achievments.Length - 1; i++)
                 {
-                    ach += MenuScript.achievments[jjj].ToString() + "|";
+                    ach += MenuScript.achievments[i].ToString() + "|";
                 }
-                ach += MenuScript.achievments[jjj].ToString();
+                ach += MenuScript.achievments[i].ToString();
 
 
                 PlayerPrefs.SetString("achievements", ach);
@@ -310,7 +310,7 @@ public partial class Manager : MonoBehaviour {
 
 		// The callback clears wait. The loop further down relies on it to know that the move
 		// animation has finished.
-		StartCoroutine (player1.GetComponent<Animation> ().Play (whatAnimation, moveBy, totalFrames, true, speeed, delegate(bool what) {
+		StartCoroutine (player1.GetComponent<Animation> ().Play (whatAnimation, moveBy, totalFrames, true, speed1, delegate(bool what) {
 			wait = false;
 		}, 1));
       
@@ -392,7 +392,7 @@ public partial class Manager : MonoBehaviour {
             BrodSpori.GetComponent<AudioSource>().Stop();
         }
 
-        if (speeed)
+        if (speed1)
         {
             player1Icon.Stop();
             player1Icon.GetComponent<Renderer>().enabled = false;
@@ -417,7 +417,7 @@ public partial class Manager : MonoBehaviour {
 
         }
 
-        speeed = false;
+        speed1 = false;
 
         if (player1.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().IsPlaying("Kraj Animacija") == false)
             player1.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().Play(player1.transform.GetChild(0).GetComponent<AuticScript>().GetCurrentState() + " idle");

@@ -217,10 +217,10 @@ public partial class Manager : MonoBehaviour
 				tacanOdgovor = Random.Range(0, 4);
 
 				// Answers are wrapped at 26 characters per line by NapraviTekstPitanja.
-				transform.Find("Odgovor").GetChild(tacanOdgovor).GetChild(0).Find("pitanje").GetComponent<TextMesh>().text = NapraviTekstPitanja(pitanje[(int)(2)], 26);
-				transform.Find("Odgovor").GetChild((tacanOdgovor + 1) % 4).GetChild(0).Find("pitanje").GetComponent<TextMesh>().text = NapraviTekstPitanja(pitanje[(int)(3)], 26);
-				transform.Find("Odgovor").GetChild((tacanOdgovor + 2) % 4).GetChild(0).Find("pitanje").GetComponent<TextMesh>().text = NapraviTekstPitanja(pitanje[(int)(4)], 26);
-				transform.Find("Odgovor").GetChild((tacanOdgovor + 3) % 4).GetChild(0).Find("pitanje").GetComponent<TextMesh>().text = NapraviTekstPitanja(pitanje[(int)(5)], 26);
+				transform.Find("Odgovor").GetChild(tacanOdgovor).GetChild(0).Find("pitanje").GetComponent<TextMesh>().text = NapraviTekstPitanja(pitanje[2], 26);
+				transform.Find("Odgovor").GetChild((tacanOdgovor + 1) % 4).GetChild(0).Find("pitanje").GetComponent<TextMesh>().text = NapraviTekstPitanja(pitanje[3], 26);
+				transform.Find("Odgovor").GetChild((tacanOdgovor + 2) % 4).GetChild(0).Find("pitanje").GetComponent<TextMesh>().text = NapraviTekstPitanja(pitanje[4], 26);
+				transform.Find("Odgovor").GetChild((tacanOdgovor + 3) % 4).GetChild(0).Find("pitanje").GetComponent<TextMesh>().text = NapraviTekstPitanja(pitanje[5], 26);
 
 				if (pitanje[0] == "_flag")
 				{//Namestamo tip pitanja
@@ -257,16 +257,16 @@ public partial class Manager : MonoBehaviour
 
 					// Text questions use a smaller wrap width for Russian (20) and much smaller
 					// for Japanese and Chinese (12), where each character is its own word.
-					int fontSiz = 23;
+					int wrapWidth = 23;
 					if (JeziciAnimacije.izabraniJezik == "_ru")
 					{
-						fontSiz = 20;
+						wrapWidth = 20;
 					}
 					if (JeziciAnimacije.izabraniJezik == "_jp" || JeziciAnimacije.izabraniJezik == "_zh")
 					{
-						fontSiz = 12;
+						wrapWidth = 12;
 					}
-					transform.Find("Pitanja nosi").GetChild(0).Find("Pitanje jezik pozadina").GetComponentInChildren<TextMesh>().text = NapraviTekstPitanja(pitanje[(int)(1)], fontSiz);
+					transform.Find("Pitanja nosi").GetChild(0).Find("Pitanje jezik pozadina").GetComponentInChildren<TextMesh>().text = NapraviTekstPitanja(pitanje[1], wrapWidth);
 
 
 					if (MenuScript.soundOn)
@@ -431,7 +431,7 @@ public partial class Manager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 21-second answer countdown. While removerTutorialflag is set the number is not decremented,
+	/// 21-second answer countdown. While removerTutorijal is set the number is not decremented,
 	/// so the loop waits without end until something clears that flag.
 	/// </summary>
 	IEnumerator CountDown()

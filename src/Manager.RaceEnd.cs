@@ -161,8 +161,8 @@ public partial class Manager : MonoBehaviour
 					GameObject.Find("gamesText").GetComponent<TextMesh>().text = tekstovi[6] + ": " + PlayerInfo.gamesWon;
 					// Bar scale is the fraction of the current threshold, for example 25/50 gives
 					// 0.5 at level 1.
-					GameObject.Find("ExpBar").transform.localScale = new Vector3(((float)PlayerInfo.expiriance) / ((float)(PlayerInfo.level == 1 ? 50 : (float)(PlayerInfo.prevLevelExp + (PlayerInfo.level - 1) * 50 + 200))), 1, 1);
-					GameObject.Find("barr").transform.GetComponent<Renderer>().material.mainTextureScale = new Vector3(((float)PlayerInfo.expiriance) / ((float)(PlayerInfo.level == 1 ? 50 : (float)(PlayerInfo.prevLevelExp + (PlayerInfo.level - 1) * 50 + 200))), 1, 1);
+					GameObject.Find("ExpBar").transform.localScale = new Vector3(((float)PlayerInfo.expiriance) / ((float)(PlayerInfo.level == 1 ? 50 : (PlayerInfo.prevLevelExp + (PlayerInfo.level - 1) * 50 + 200))), 1, 1);
+					GameObject.Find("barr").transform.GetComponent<Renderer>().material.mainTextureScale = new Vector3(((float)PlayerInfo.expiriance) / ((float)(PlayerInfo.level == 1 ? 50 : (PlayerInfo.prevLevelExp + (PlayerInfo.level - 1) * 50 + 200))), 1, 1);
 					GameObject.Find("gamesText").BroadcastMessage("ReorderTexts", SendMessageOptions.DontRequireReceiver);
 					GameObject.Find("LevelText").BroadcastMessage("ReorderTexts", SendMessageOptions.DontRequireReceiver);
 
@@ -238,7 +238,7 @@ public partial class Manager : MonoBehaviour
 				}
 				else
 				{
-					// A loss during a shortcut question resumes the path animation from frame 4080
+					// A loss during a shortcut question resumes the 4080-frame path animation from its saved place
 					// and lowers the crossing, so the track finishes playing.
 					if (PitanjeZaPrecicu)
 					{
@@ -371,7 +371,7 @@ public partial class Manager : MonoBehaviour
 	void krajanimacija()
 	{
 		GameObject.Find("KRAJ kartica").GetComponent<Animation>().Play("KRAJ");
-		kraj2 = true;
+		endCardShown = true;
 
 		// namesList needs at least five entries, and firstList and firstNames at least three, or
 		// indexing throws.

@@ -28,9 +28,7 @@ public partial class Manager : MonoBehaviour {
     /// SwapPosition clears SwapWait.
     /// </summary>
     IEnumerator SortPlayers() {
-        string temp = "";
-        int[] newOrder = new int[4] { 0, 1, 2, 3 };
-        newOrder = order;
+        int[] newOrder = order;
         for (int i = 0; i < 3; i++) {
             // Walks from the last slot upward, so in each pass a fast player can climb several
             // places.
@@ -40,16 +38,15 @@ public partial class Manager : MonoBehaviour {
                     // j is the slot the rising player leaves. SwapPosition uses it to pick the
                     // animation names for that pair of slots.
                     StartCoroutine(SwapPosition(newOrder[j], newOrder[j - 1], j));
-                    int imc = newOrder[j];
+                    int swap = newOrder[j];
                     newOrder[j] = newOrder[j - 1];
-                    newOrder[j - 1] = imc;
+                    newOrder[j - 1] = swap;
                     SwapWait = true;
                     while (SwapWait) yield return null;
 
                 }
             }
         }
-        temp = "";
         // The moves stored for this round are added to the positions only once the on-screen order
         // has settled.
         ply1Pos += ply1Add;
@@ -171,20 +168,20 @@ public partial class Manager : MonoBehaviour {
 
         while (playAll ) yield return null;
 
-        int helpneki = 0;
+        int maxSpeedBoosts = 0;
         // Random.Range with int bounds excludes the upper bound. This gives a cap of 0 or 1
         // boosts, raised by 1 at level 5 and by 2 at level 10.
-        if (vrednostNeka < 20)
-            helpneki = UnityEngine.Random.Range(0, 2 + (PlayerInfo.level == 5 ? 1 : PlayerInfo.level == 10 ? 2 : 0));
-        if (vrednostNeka >= 20 && vrednostNeka < 40)
-            helpneki = UnityEngine.Random.Range(0, 2 + (PlayerInfo.level == 5 ? 1 : PlayerInfo.level == 10 ? 2 : 0));
+        if (raceRoll < 20)
+            maxSpeedBoosts = UnityEngine.Random.Range(0, 2 + (PlayerInfo.level == 5 ? 1 : PlayerInfo.level == 10 ? 2 : 0));
+        if (raceRoll >= 20 && raceRoll < 40)
+            maxSpeedBoosts = UnityEngine.Random.Range(0, 2 + (PlayerInfo.level == 5 ? 1 : PlayerInfo.level == 10 ? 2 : 0));
         else
-            helpneki = UnityEngine.Random.Range(0, 2 + (PlayerInfo.level == 5 ? 1 : PlayerInfo.level == 10 ? 2 : 0));
+            maxSpeedBoosts = UnityEngine.Random.Range(0, 2 + (PlayerInfo.level == 5 ? 1 : PlayerInfo.level == 10 ? 2 : 0));
         if (!stopped) {
 		// The chance of a boost is (1 + level bonus) in 10, and it is only possible after the
 		// first three questions and while under the cap from above.
 		if (UnityEngine.Random.Range (0, 10) < 1 + (PlayerInfo.level == 5 ? 1 : PlayerInfo.level == 10 ? 2 : 0) 
-                            && speedNumber2 < helpneki && questionsInAGame > 3) {
+                            && speedNumber2 < maxSpeedBoosts && questionsInAGame > 3) {
             speedNumber2++;
             speed2 = true;
             player2Icon.GetComponent<Renderer>().material = IkonaSpeed;
@@ -212,64 +209,64 @@ public partial class Manager : MonoBehaviour {
         else {
         if (!player2.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().IsPlaying("Kraj Animacija"))
             player2.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().Play(player2.transform.GetChild(0).GetComponent<AuticScript>().GetCurrentState() +" Move");
-        int vred;
+        int distance;
 
         // In 20% of rounds the move is the full 300 and all other tuning is skipped.
         if (UnityEngine.Random.Range(0, 100) < 20)
-            vred = 300;
+            distance = 300;
         else {
-	            if (vrednostNeka < 20) {
+	            if (raceRoll < 20) {
 	                if (UnityEngine.Random.Range(0, 10) < 6)
-	                    vred = UnityEngine.Random.Range(250, 300);
+	                    distance = UnityEngine.Random.Range(250, 300);
 	                else
-	                    vred = UnityEngine.Random.Range(150, 230);
+	                    distance = UnityEngine.Random.Range(150, 230);
 	                // The rival halves its move when it is more than 500 ahead of player 1, which
 	                // keeps the race close.
-	                if (GetCurrentPoints(0) + 500 < GetCurrentPoints(1)) vred /= 2;
+	                if (GetCurrentPoints(0) + 500 < GetCurrentPoints(1)) distance /= 2;
 	            }
-	            else if (vrednostNeka >= 20 && vrednostNeka < 40) {
+	            else if (raceRoll >= 20 && raceRoll < 40) {
 	                if (GetCurrentPoints(0) > GetCurrentPoints(1)) {
 	                    // moveBy plus a random offset, clamped to 200 to 300. Example: moveBy 250
 	                    // with -50 gives 200, and with +79 gives 329, clamped to 300.
-	                    vred = (int)Mathf.Clamp(moveBy + UnityEngine.Random.Range(-50, 80), 200, 300);
+	                    distance = Mathf.Clamp(moveBy + UnityEngine.Random.Range(-50, 80), 200, 300);
 	                    // When pokusaj is 4 the move gets +50 and a floor of 220.
 	                    if (pokusaj == 4)
-	                        vred = (int)Mathf.Clamp(vred + 50, 220, 300);
+	                        distance = Mathf.Clamp(distance + 50, 220, 300);
 	                }
 	                else
-	                    vred = (int)Mathf.Clamp(moveBy + UnityEngine.Random.Range(-50, 60), 200, 300);
+	                    distance = Mathf.Clamp(moveBy + UnityEngine.Random.Range(-50, 60), 200, 300);
 	            }
 	            else if (GetCurrentPoints(0) > GetCurrentPoints(1)) {
-	                vred = (int)Mathf.Clamp(moveBy + UnityEngine.Random.Range(-40, 140), 200, 300);
+	                distance = Mathf.Clamp(moveBy + UnityEngine.Random.Range(-40, 140), 200, 300);
 	                if (pokusaj == 4)
-	                    vred = (int)Mathf.Clamp(vred + 50, 220, 300);
+	                    distance = Mathf.Clamp(distance + 50, 220, 300);
 	            }
 	            else
-	                vred = (int)Mathf.Clamp(moveBy + UnityEngine.Random.Range(-50, 100), 200, 300);
+	                distance = Mathf.Clamp(moveBy + UnityEngine.Random.Range(-50, 100), 200, 300);
 
 	            // Before the first finished game the move is cut by 15%, so 300 becomes 255.
 	            if (!PlayerPrefs.HasKey("FirstGame"))
-	                vred = (int)(vred * 0.85f);
+	                distance = (int)(distance * 0.85f);
 	        }
 
         // The slow penalty is applied before the speed boost. Example: 300 / 2 = 150, then 150 *
         // 1.5 = 225. Speed alone gives 450, which is above the normal 300 cap.
         if (slowDown) {
-                    vred = vred / 2;
+                    distance = distance / 2;
                     reverseSlow2 = true;
                 }
         if (speed2) {
-            vred = (int)(vred * 1.5f);
+            distance = (int)(distance * 1.5f);
         }
         // The move is stored here, but SortPlayers only adds it to the position after sorting.
-        ply2Add = vred;
+        ply2Add = distance;
 
 				// Moves the camera to the finish when this move would carry the player past the
 				// end of the main path at 4080.
-				if (whatAnimation2 == "Animacija Putanje" && player2.GetComponent<Animation>()[whatAnimation2].normalizedTime * 4080 + vred > 4080f)
+				if (whatAnimation2 == "Animacija Putanje" && player2.GetComponent<Animation>()[whatAnimation2].normalizedTime * 4080 + distance > 4080f)
             			cameraScriptRef.LookAtEnd();
 
-			StartCoroutine(player2.GetComponent<Animation>().Play(whatAnimation2, vred, totalFrames2, true, speedLocal, delegate (bool what) {
+			StartCoroutine(player2.GetComponent<Animation>().Play(whatAnimation2, distance, totalFrames2, true, speedLocal, delegate (bool what) {
                 wait = false;
             },2));
             while (wait) yield return null;

@@ -122,23 +122,23 @@ public partial class Manager : MonoBehaviour {
 		tutorijali[2]=NapraviTekstPitanja(tekstovi[24],(JeziciAnimacije.izabraniJezik!="_jp" && JeziciAnimacije.izabraniJezik!="_zh" && JeziciAnimacije.izabraniJezik!="_ko") ? 20 : 8);
 		tutorijali[3]=NapraviTekstPitanja(tekstovi[25],(JeziciAnimacije.izabraniJezik!="_jp" && JeziciAnimacije.izabraniJezik!="_zh" && JeziciAnimacije.izabraniJezik!="_ko") ? 20 : 8);
 		tutorijali[4]=NapraviTekstPitanja(tekstovi[26],(JeziciAnimacije.izabraniJezik!="_jp" && JeziciAnimacije.izabraniJezik!="_zh" && JeziciAnimacije.izabraniJezik!="_ko") ? 20 : 8);
-		GameObject tekstPomoc=GameObject.Find("mainText");
-		GameObject tekstPomoc2=GameObject.Find("PlayerName");
-		tekstPomoc.GetComponent<TextMesh>().text=tekstovi[1];
+		GameObject mainText=GameObject.Find("mainText");
+		GameObject playerNameText=GameObject.Find("PlayerName");
+		mainText.GetComponent<TextMesh>().text=tekstovi[1];
 		
 		// For these scripts the main text and the player name are moved down and drawn in black.
 		// They move by different amounts: 0.68 and 0.35 units.
 		if(JeziciAnimacije.izabraniJezik=="_jp" || JeziciAnimacije.izabraniJezik=="_ru" || JeziciAnimacije.izabraniJezik=="_ru"
 		   || JeziciAnimacije.izabraniJezik=="_ar" || JeziciAnimacije.izabraniJezik=="_zh" || JeziciAnimacije.izabraniJezik=="_ko")
 		{
-			Vector3 r=tekstPomoc.transform.localPosition;
+			Vector3 r=mainText.transform.localPosition;
 			r.y-=0.68f;
-			tekstPomoc.transform.localPosition=r;
-			tekstPomoc.GetComponent<TextMesh>().color=new Color32(0,0,0,255);
-			Vector3 re=tekstPomoc2.transform.localPosition;
+			mainText.transform.localPosition=r;
+			mainText.GetComponent<TextMesh>().color=new Color32(0,0,0,255);
+			Vector3 re=playerNameText.transform.localPosition;
 			re.y-=0.35f;
-			tekstPomoc2.transform.localPosition=re;
-			tekstPomoc2.GetComponent<TextMesh>().color=new Color32(0,0,0,255);
+			playerNameText.transform.localPosition=re;
+			playerNameText.GetComponent<TextMesh>().color=new Color32(0,0,0,255);
 		}
 		// The same languages switch to the alternative fonts. Each TextMesh font is paired with
 		// its renderer material, because a font drawn with another font's material shows the wrong
@@ -194,7 +194,7 @@ public partial class Manager : MonoBehaviour {
 		
 		player1=GameObject.Find("Nosi animaciju Putanje");
 		// Random.Range(0,60) gives 0 to 59.
-		vrednostNeka=Random.Range(0,60);
+		raceRoll=Random.Range(0,60);
 		player2=GameObject.Find("Nosi animaciju Putanje2");
 		player3=GameObject.Find("Nosi animaciju Putanje3");
 		player4=GameObject.Find("Nosi animaciju Putanje4");

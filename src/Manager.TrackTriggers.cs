@@ -67,7 +67,7 @@ public partial class Manager : MonoBehaviour{
 				StopCoroutine("resumePitanje");
 				// The frame counter can be negative, so its absolute value is kept as the frames
 				// left to play.
-				leftToPlay = Mathf.Abs((float)AnimationExtensions.leftFrames1);
+				leftToPlay = Mathf.Abs(AnimationExtensions.leftFrames1);
 				// With no shortcuts left the counter shows the purchase price instead of zero.
 				GameObject.Find("BrojPrecica").GetComponent<TextMesh>().text = PlayerInfo.shortcuts <= 0 ? "50@" : PlayerInfo.shortcuts.ToString();
 				GameObject.Find("Raskrsnica").GetComponent<Animation>().Play("Raskrsnica se dize");
@@ -231,7 +231,7 @@ public partial class Manager : MonoBehaviour{
 			}
 			// Back on the main path the full 4080 frame clip is used again.
 			totalFrames = 4080f;
-			leftToPlay = Mathf.Abs((float)AnimationExtensions.leftFrames1);
+			leftToPlay = Mathf.Abs(AnimationExtensions.leftFrames1);
 			pozTime = pozicija;
 			whatAnimation = "Animacija Putanje";
 			StartCoroutine("resumePitanje", "Animacija Putanje");
@@ -259,7 +259,7 @@ public partial class Manager : MonoBehaviour{
 					break;
 			}
 			totalFrames2 = 4080f;
-			leftToPlay2 = Mathf.Abs((float)AnimationExtensions.leftFrames2);
+			leftToPlay2 = Mathf.Abs(AnimationExtensions.leftFrames2);
 			pozTime2 = pozicija;
 			whatAnimation2 = "Animacija Putanje";
 			StartCoroutine("resumePitanje2", "Animacija Putanje");
@@ -285,7 +285,7 @@ public partial class Manager : MonoBehaviour{
 					break;
 			}
 			totalFrames3 = 4080f;
-			leftToPlay3 = Mathf.Abs((float)AnimationExtensions.leftFrames3);
+			leftToPlay3 = Mathf.Abs(AnimationExtensions.leftFrames3);
 			pozTime3 = pozicija;
 			whatAnimation3 = "Animacija Putanje";
 			StartCoroutine("resumePitanje3", "Animacija Putanje");
@@ -311,7 +311,7 @@ public partial class Manager : MonoBehaviour{
 					break;
 			}
 			totalFrames4 = 4080f;
-			leftToPlay4 = Mathf.Abs((float)AnimationExtensions.leftFrames4);
+			leftToPlay4 = Mathf.Abs(AnimationExtensions.leftFrames4);
 			pozTime4 = pozicija;
 			whatAnimation4 = "Animacija Putanje";
 			StartCoroutine("resumePitanje4", "Animacija Putanje");
@@ -339,7 +339,7 @@ public partial class Manager : MonoBehaviour{
          // The same pause as at a crossroads, so the run can be resumed from the saved frame once
          // the machine closes.
          pozTime = (int)(player1.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 4080f);
-         leftToPlay = Mathf.Abs((float)AnimationExtensions.leftFrames1);
+         leftToPlay = Mathf.Abs(AnimationExtensions.leftFrames1);
          player1.GetComponent<Animation>().Stop();
                 StopCoroutine("MovePitanje");
                 StopCoroutine("setPitanje");

@@ -154,7 +154,7 @@ public partial class Manager : MonoBehaviour {
 	private bool paused=false;
 	private CameraScript cameraScriptRef;
 	private GameObject GamePlayTorba;
-	private bool speeed;
+	private bool speed1;
 	private int Removee;
 	private bool slowee ;
 	private bool slowee2 = false;
@@ -185,13 +185,13 @@ public partial class Manager : MonoBehaviour {
 	private string[] tekstovi;
 	private bool stopToPost = false;
 	private bool clickOnPower;
-	private bool Wait2 = false;
+	private bool postQuestionAfterLogin = false;
 	private bool hiding=false;
 	private bool outAdd;
 	private bool oneAdd;
 	private bool playingAdds=false;
 	private bool waitEn2=false;
-	private int vrednostNeka;
+	private int raceRoll;
 	private bool playTutorial = false;
 	private bool FirstSlow=false;
 	private int moveBy;
@@ -248,7 +248,7 @@ public partial class Manager : MonoBehaviour {
 	private int pl3Shortcuts =0;
 	private int pl4Shortcuts =0;
 	private string imePobednika=string.Empty;
-	private bool kraj2 = false;
+	private bool endCardShown = false;
 	private bool coinsbuy = false;
 	private bool noSaloni = false;
 	private bool saloni2 = false;
@@ -491,27 +491,27 @@ public partial class Manager : MonoBehaviour {
 		// Each opponent arrives after a random 0.4 to 1.5 s, so the wait feels like real players
 		// joining.
 		yield return new WaitForSeconds(UnityEngine.Random.Range(0.4f,1.5f));
-		string teksttt="Igrac2 doso";
+		string arrivalClip="Igrac2 doso";
 		if (MenuScript.soundOn) {
 			GameObject.Find ("Igracdrugi").GetComponent<AudioSource> ().Play ();
 		}
-		player2Maker.GetComponent<Animation> ().Play (teksttt);
+		player2Maker.GetComponent<Animation> ().Play (arrivalClip);
 		
 		yield return new WaitForSeconds(UnityEngine.Random.Range(0.4f,1.5f));
-		teksttt="Igrac3 doso";
+		arrivalClip="Igrac3 doso";
 		if (MenuScript.soundOn) {
 			GameObject.Find ("Igractreci").GetComponent<AudioSource> ().Play ();
 		}
-		player3Maker.GetComponent<Animation> ().Play (teksttt);
+		player3Maker.GetComponent<Animation> ().Play (arrivalClip);
 		yield return new WaitForSeconds(UnityEngine.Random.Range(0.4f,1.5f));
 
 		
 		
-		teksttt="Igrac4 doso";
+		arrivalClip="Igrac4 doso";
 		if (MenuScript.soundOn) {
 			GameObject.Find ("Igraccetvrti").GetComponent<AudioSource> ().Play ();
 		}
-		player4Maker.GetComponent<Animation> ().Play (teksttt);
+		player4Maker.GetComponent<Animation> ().Play (arrivalClip);
 		yield return new WaitForSeconds(2f);
 
 		GameObject.Find("Loading").GetComponent<Animation>().Stop();
@@ -610,8 +610,7 @@ public partial class Manager : MonoBehaviour {
 
 		yield return www;
 
-		string timeTekst = www.text;
-		string[] fDate = timeTekst.Split('/');
+		string[] fDate = www.text.Split('/');
 		// Offline, or a reply that is not five numbers: the time away is unknown, so nothing is
 		// credited and the energy stays as it was.
 		if (!string.IsNullOrEmpty (www.error) || fDate.Length != 5 || !System.Array.TrueForAll (fDate, f => int.TryParse (f, out hours))) {
@@ -631,23 +630,23 @@ public partial class Manager : MonoBehaviour {
 		int minut= PlayerPrefs.GetInt("minutes");
 		// Rebuilds the moment of the last pause from the fields saved in OnApplicationPause, at
 		// minute precision.
-		System.DateTime diff = new DateTime(godina,mesec,dan,sat,minut,0);
+		System.DateTime pausedAt = new DateTime(godina,mesec,dan,sat,minut,0);
 
 		JeziciAnimacije.currentDate = new DateTime(year,month,day,hours,minutes,0);
  		// Uses the absolute gap either way, so a clock that moved backwards still counts as
  		// elapsed time. The gap is capped at 50 minutes, which is enough to refill all 25 energy.
  		int razlika = 0;
-		if(JeziciAnimacije.currentDate>diff){
-			razlika = Mathf.Clamp((int)JeziciAnimacije.currentDate.Subtract(diff).TotalMinutes,0,50);
+		if(JeziciAnimacije.currentDate>pausedAt){
+			razlika = Mathf.Clamp((int)JeziciAnimacije.currentDate.Subtract(pausedAt).TotalMinutes,0,50);
 		}else{
-			razlika = Mathf.Clamp((int)diff.Subtract(JeziciAnimacije.currentDate).TotalMinutes,0,50);
+			razlika = Mathf.Clamp((int)pausedAt.Subtract(JeziciAnimacije.currentDate).TotalMinutes,0,50);
 		}
 
 		// Gives one energy per two minutes, truncated. For example, 37 minutes gives 18.5, so 18
 		// energy is added, and the total is clamped to 0..25.
-		float razlika2 = razlika/2f;
-		Debug.Log ("+" + razlika2 + "energija");
-		PlayerInfo.energy = Mathf.Clamp(PlayerInfo.energy+(int)(1*razlika2),0,25);
+		float earnedEnergy = razlika/2f;
+		Debug.Log ("+" + earnedEnergy + "energija");
+		PlayerInfo.energy = Mathf.Clamp(PlayerInfo.energy+(int)earnedEnergy,0,25);
 		PlayerPrefs.SetInt("energy",PlayerInfo.energy);
 		PlayerPrefs.Save();
 		// Every energy display is refreshed from the same value. The bar and holder scales are

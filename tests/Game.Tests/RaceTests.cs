@@ -138,7 +138,7 @@ public class RaceTests : RaceRun
     }
 
     [Theory]
-    [InlineData(1, 1)]    // the race's roll (vrednostNeka) falls in player 2's band
+    [InlineData(1, 1)]    // the race's roll (raceRoll) falls in player 2's band
     [InlineData(37, 2)]   // player 3's
     [InlineData(30, 3)]   // player 4's
     public void EachRollGivesOneRivalItsBandOfShortMoves(int seed, int rival)
