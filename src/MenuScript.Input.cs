@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public partial class MenuScript : MonoBehaviour {
 	/// <summary>
 	/// Update acts as a modal state machine: the first true flag among onlyRate, playingAdds,
-	/// quitApp and aprvoeNoNet takes every input for the frame, and the main menu runs only when
+	/// quitApp and noConnectionShown takes every input for the frame, and the main menu runs only when
 	/// none is set.
 	/// </summary>
 	void Update (){
@@ -19,12 +19,12 @@ public partial class MenuScript : MonoBehaviour {
 				Debug.Log(clickedOn);	
 			}
 			if(Input.GetMouseButtonUp(0)){
-			    string grrr = RaycastFunct(Input.mousePosition);
-				Debug.Log(grrr);
+			    string releasedOn = RaycastFunct(Input.mousePosition);
+				Debug.Log(releasedOn);
 				// Dragging off the button before release gives a different name and cancels the
 				// tap.
-				if(grrr == clickedOn){
-					if(grrr == "Rate dugme"){
+				if(releasedOn == clickedOn){
+					if(releasedOn == "Rate dugme"){
 						onlyRate = false;
 						// Storing rate = 1 records that the player chose to rate.
 						PlayerPrefs.SetInt("rate", 1);
@@ -35,7 +35,7 @@ public partial class MenuScript : MonoBehaviour {
 						GameObject.Find("RateApp").GetComponent<Animation>()["LogOff"].speed = -1;
 						GameObject.Find("RateApp").GetComponent<Animation>().Play("LogOff");
 						Application.OpenURL("https://play.google.com/store/apps/details?id=com.Geography.Quiz.Game");
-					}else if(grrr == "No2"){
+					}else if(releasedOn == "No2"){
 						onlyRate = false;
 						GameObject.Find("RateApp").GetComponent<Animation>()["LogOff"].normalizedTime = 1;
 						GameObject.Find("RateApp").GetComponent<Animation>()["LogOff"].speed = -1;
@@ -52,12 +52,12 @@ public partial class MenuScript : MonoBehaviour {
 				}
 				if(Input.GetMouseButtonUp(0) && !hiding){
 					
-					string grrr = RaycastFunct(Input.mousePosition);
-					if(grrr == clickedOn){
-						if(grrr == "BANER"){
+					string releasedOn = RaycastFunct(Input.mousePosition);
+					if(releasedOn == clickedOn){
+						if(releasedOn == "BANER"){
 							Application.OpenURL(iTunesLink);
 							stopZezancija();
-						}else if (grrr == "No3"){
+						}else if (releasedOn == "No3"){
 							stopZezancija();
 						}
 					}
@@ -87,14 +87,14 @@ public partial class MenuScript : MonoBehaviour {
 				}
 			}
 			if(Input.GetMouseButtonUp(0)){
-			    string grrr = RaycastFunct(Input.mousePosition);
+			    string releasedOn = RaycastFunct(Input.mousePosition);
 				// The release animation is keyed on the pressed name, so a button pressed and then
 				// dragged off still springs back.
 				if(clickedOn == "Yes" || clickedOn == "No"){
 				     AnimateButton(GameObject.Find(clickedOn), 2);
 				}				
-				if(grrr == clickedOn){
-					if(grrr == "Yes"){
+				if(releasedOn == clickedOn){
+					if(releasedOn == "Yes"){
 						PlayerPrefs.SetInt("energy", PlayerInfo.energy);
 						PlayerPrefs.SetInt("minutes", JeziciAnimacije.currentDate.Minute);
 						PlayerPrefs.SetInt("hours", JeziciAnimacije.currentDate.Hour);
@@ -103,7 +103,7 @@ public partial class MenuScript : MonoBehaviour {
 						PlayerPrefs.SetInt("month", JeziciAnimacije.currentDate.Month);
 						PlayerPrefs.Save();
 						Invoke("quitt",0.3f);	
-					}else if(grrr == "No"){
+					}else if(releasedOn == "No"){
 						quitApp = false;
 						GameObject.Find("Disconect ikone").GetComponent<Animation>()["LogOff"].speed = -1;
 						GameObject.Find("Disconect ikone").GetComponent<Animation>()["LogOff"].normalizedTime = 1;
@@ -112,9 +112,9 @@ public partial class MenuScript : MonoBehaviour {
 				}			
 			}
 		}
-		else if (aprvoeNoNet){
+		else if (noConnectionShown){
 			if (Input.GetKeyUp(KeyCode.Escape)){
-				aprvoeNoNet = false;
+				noConnectionShown = false;
 				GameObject.Find("nointernet").GetComponent<Animation>()["NoConnection"].speed = -1;
 				GameObject.Find("nointernet").GetComponent<Animation>()["NoConnection"].normalizedTime = 1;
 				GameObject.Find("nointernet").GetComponent<Animation>().Play("NoConnection");
@@ -126,12 +126,12 @@ public partial class MenuScript : MonoBehaviour {
 				}
 			}
 			if(Input.GetMouseButtonUp(0)){
-			    string grrr = RaycastFunct(Input.mousePosition);
+			    string releasedOn = RaycastFunct(Input.mousePosition);
 				if(clickedOn == "OK"){
 				     AnimateButton(GameObject.Find("OK"), 2);
 				}			
-				if(grrr == clickedOn){
-					aprvoeNoNet = false;
+				if(releasedOn == clickedOn){
+					noConnectionShown = false;
 					GameObject.Find("nointernet").GetComponent<Animation>()["NoConnection"].speed = -1;
 					GameObject.Find("nointernet").GetComponent<Animation>()["NoConnection"].normalizedTime = 1;
 					GameObject.Find("nointernet").GetComponent<Animation>().Play("NoConnection");					
@@ -171,18 +171,17 @@ public partial class MenuScript : MonoBehaviour {
 						if(Input.GetMouseButtonDown(0)){
 							moved = false;
 							clicked = true;
-							// StartY and EndY hold x coordinates despite their names. Panning
-							// reads horizontal finger movement only.
-							StartY = EndY = Input.mousePosition.x;
+							// Panning reads horizontal finger movement only.
+							StartX = EndX = Input.mousePosition.x;
 						}else if(Input.GetMouseButtonUp(0)){
-							StartY = EndY = 0;
+							StartX = EndX = 0;
 						}else if(Input.GetMouseButton(0) && clicked){
-							EndY = Input.mousePosition.x;
+							EndX = Input.mousePosition.x;
 							// Each frame's finger delta is divided by aspectRatio and kept as
 							// force. For example, a 20 px move with aspectRatio 2 gives a force of
 							// 10, so the camera moves 5 units.
-							force = (StartY - EndY)  / aspectRatio;
-							StartY = EndY;
+							force = (StartX - EndX)  / aspectRatio;
+							StartX = EndX;
 							// Any nonzero movement marks the touch as a drag.
 							if(force != 0){
 								timeClicked = 0;
@@ -291,12 +290,11 @@ public partial class MenuScript : MonoBehaviour {
 							// helpHolder.
 							stopAch = true;
 							stopEverything = true;									
-							int series = int.Parse(clickedOn.Split(new char[]{'s'})[1]);
-							achHelpHolder.GetComponentInChildren<TextMesh>().text = NapraviTekstPitanja(changeFontReference[4 + series], 13);
-							Vector3 a = new Vector3(0,0,3);
+							int achievementIndex = int.Parse(clickedOn.Split(new char[]{'s'})[1]);
+							achHelpHolder.GetComponentInChildren<TextMesh>().text = NapraviTekstPitanja(labelTexts[4 + achievementIndex], 13);
 							// Moving the achievement tip 3 units back along z offsets it from the
 							// tapped badge.
-							achHelpHolder.transform.position =  GameObject.Find(clickedOn).transform.position - a;
+							achHelpHolder.transform.position =  GameObject.Find(clickedOn).transform.position - new Vector3(0,0,3);
 							achHelpHolder.GetComponent<Animation>()["HelpHolder"].speed = 1;
 							achHelpHolder.GetComponent<Animation>()["HelpHolder"].normalizedTime = 0;
 							achHelpHolder.GetComponent<Animation>().Play("HelpHolder");
@@ -346,40 +344,40 @@ public partial class MenuScript : MonoBehaviour {
 					if(clickedOn != string.Empty){
 				     	AnimateButton(GameObject.Find(clickedOn), 2);
 					}
-					string grrr = RaycastFunct(Input.mousePosition);
+					string releasedOn = RaycastFunct(Input.mousePosition);
 					// While the shop or the profile is open, only their own buttons stay live. Any
 					// other release is renamed "1", which never equals a collider name, so the
 					// menu behind can't be tapped through.
 					if (inAppAktivan){
-						if (grrr != "Dugme back inapp" && grrr != "buy ?" && grrr != "buy coins dugme" && grrr != "Restore" && grrr != "Remove ads"
-						&& grrr != "buy coins1" && grrr != "buy coins2" && grrr != "buy coins3" && grrr != "buy coins4" && grrr != "buy energy" && grrr != "buy shortcut" 
-						&& grrr != "buy slow" && grrr != "buy stop" && grrr != "buy token" && grrr != "buy turbo"
+						if (releasedOn != "Dugme back inapp" && releasedOn != "buy ?" && releasedOn != "buy coins dugme" && releasedOn != "Restore" && releasedOn != "Remove ads"
+						&& releasedOn != "buy coins1" && releasedOn != "buy coins2" && releasedOn != "buy coins3" && releasedOn != "buy coins4" && releasedOn != "buy energy" && releasedOn != "buy shortcut" 
+						&& releasedOn != "buy slow" && releasedOn != "buy stop" && releasedOn != "buy token" && releasedOn != "buy turbo"
 						){
-							grrr = "1";
+							releasedOn = "1";
 						}
 					}else if (profilAktivan){
-						if (grrr != "Dugme leaderboard" && grrr != "Leaderbord pozadina" && grrr != "Dugme back profil" && grrr != "Inapp dugme" && grrr != "PlayerName" && !(grrr.Contains("DugmeHelp"))){
-							grrr = "1";
+						if (releasedOn != "Dugme leaderboard" && releasedOn != "Leaderbord pozadina" && releasedOn != "Dugme back profil" && releasedOn != "Inapp dugme" && releasedOn != "PlayerName" && !(releasedOn.Contains("DugmeHelp"))){
+							releasedOn = "1";
 						}
 					}
-					if(grrr == clickedOn){
+					if(releasedOn == clickedOn){
 						// Every completed tap is appended to clicker. Tapping Plane75 empties it.
-						clicker += grrr;
+						clicker += releasedOn;
 						clickedOn = string.Empty;							
 
-						if(grrr == "Plane75"){
+						if(releasedOn == "Plane75"){
 							clicker = string.Empty;
 							GameObject.Find("facenotif").GetComponent<Animator>().SetBool("IsOpen", false);
 						}
 					
 					
-						if(grrr == "Dugme face"){
+						if(releasedOn == "Dugme face"){
 							if(!loading){
 								GameObject.Find("FacebookManager").GetComponent<FacebookManager>().UserLogin();
 							}
 						}
 
-						if(grrr == "Dugme face2"){
+						if(releasedOn == "Dugme face2"){
 							if(!FB.IsLoggedIn){
 								GameObject.Find("FacebookManager").GetComponent<FacebookManager>().UserLogin();
 							}else{
@@ -390,7 +388,7 @@ public partial class MenuScript : MonoBehaviour {
 							}
 						}
 						
-						if(grrr == "PlayerName"){
+						if(releasedOn == "PlayerName"){
 							TouchScreenKeyboard.hideInput = false;
 							keyBoard = TouchScreenKeyboard.Open(PlayerInfo.name,TouchScreenKeyboardType.ASCIICapable,false, false);
 						}
@@ -398,7 +396,7 @@ public partial class MenuScript : MonoBehaviour {
 						// The language index wraps around the range 0 to 15, so left from 0 goes
 						// to 15. Indices above 12 show a sprite flag, and lower ones swap the mesh
 						// of a 3D flag. Exactly one of the two renderers stays enabled.
-						if(grrr == "Dugme skrol Levo"){
+						if(releasedOn == "Dugme skrol Levo"){
 							izabraniJezikInt --;
 							if (izabraniJezikInt < 0){
 								izabraniJezikInt = 15;
@@ -424,7 +422,7 @@ public partial class MenuScript : MonoBehaviour {
 							PlayerPrefs.SetString("IzabraniJezik", JeziciAnimacije.izabraniJezik);
 							PlayerPrefs.Save();
 						}
-						if(grrr == "Dugme skrol Desno"){
+						if(releasedOn == "Dugme skrol Desno"){
 							izabraniJezikInt ++;
 							if (izabraniJezikInt > 15){
 								izabraniJezikInt =  0;
@@ -449,7 +447,7 @@ public partial class MenuScript : MonoBehaviour {
 						
 						
 						
-						if(grrr == "Dugme leaderboard"){
+						if(releasedOn == "Dugme leaderboard"){
 							// One button toggles the leaderboard: the clip plays forward from 0
 							// when it is closed and backward from 1 when it is open. The flag
 							// flips only after the direction is chosen.
@@ -474,7 +472,7 @@ public partial class MenuScript : MonoBehaviour {
 							}
 						}
 						
-						if (grrr == "Leaderbord pozadina"){
+						if (releasedOn == "Leaderbord pozadina"){
 							outLeaderboard = false;
 							if(soundOn){
 							GameObject.Find("closeProfile").GetComponent<AudioSource>().Play();
@@ -485,7 +483,7 @@ public partial class MenuScript : MonoBehaviour {
 							GameObject.Find("Meni profil").GetComponent<Animation>().Play("leaderBoard");
 						}
 						
-						if(grrr == "Gameplay pticica"){
+						if(releasedOn == "Gameplay pticica"){
 							GameObject.Find("Gameplay pticica").GetComponent<Animation>().Stop();
 							GameObject.Find("Gameplay pticica").GetComponent<Animation>().Play("Pticica skok");
 							pticicaClick ++;
@@ -499,7 +497,7 @@ public partial class MenuScript : MonoBehaviour {
 							}
 						}
 												
-						if(grrr == "Dugme veliko play"){
+						if(releasedOn == "Dugme veliko play"){
 							waitForCheck = true;
 							// Play never starts with zero energy: an empty bar is topped up to 1
 							// before the game loads.
@@ -510,7 +508,7 @@ public partial class MenuScript : MonoBehaviour {
 							StartCoroutine("ReversePlanetAndPlay");
 						}
 						
-						if(grrr == "Claimholder"){
+						if(releasedOn == "Claimholder"){
 							// Disabling the collider and deleting the claim key before paying the
 							// 50 coins makes the gift claimable only once.
 							GameObject.Find("Claimholder").GetComponent<Collider>().enabled = false;
@@ -525,15 +523,15 @@ public partial class MenuScript : MonoBehaviour {
 							PlayerPrefs.Save();
 						}
 						
-						if (grrr == "moreApps"){
+						if (releasedOn == "moreApps"){
 							RateApp();
 						}
 						
-						if(grrr == "privacyPolicy"){
+						if(releasedOn == "privacyPolicy"){
 							GameObject.Find("PrivacyPolicyPanel").GetComponent<PrivacyPolicyLoader>().EnablePanel();
 						}
 
-						if(grrr == "Dugme profil"){						
+						if(releasedOn == "Dugme profil"){						
 							// Opening the profile refreshes every power-up count. It parks the
 							// leaderboard clip at frame 0 with speed 0 on layer 7, so the
 							// leaderboard starts closed.
@@ -558,7 +556,7 @@ public partial class MenuScript : MonoBehaviour {
 							}
 						}
 
-						if(grrr == "Dugme setup"){
+						if(releasedOn == "Dugme setup"){
 							Camera.main.GetComponent<Animation>().Play("Meni kamera options ide");
 							GameObject.Find("Meni logo").GetComponent<Animation>().Play("Logo nestaje");
 							GameObject.Find("Intro").GetComponent<Animation>().Play("Options ide");
@@ -568,7 +566,7 @@ public partial class MenuScript : MonoBehaviour {
 							}
 						}
 						
-						if(grrr == "Dugme back2"){
+						if(releasedOn == "Dugme back2"){
 							GameObject.Find("Meni logo").GetComponent<Animation>().Play("Logo pojavljivanje");
 							Camera.main.GetComponent<Animation>().Play("Meni kamera options odlazi");
 							GameObject.Find("Intro").GetComponent<Animation>().Play("Options odlazi");
@@ -578,7 +576,7 @@ public partial class MenuScript : MonoBehaviour {
 							}
 						}
 						
-						if(grrr == "Dugme back"){
+						if(releasedOn == "Dugme back"){
 							GameObject.Find("Meni logo").GetComponent<Animation>().Play("Logo pojavljivanje");
 							// NotClickable also gates swipe panning, so leaving achievements stops
 							// panning.
@@ -591,7 +589,7 @@ public partial class MenuScript : MonoBehaviour {
 							}
 						}
 					
-						if(grrr == "Dugme achievments"){
+						if(releasedOn == "Dugme achievments"){
 							GameObject.Find("Meni logo").GetComponent<Animation>().Play("Logo nestaje");
 							NotClickable = true;
 							Camera.main.GetComponent<Animation>().Play("Meni kamera achievements ka");
@@ -602,7 +600,7 @@ public partial class MenuScript : MonoBehaviour {
 							}
 						}
 						
-						if(grrr == "Inapp dugme"){		
+						if(releasedOn == "Inapp dugme"){		
 							// Opening the shop from the profile closes the profile first, so only
 							// one of profilAktivan and inAppAktivan is set at a time.
 							if (profilAktivan){
@@ -636,7 +634,7 @@ public partial class MenuScript : MonoBehaviour {
 								}							
 							}catch (System.Exception){}
 						}
-						if(grrr == "Inapp paket veci"){
+						if(releasedOn == "Inapp paket veci"){
 							using(AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer")){
 							 using(AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity")){
 									AnimInApp("GeoQuiz3D-Big");
@@ -644,7 +642,7 @@ public partial class MenuScript : MonoBehaviour {
 							}
 						}
 						
-						if (grrr == "Inapp Energija2"){
+						if (releasedOn == "Inapp Energija2"){
 							using(AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer")){
 							 using(AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity")){
 							  	AnimInApp("GeoQuiz3D-Energy");
@@ -652,7 +650,7 @@ public partial class MenuScript : MonoBehaviour {
 							}
 						}
 						
-						if(grrr == "Inapp paket manji2"){
+						if(releasedOn == "Inapp paket manji2"){
 							using(AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer")){
 							 using(AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity")){
 									AnimInApp("GeoQuiz3D-Traps");
@@ -660,12 +658,12 @@ public partial class MenuScript : MonoBehaviour {
 							}
 						}
 						
-						if(grrr == "Inapp paket manji"){
+						if(releasedOn == "Inapp paket manji"){
 							AnimInApp("GeoQuiz3D-Helps");
 						}
 						
 						
-						if(grrr == "Dugme back inapp" && !noSaloni){
+						if(releasedOn == "Dugme back inapp" && !noSaloni){
 							// With coinsbuy set, back plays the saloon animation instead of
 							// closing the shop.
 							if (coinsbuy){
@@ -678,13 +676,13 @@ public partial class MenuScript : MonoBehaviour {
 						    	inAppAktivan = false;
 							}
 						}
-						if(grrr == "buy coins dugme" && !noSaloni){
+						if(releasedOn == "buy coins dugme" && !noSaloni){
 							StartCoroutine(saloniAnim());
 						}
 						// Power-up prices: "?" and token cost 10, slow 30, turbo 40, stop and
 						// shortcut 50. With too few coins, the tap opens the coin animation
 						// instead, unless noSaloni blocks it.
-						if (grrr == "buy ?"){
+						if (releasedOn == "buy ?"){
 							if (PlayerInfo.coins >= 10){
 								PlayerInfo.coins -= 10;
 								coinspartikli.Emit(5);
@@ -695,8 +693,8 @@ public partial class MenuScript : MonoBehaviour {
 								coinsText2.text = coinsText.text = PlayerInfo.coins.ToString();
 								// The tapped button's child text shows the new count, and its
 								// first child plays a feedback animation.
-								GameObject.Find(grrr).GetComponentInChildren<TextMesh>().text = PlayerInfo.removeQuestion.ToString();
-								GameObject.Find(grrr).transform.GetChild(0).GetComponent<Animation>().Play();
+								GameObject.Find(releasedOn).GetComponentInChildren<TextMesh>().text = PlayerInfo.removeQuestion.ToString();
+								GameObject.Find(releasedOn).transform.GetChild(0).GetComponent<Animation>().Play();
 								// Coins and the item count are saved together, so a restart can't
 								// keep one change without the other.
 								PlayerPrefs.SetInt("coins", PlayerInfo.coins);
@@ -706,7 +704,7 @@ public partial class MenuScript : MonoBehaviour {
 								StartCoroutine(saloniAnim());
 							}
 						}
-						if (grrr == "buy stop"){
+						if (releasedOn == "buy stop"){
 							if (PlayerInfo.coins >= 50){
 								PlayerInfo.coins -= 50;
 								coinspartikli.Emit(15);
@@ -715,8 +713,8 @@ public partial class MenuScript : MonoBehaviour {
 								}
 								PlayerInfo.stops ++;
 								coinsText2.text = coinsText.text = PlayerInfo.coins.ToString();
-								GameObject.Find(grrr).GetComponentInChildren<TextMesh>().text = PlayerInfo.stops.ToString();
-								GameObject.Find(grrr).transform.GetChild(0).GetComponent<Animation>().Play();
+								GameObject.Find(releasedOn).GetComponentInChildren<TextMesh>().text = PlayerInfo.stops.ToString();
+								GameObject.Find(releasedOn).transform.GetChild(0).GetComponent<Animation>().Play();
 								PlayerPrefs.SetInt("coins", PlayerInfo.coins);
 								PlayerPrefs.SetInt("stops", PlayerInfo.stops);
 								PlayerPrefs.Save();
@@ -724,7 +722,7 @@ public partial class MenuScript : MonoBehaviour {
 								StartCoroutine(saloniAnim());
 							}
 						}
-						if (grrr == "buy slow"){
+						if (releasedOn == "buy slow"){
 							if (PlayerInfo.coins >= 30){
 								PlayerInfo.coins -= 30;
 								coinspartikli.Emit(10);
@@ -733,8 +731,8 @@ public partial class MenuScript : MonoBehaviour {
 								}
 								PlayerInfo.slowDowns ++;
 								coinsText2.text = coinsText.text = PlayerInfo.coins.ToString();
-								GameObject.Find(grrr).GetComponentInChildren<TextMesh>().text = PlayerInfo.slowDowns.ToString();
-								GameObject.Find(grrr).transform.GetChild(0).GetComponent<Animation>().Play();
+								GameObject.Find(releasedOn).GetComponentInChildren<TextMesh>().text = PlayerInfo.slowDowns.ToString();
+								GameObject.Find(releasedOn).transform.GetChild(0).GetComponent<Animation>().Play();
 								PlayerPrefs.SetInt("coins", PlayerInfo.coins);
 								PlayerPrefs.SetInt("slowDowns", PlayerInfo.slowDowns);
 								PlayerPrefs.Save();
@@ -742,7 +740,7 @@ public partial class MenuScript : MonoBehaviour {
 								StartCoroutine(saloniAnim());
 							}
 						}
-						if (grrr == "buy token"){
+						if (releasedOn == "buy token"){
 							if (PlayerInfo.coins >= 10){
 								PlayerInfo.coins -= 10;
 								coinspartikli.Emit(5);
@@ -751,8 +749,8 @@ public partial class MenuScript : MonoBehaviour {
 								}
 								coinsText2.text = coinsText.text = PlayerInfo.coins.ToString();
 								PlayerInfo.tokens ++;
-								GameObject.Find(grrr).GetComponentInChildren<TextMesh>().text = PlayerInfo.tokens.ToString();
-								GameObject.Find(grrr).transform.GetChild(0).GetComponent<Animation>().Play();
+								GameObject.Find(releasedOn).GetComponentInChildren<TextMesh>().text = PlayerInfo.tokens.ToString();
+								GameObject.Find(releasedOn).transform.GetChild(0).GetComponent<Animation>().Play();
 								PlayerPrefs.SetInt("coins", PlayerInfo.coins);
 								PlayerPrefs.SetInt("tokens", PlayerInfo.tokens);
 								PlayerPrefs.Save();
@@ -760,7 +758,7 @@ public partial class MenuScript : MonoBehaviour {
 								StartCoroutine(saloniAnim());
 							}
 						}
-						if (grrr == "buy turbo"){
+						if (releasedOn == "buy turbo"){
 							if (PlayerInfo.coins >= 40){
 								PlayerInfo.coins -= 40;
 								if(soundOn){
@@ -769,8 +767,8 @@ public partial class MenuScript : MonoBehaviour {
 								coinspartikli.Emit(10);
 								coinsText2.text = coinsText.text = PlayerInfo.coins.ToString();
 								PlayerInfo.speedUps ++;
-								GameObject.Find(grrr).GetComponentInChildren<TextMesh>().text = PlayerInfo.speedUps.ToString();
-								GameObject.Find(grrr).transform.GetChild(0).GetComponent<Animation>().Play();
+								GameObject.Find(releasedOn).GetComponentInChildren<TextMesh>().text = PlayerInfo.speedUps.ToString();
+								GameObject.Find(releasedOn).transform.GetChild(0).GetComponent<Animation>().Play();
 								PlayerPrefs.SetInt("coins", PlayerInfo.coins);
 								PlayerPrefs.SetInt("speedUps", PlayerInfo.speedUps);
 								PlayerPrefs.Save();
@@ -781,7 +779,7 @@ public partial class MenuScript : MonoBehaviour {
 						
 						// Energy refill is offered only below 25 and costs 2 coins per missing point. It
 						// always leaves the bar full at 25/25.
-						if(grrr == "buy energy" && PlayerInfo.energy < 25){
+						if(releasedOn == "buy energy" && PlayerInfo.energy < 25){
 							if (PlayerInfo.coins >= (25 - PlayerInfo.energy) * 2){
 								PlayerInfo.coins -= (25 - PlayerInfo.energy) * 2;
 								coinsText2.text = coinsText.text = PlayerInfo.coins.ToString();
@@ -802,7 +800,7 @@ public partial class MenuScript : MonoBehaviour {
 								StartCoroutine(saloniAnim());
 							}
 						}
-						if (grrr == "buy shortcut"){
+						if (releasedOn == "buy shortcut"){
 							if (PlayerInfo.coins >= 50){
 								PlayerInfo.coins -= 50;
 								coinspartikli.Emit(15);
@@ -810,8 +808,8 @@ public partial class MenuScript : MonoBehaviour {
 									GameObject.Find("coinsZvuk").GetComponent<AudioSource>().Play();
 								}
 								PlayerInfo.shortcuts ++;
-								GameObject.Find(grrr).GetComponentInChildren<TextMesh>().text = PlayerInfo.shortcuts.ToString();
-								GameObject.Find(grrr).transform.GetChild(0).GetComponent<Animation>().Play();
+								GameObject.Find(releasedOn).GetComponentInChildren<TextMesh>().text = PlayerInfo.shortcuts.ToString();
+								GameObject.Find(releasedOn).transform.GetChild(0).GetComponent<Animation>().Play();
 								coinsText2.text = coinsText.text = PlayerInfo.coins.ToString();
 								PlayerPrefs.SetInt("coins", PlayerInfo.coins);
 								PlayerPrefs.SetInt("shortcuts", PlayerInfo.shortcuts);
@@ -821,29 +819,29 @@ public partial class MenuScript : MonoBehaviour {
 							}
 						}
 						
-						if (grrr == "Remove ads"){
+						if (releasedOn == "Remove ads"){
 							Debug.Log("ressss");
 							GameObject.Find("StartUpGameObject(Clone)").SendMessage("Buy", "Removeads");
 						}
 						
-						if (grrr == "buy coins1"){
+						if (releasedOn == "buy coins1"){
 							Debug.Log(1);
 							AndroidExtension.CallMethod("GetJar");
 						}
 						
-						if (grrr == "buy coins2"){
+						if (releasedOn == "buy coins2"){
 							TapjoyPlugin.ShowOffers();
 						}
 						
-						if (grrr == "buy coins3"){
+						if (releasedOn == "buy coins3"){
 							ZenvirixCMS.Instance.StartCMSAction("Reward");
 						}
 						
-						if (grrr == "buy coins4"){
+						if (releasedOn == "buy coins4"){
 							GameObject.Find("StartUpGameObject(Clone)").SendMessage("Buy","mega");
 						}
 						
-						if(grrr == "Dugme back profil" && profilAktivan){
+						if(releasedOn == "Dugme back profil" && profilAktivan){
 							profilAktivan = false;																			
 							GameObject.Find("Meni profil").GetComponent<Animation>()["Meni profil se zatvara"].normalizedTime = 0;
 							GameObject.Find("Meni profil").GetComponent<Animation>()["Meni profil se zatvara"].speed = 1;
@@ -864,7 +862,7 @@ public partial class MenuScript : MonoBehaviour {
 						
 						// The quit button saves energy and the date the same way as the quit
 						// dialog.
-						if(grrr == "Dugme quit"){
+						if(releasedOn == "Dugme quit"){
 							PlayerPrefs.SetInt("energy", PlayerInfo.energy);
 							PlayerPrefs.SetInt("minutes", JeziciAnimacije.currentDate.Minute);
 							PlayerPrefs.SetInt("hours", JeziciAnimacije.currentDate.Hour);
@@ -874,7 +872,7 @@ public partial class MenuScript : MonoBehaviour {
 							PlayerPrefs.Save();
 							Invoke("quitt",0.3f);
 						}
-						if(grrr == "Dugme muzika"){
+						if(releasedOn == "Dugme muzika"){
 							// The gramophone plays "Gramofon zvuk" when only sound is on and
 							// "Gramofon muzika" when music is on. The Notice particles follow the
 							// same rules. Button meshes are swapped from hidden template objects.
@@ -900,7 +898,7 @@ public partial class MenuScript : MonoBehaviour {
 							}
 						}
 					
-						if(grrr == "Dugme sound"){
+						if(releasedOn == "Dugme sound"){
 							// Sound and music flags are stored as 0 or 1 under "sound" and
 							// "music".
 							soundOn = !soundOn;

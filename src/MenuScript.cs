@@ -27,7 +27,7 @@ public partial class MenuScript : MonoBehaviour
 	private MeshFilter IzabraniJezik;
 	private SpriteRenderer IzabraniJezik2;
 	private GameObject[] switchFontReference;
-	private string[] changeFontReference;
+	private string[] labelTexts;
 	private string[] addLanguages;
 	private string[] pomocText;
 	private string compleated;
@@ -44,10 +44,10 @@ public partial class MenuScript : MonoBehaviour
 	private TouchScreenKeyboard keyBoard;
 	// Screen width over height, as CameraScript measures it; swipe deltas are divided by it.
 	private float aspectRatio = (float)Screen.width / Screen.height;
-	private float force, StartY, EndY, timeClicked;
+	private float force, StartX, EndX, timeClicked;
 	private bool clicked, moved, NotClickable, stopEverything, stopAch;
 	private bool profilAktivan, inAppAktivan, outLeaderboard;
-	private bool onlyRate, playingAdds, outAdd, hiding, quitApp, aprvoeNoNet;
+	private bool onlyRate, playingAdds, outAdd, hiding, quitApp, noConnectionShown;
 	private bool loading, loadingDontMove, waitForCheck, fistMenuSc;
 	private bool coinsbuy, noSaloni;
 	private int pticicaClick;
@@ -106,30 +106,30 @@ public partial class MenuScript : MonoBehaviour
 		switchFontReference [21] = GameObject.Find ("moreText");
 		switchFontReference [22] = GameObject.Find ("privacyPolicyText");
 		
-		changeFontReference = new string[23];
-		changeFontReference [0] = string.Empty;
-		changeFontReference [1] = string.Empty;
-		changeFontReference [2] = string.Empty;
-		changeFontReference [3] = string.Empty;
-		changeFontReference [4] = string.Empty;
-		changeFontReference [5] = string.Empty;
-		changeFontReference [6] = string.Empty;
-		changeFontReference [7] = string.Empty;
-		changeFontReference [8] = string.Empty;
-		changeFontReference [9] = string.Empty;
-		changeFontReference [10] = string.Empty;
-		changeFontReference [11] = string.Empty;
-		changeFontReference [12] = string.Empty;
-		changeFontReference [13] = string.Empty;
-		changeFontReference [14] = string.Empty;
-		changeFontReference [15] = string.Empty;
-		changeFontReference [16] = string.Empty;
-		changeFontReference [17] = string.Empty;
-		changeFontReference [18] = string.Empty;
-		changeFontReference [19] = string.Empty;
-		changeFontReference [20] = string.Empty;
-		changeFontReference [21] = string.Empty;
-		changeFontReference [22] = string.Empty;
+		labelTexts = new string[23];
+		labelTexts [0] = string.Empty;
+		labelTexts [1] = string.Empty;
+		labelTexts [2] = string.Empty;
+		labelTexts [3] = string.Empty;
+		labelTexts [4] = string.Empty;
+		labelTexts [5] = string.Empty;
+		labelTexts [6] = string.Empty;
+		labelTexts [7] = string.Empty;
+		labelTexts [8] = string.Empty;
+		labelTexts [9] = string.Empty;
+		labelTexts [10] = string.Empty;
+		labelTexts [11] = string.Empty;
+		labelTexts [12] = string.Empty;
+		labelTexts [13] = string.Empty;
+		labelTexts [14] = string.Empty;
+		labelTexts [15] = string.Empty;
+		labelTexts [16] = string.Empty;
+		labelTexts [17] = string.Empty;
+		labelTexts [18] = string.Empty;
+		labelTexts [19] = string.Empty;
+		labelTexts [20] = string.Empty;
+		labelTexts [21] = string.Empty;
+		labelTexts [22] = string.Empty;
 		
 		addLanguages = new string[5];
 		
@@ -140,7 +140,7 @@ public partial class MenuScript : MonoBehaviour
 			normalFont = false;
 			
 			for (int i = 0; i < 4; i++) {
-				Vector3 pos = (Vector3)switchFontReference [i].transform.position;
+				Vector3 pos = switchFontReference [i].transform.position;
 				pos.y -= 0.7f;
 				switchFontReference [i].transform.position = pos;
 			}
@@ -148,18 +148,18 @@ public partial class MenuScript : MonoBehaviour
 			// Stops three short of the end, so it covers the achievement labels 4 to 19 only.
 			// PlayerName (20) and the two texts at 21 and 22 get their own offsets below.
 			for (int i = 4; i < switchFontReference.Length - 3; i++) {
-				Vector3 pos = (Vector3)switchFontReference [i].transform.position;
+				Vector3 pos = switchFontReference [i].transform.position;
 				pos.y -= 0.4f;
 				switchFontReference [i].transform.position = pos;
 			}
 			
 			for (int i = 21; i < 23; i++) {
-				Vector3 pos = (Vector3)switchFontReference [i].transform.position;
+				Vector3 pos = switchFontReference [i].transform.position;
 				pos.y -= 0.7f;
 				switchFontReference [i].transform.position = pos;
 			}
 			
-			Vector3 posPlayer = (Vector3)switchFontReference [20].transform.position;
+			Vector3 posPlayer = switchFontReference [20].transform.position;
 			posPlayer.y -= 0.28f;
 			switchFontReference [20].transform.position = posPlayer;
 
@@ -196,7 +196,7 @@ public partial class MenuScript : MonoBehaviour
 		}
 		
 		// Each threshold is the count at which that achievement is shown as done. An unmet
-		// achievement shows the label text from changeFontReference, with index = achievement + 4
+		// achievement shows the label text from labelTexts, with index = achievement + 4
 		// to match switchFontReference.
 		if (achievments [0] >= 1)
 		{
@@ -206,7 +206,7 @@ public partial class MenuScript : MonoBehaviour
 		} else {
 			GameObject.Find ("Achievements0").GetComponent<Renderer> ().material = matOff;
 			GameObject.Find ("Achievements0").transform.GetChild (0).GetComponent<ParticleSystem> ().Stop ();
-						GameObject.Find ("Achievements0").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = changeFontReference [4];
+						GameObject.Find ("Achievements0").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = labelTexts [4];
 		}
 
 		if (achievments [1] >= 2)
@@ -217,7 +217,7 @@ public partial class MenuScript : MonoBehaviour
 		} else {
 			GameObject.Find ("Achievements1").GetComponent<Renderer> ().material = matOff;
 			GameObject.Find ("Achievements1").transform.GetChild (0).GetComponent<ParticleSystem> ().Stop ();
-						GameObject.Find ("Achievements1").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = changeFontReference [5];
+						GameObject.Find ("Achievements1").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = labelTexts [5];
 		}
 		
 		if (achievments [2] >= 4) {
@@ -227,7 +227,7 @@ public partial class MenuScript : MonoBehaviour
 		} else {
 			GameObject.Find ("Achievements2").GetComponent<Renderer> ().material = matOff;
 			GameObject.Find ("Achievements2").transform.GetChild (0).GetComponent<ParticleSystem> ().Stop ();
-						GameObject.Find ("Achievements2").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = changeFontReference [6];
+						GameObject.Find ("Achievements2").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = labelTexts [6];
 		}
 		
 		if (achievments [3] >= 7) {
@@ -237,7 +237,7 @@ public partial class MenuScript : MonoBehaviour
 		} else {
 			GameObject.Find ("Achievements3").GetComponent<Renderer> ().material = matOff;
 			GameObject.Find ("Achievements3").transform.GetChild (0).GetComponent<ParticleSystem> ().Stop ();
-						GameObject.Find ("Achievements3").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = changeFontReference [7];
+						GameObject.Find ("Achievements3").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = labelTexts [7];
 		}
 		
 		if (achievments [4] >= 50) {
@@ -247,7 +247,7 @@ public partial class MenuScript : MonoBehaviour
 		} else {
 			GameObject.Find ("Achievements4").GetComponent<Renderer> ().material = matOff;
 			GameObject.Find ("Achievements4").transform.GetChild (0).GetComponent<ParticleSystem> ().Stop ();
-						GameObject.Find ("Achievements4").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = changeFontReference [8];
+						GameObject.Find ("Achievements4").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = labelTexts [8];
 		}
 		
 		if (achievments [5] >= 5) {
@@ -257,7 +257,7 @@ public partial class MenuScript : MonoBehaviour
 		} else {
 			GameObject.Find ("Achievements5").GetComponent<Renderer> ().material = matOff;
 			GameObject.Find ("Achievements5").transform.GetChild (0).GetComponent<ParticleSystem> ().Stop ();
-						GameObject.Find ("Achievements5").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = changeFontReference [9];
+						GameObject.Find ("Achievements5").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = labelTexts [9];
 		}
 		
 		if (achievments [6] >= 5) {
@@ -267,7 +267,7 @@ public partial class MenuScript : MonoBehaviour
 		} else {
 			GameObject.Find ("Achievements6").GetComponent<Renderer> ().material = matOff;
 			GameObject.Find ("Achievements6").transform.GetChild (0).GetComponent<ParticleSystem> ().Stop ();
-						GameObject.Find ("Achievements6").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = changeFontReference [10];
+						GameObject.Find ("Achievements6").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = labelTexts [10];
 		}
 
 		if (achievments [7] >= 5) {
@@ -277,7 +277,7 @@ public partial class MenuScript : MonoBehaviour
 		} else {
 			GameObject.Find ("Achievements7").GetComponent<Renderer> ().material = matOff;
 			GameObject.Find ("Achievements7").transform.GetChild (0).GetComponent<ParticleSystem> ().Stop ();
-						GameObject.Find ("Achievements7").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = changeFontReference [11];
+						GameObject.Find ("Achievements7").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = labelTexts [11];
 		}
 
 		if (achievments [8] >= 1) {
@@ -287,7 +287,7 @@ public partial class MenuScript : MonoBehaviour
 		} else {
 			GameObject.Find ("Achievements8").GetComponent<Renderer> ().material = matOff;
 			GameObject.Find ("Achievements8").transform.GetChild (0).GetComponent<ParticleSystem> ().Stop ();
-						GameObject.Find ("Achievements8").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = changeFontReference [12];
+						GameObject.Find ("Achievements8").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = labelTexts [12];
 		}
 
 		if (achievments [9] >= 5) {
@@ -297,7 +297,7 @@ public partial class MenuScript : MonoBehaviour
 		} else {
 			GameObject.Find ("Achievements9").GetComponent<Renderer> ().material = matOff;
 			GameObject.Find ("Achievements9").transform.GetChild (0).GetComponent<ParticleSystem> ().Stop ();
-						GameObject.Find ("Achievements9").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = changeFontReference [13];
+						GameObject.Find ("Achievements9").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = labelTexts [13];
 		}
 
 		if (achievments [10] >= 1000000) {
@@ -307,7 +307,7 @@ public partial class MenuScript : MonoBehaviour
 		} else {
 			GameObject.Find ("Achievements10").GetComponent<Renderer> ().material = matOff;
 			GameObject.Find ("Achievements10").transform.GetChild (0).GetComponent<ParticleSystem> ().Stop ();
-						GameObject.Find ("Achievements10").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = changeFontReference [14];
+						GameObject.Find ("Achievements10").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = labelTexts [14];
 		}
 
 		if (achievments [11] >= 1) {
@@ -317,7 +317,7 @@ public partial class MenuScript : MonoBehaviour
 		} else {
 			GameObject.Find ("Achievements11").GetComponent<Renderer> ().material = matOff;
 			GameObject.Find ("Achievements11").transform.GetChild (0).GetComponent<ParticleSystem> ().Stop ();
-						GameObject.Find ("Achievements11").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = changeFontReference [15];
+						GameObject.Find ("Achievements11").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = labelTexts [15];
 		}
 
 		if (achievments [12] >= 1) {
@@ -327,7 +327,7 @@ public partial class MenuScript : MonoBehaviour
 		} else {
 			GameObject.Find ("Achievements12").GetComponent<Renderer> ().material = matOff;
 			GameObject.Find ("Achievements12").transform.GetChild (0).GetComponent<ParticleSystem> ().Stop ();
-						GameObject.Find ("Achievements12").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = changeFontReference [16];
+						GameObject.Find ("Achievements12").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = labelTexts [16];
 		}
 
 		if (achievments [13] >= 5) {
@@ -337,7 +337,7 @@ public partial class MenuScript : MonoBehaviour
 		} else {
 			GameObject.Find ("Achievements13").GetComponent<Renderer> ().material = matOff;
 			GameObject.Find ("Achievements13").transform.GetChild (0).GetComponent<ParticleSystem> ().Stop ();
-						GameObject.Find ("Achievements13").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = changeFontReference [17];
+						GameObject.Find ("Achievements13").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = labelTexts [17];
 		}
 
 		if (achievments [14] >= 20) {
@@ -347,7 +347,7 @@ public partial class MenuScript : MonoBehaviour
 		} else {
 			GameObject.Find ("Achievements14").GetComponent<Renderer> ().material = matOff;
 			GameObject.Find ("Achievements14").transform.GetChild (0).GetComponent<ParticleSystem> ().Stop ();
-						GameObject.Find ("Achievements14").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = changeFontReference [18];
+						GameObject.Find ("Achievements14").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = labelTexts [18];
 		}
 
 		if (achievments [15] >= 1) {
@@ -357,7 +357,7 @@ public partial class MenuScript : MonoBehaviour
 		} else {
 			GameObject.Find ("Achievements15").GetComponent<Renderer> ().material = matOff;
 			GameObject.Find ("Achievements15").transform.GetChild (0).GetComponent<ParticleSystem> ().Stop ();
-						GameObject.Find ("Achievements15").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = changeFontReference [19];
+						GameObject.Find ("Achievements15").transform.GetChild (0).GetComponentInChildren<TextMesh> ().text = labelTexts [19];
 		}
 		
 		string achiev = string.Empty;
@@ -482,15 +482,15 @@ public partial class MenuScript : MonoBehaviour
 			// Both ranges are int ranges with an exclusive upper bound, so add2 is always 0 and
 			// add1 always equals add2. The seeded values are therefore 140 + level, 140, 140, 140
 			// and 139, already in descending order.
-			int add2 = (int)Random.Range (0, 1);
-			int add1 = (int)Random.Range (add2, add2 + 1);
+			int add2 = Random.Range (0, 1);
+			int add1 = Random.Range (add2, add2 + 1);
 			
-			firstList [0] = (((int)(140 + Random.Range (add1, add1 + 1) + PlayerInfo.level)) + string.Empty);
-			firstList [1] = (((int)(140 + add1)) + string.Empty);
-			firstList [2] = (((int)(140 + add2)) + string.Empty);
+			firstList [0] = ((140 + Random.Range (add1, add1 + 1) + PlayerInfo.level) + string.Empty);
+			firstList [1] = ((140 + add1) + string.Empty);
+			firstList [2] = ((140 + add2) + string.Empty);
 			
-			firstList [3] = (((int)(140 + add2)) + string.Empty);
-			firstList [4] = (((int)(139 + add2)) + string.Empty);
+			firstList [3] = ((140 + add2) + string.Empty);
+			firstList [4] = ((139 + add2) + string.Empty);
 			
 			string t = string.Empty;
 			
@@ -512,12 +512,12 @@ public partial class MenuScript : MonoBehaviour
 			
 			// Level gain since the last menu visit. "lastlevel" is written again near the end of
 			// this method, so a second visit without levelling gives zero here. Example: stored 3,
-			// now 5, so prettyLevel is 2 and the position drops by 600.
-			int prettyLevel = PlayerInfo.level - PlayerPrefs.GetInt ("lastlevel");
+			// now 5, so levelsGained is 2 and the position drops by 600.
+			int levelsGained = PlayerInfo.level - PlayerPrefs.GetInt ("lastlevel");
 			
-			pozicija -= prettyLevel * 300;
+			pozicija -= levelsGained * 300;
 			
-			if (prettyLevel == 0) {
+			if (levelsGained == 0) {
 				pozicija -= Random.Range (0, 20);
 			}
 			
@@ -644,9 +644,7 @@ public partial class MenuScript : MonoBehaviour
 			
 			PlayerPrefs.SetInt ("pozicija", pozicija);
 
-			string reqString = PlayerPrefs.GetString ("prvi");
-			
-			string[] splitArray = reqString.Split ('|');
+			string[] splitArray = PlayerPrefs.GetString ("prvi").Split ('|');
 			
 			string[] splitArray2 = new string[2];
 			
@@ -659,13 +657,13 @@ public partial class MenuScript : MonoBehaviour
 				firstList [i] = splitArray2 [1];
 			}
 			
-			// Random.Range(0, 1) with ints always returns 0, so each rival only gains prettyLevel
+			// Random.Range(0, 1) with ints always returns 0, so each rival only gains levelsGained
 			// / 2, rounded down: a gain of 3 levels adds 1.
-			firstList [0] = (int.Parse (firstList [0]) + Random.Range (0, 1) + prettyLevel / 2).ToString ();
-			firstList [1] = (int.Parse (firstList [1]) + Random.Range (0, 1) + prettyLevel / 2).ToString ();
-			firstList [2] = (int.Parse (firstList [2]) + Random.Range (0, 1) + prettyLevel / 2).ToString ();
-			firstList [3] = (int.Parse (firstList [3]) + Random.Range (0, 1) + prettyLevel / 2).ToString ();
-			firstList [4] = (int.Parse (firstList [4]) + Random.Range (0, 1) + prettyLevel / 2).ToString ();
+			firstList [0] = (int.Parse (firstList [0]) + Random.Range (0, 1) + levelsGained / 2).ToString ();
+			firstList [1] = (int.Parse (firstList [1]) + Random.Range (0, 1) + levelsGained / 2).ToString ();
+			firstList [2] = (int.Parse (firstList [2]) + Random.Range (0, 1) + levelsGained / 2).ToString ();
+			firstList [3] = (int.Parse (firstList [3]) + Random.Range (0, 1) + levelsGained / 2).ToString ();
+			firstList [4] = (int.Parse (firstList [4]) + Random.Range (0, 1) + levelsGained / 2).ToString ();
 			
 			bool swap = true;
 			
@@ -853,14 +851,14 @@ public partial class MenuScript : MonoBehaviour
 			pomocText [i] = texts [4 + i];
 		}
 		for (int i = 0; i < 4; i++) {
-			changeFontReference [i] = texts [28 + i];
+			labelTexts [i] = texts [28 + i];
 		}
 		for (int i = 4; i < 20; i++) {
-			changeFontReference [i] = texts [8 + i];
+			labelTexts [i] = texts [8 + i];
 		}
-		changeFontReference [20] = PlayerInfo.name;
-		changeFontReference [21] = texts [34];
-		changeFontReference [22] = texts [35];
+		labelTexts [20] = PlayerInfo.name;
+		labelTexts [21] = texts [34];
+		labelTexts [22] = texts [35];
 		string oldCompleated = compleated;
 		compleated = texts [32];
 		for (int i = 0; i < switchFontReference.Length; i++) {
@@ -868,7 +866,7 @@ public partial class MenuScript : MonoBehaviour
 			if (i >= 4 && i < 20 && label.text == oldCompleated) {
 				label.text = compleated;
 			} else {
-				label.text = changeFontReference [i];
+				label.text = labelTexts [i];
 			}
 		}
 		GameObject.Find ("rateappText").GetComponent<TextMesh> ().text = NapraviTekstPitanja (texts [33], 13);
@@ -1133,6 +1131,6 @@ public partial class MenuScript : MonoBehaviour
 	/// </summary>
 	public void NoConnection ()
 	{
-		aprvoeNoNet = true;
+		noConnectionShown = true;
 	}
 }
