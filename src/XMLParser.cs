@@ -44,7 +44,7 @@ public class XMLParser : MonoBehaviour
     static ArrayList hardDopunaList = null;
 
     /// <summary>
-    /// Static, so the loading in Start runs at most once per process.
+    /// Static, so it lasts across scene loads: once Start has built the lists fresh, later Play scenes skip loading.
     /// </summary>
     public static bool firstStart = false;
 
@@ -939,23 +939,23 @@ public class XMLParser : MonoBehaviour
         XmlDocument xmlDoc = new XmlDocument();
         xmlDoc.LoadXml(aset.ToString());
         brojac = xmlDoc.FirstChild.ChildNodes.Count;
-        XmlNode temp = xmlDoc.FirstChild;
+        XmlNode root = xmlDoc.FirstChild;
         // The upper bound brojac is exclusive, so indices run from 0 to brojac-1. The list needs
         // at least three children, or the redraw loops below cannot finish.
         int i = Random.Range(0, brojac);
-        names[0] = temp.ChildNodes[i].InnerText;
+        names[0] = root.ChildNodes[i].InnerText;
         int j = Random.Range(0, brojac);//dok se ne razlikuju 1.i i 2.j
         while (i == j)
         {
             j = Random.Range(0, brojac);
         }
-        names[1] = temp.ChildNodes[j].InnerText;
+        names[1] = root.ChildNodes[j].InnerText;
         int k = Random.Range(0, brojac);//dok se ne razlikuju  1.i i 3.k  2.j i 3.k
         while (i == k || j == k)
         {
             k = Random.Range(0, brojac);
         }
-        names[2] = temp.ChildNodes[k].InnerText;
+        names[2] = root.ChildNodes[k].InnerText;
         return names;
     }
 
@@ -970,24 +970,24 @@ public class XMLParser : MonoBehaviour
         XmlDocument xmlDoc = new XmlDocument();
         xmlDoc.LoadXml(aset.ToString());
         brojac = xmlDoc.FirstChild.ChildNodes.Count;
-        XmlNode temp = xmlDoc.FirstChild;
+        XmlNode root = xmlDoc.FirstChild;
 
         int i = Random.Range(0, brojac);
-        names[0] = temp.ChildNodes[i].InnerText;
+        names[0] = root.ChildNodes[i].InnerText;
 
         int j = Random.Range(0, brojac);//dok se ne razlikuju 1.i i 2.j
         while (i == j)
         {
             j = Random.Range(0, brojac);
         }
-        names[1] = temp.ChildNodes[j].InnerText;
+        names[1] = root.ChildNodes[j].InnerText;
 
         int k = Random.Range(0, brojac);//dok se ne razlikuju  1.i i 3.k  2.j i 3.k
         while (i == k || j == k)
         {
             k = Random.Range(0, brojac);
         }
-        names[2] = temp.ChildNodes[k].InnerText;
+        names[2] = root.ChildNodes[k].InnerText;
 
         // g is redrawn until it differs from i, j and k.
         int g = Random.Range(0, brojac);//dok se ne razlikuju  1.i,2 i 4.g  2.j,3 i 4.g  3.k,1 i 4.g
@@ -995,7 +995,7 @@ public class XMLParser : MonoBehaviour
         {
             g = Random.Range(0, brojac);
         }
-        names[3] = temp.ChildNodes[g].InnerText;
+        names[3] = root.ChildNodes[g].InnerText;
 
         int v = Random.Range(0, brojac);//dok se ne razlikuju  1.i,2 i 4.g  2.j,3 i 4.g  3.k,1 i 4.g
         // v is redrawn until it differs from all four earlier picks.
@@ -1003,7 +1003,7 @@ public class XMLParser : MonoBehaviour
         {
             v = Random.Range(0, brojac);
         }
-        names[4] = temp.ChildNodes[v].InnerText;
+        names[4] = root.ChildNodes[v].InnerText;
 
         return names;
     }
@@ -1025,19 +1025,19 @@ public class XMLParser : MonoBehaviour
         string savedJezik = JeziciAnimacije.izabraniJezik;
         if (savedJezik == "_en2")
             savedJezik = "_en";
-        string temp = string.Empty;
+        string difficultyName = string.Empty;
         // Any value other than 1 or 2, including 0 or a negative number, is treated as hard.
         if (tezina == 1)
         {
-            temp = "easy";
+            difficultyName = "easy";
         }
         else if (tezina == 2)
         {
-            temp = "medium";
+            difficultyName = "medium";
         }
         else
         {
-            temp = "hard";
+            difficultyName = "hard";
         }
 
         //racunanje koje ce se pitanje sledece selektovati i enough - da ne bi pitanja bila skroz ista i drugi uslovi
@@ -1099,17 +1099,17 @@ public class XMLParser : MonoBehaviour
 
         //obradi tezinu i random tip pitanja
         //PARSIRAJ ODGOVARAJUCE PITANJE I OSTALO DA GENERISE!
-        aset = (TextAsset)Resources.Load("XMLs/geoquiz" + savedJezik + "/geoquiz_" + temp + str_txtTipPitanja);
+        aset = (TextAsset)Resources.Load("XMLs/geoquiz" + savedJezik + "/geoquiz_" + difficultyName + str_txtTipPitanja);
         XmlDocument xmlDoc = new XmlDocument();
         xmlDoc.LoadXml(aset.ToString());
-        XmlNode temp2 = xmlDoc.FirstChild;
+        XmlNode root = xmlDoc.FirstChild;
         switch (str_txtTipPitanja)
         {
             case "_language":
                 {
                     
                     int i;
-                    if (temp.Equals("easy"))
+                    if (difficultyName.Equals("easy"))
                     {
                         // Random.Range with int arguments excludes the upper bound, so i is always
                         // a valid index into the list.
@@ -1125,7 +1125,7 @@ public class XMLParser : MonoBehaviour
                             popeasyLanguageList();
                         }
                     }
-                    else if (temp.Equals("medium"))
+                    else if (difficultyName.Equals("medium"))
                     {
                         i = Random.Range(0, mediumLanguageList.Count);
                         randomId = (int)mediumLanguageList[i];
@@ -1150,7 +1150,7 @@ public class XMLParser : MonoBehaviour
             case "_city":
                 {
                       int i;
-                    if (temp.Equals("easy"))
+                    if (difficultyName.Equals("easy"))
                     {
                         i = Random.Range(0, easyCityList.Count);
                         randomId = (int)easyCityList[i];
@@ -1160,7 +1160,7 @@ public class XMLParser : MonoBehaviour
                             popeasyCityList();
                         }
                     }
-                    else if (temp.Equals("medium"))
+                    else if (difficultyName.Equals("medium"))
                     {
                         i = Random.Range(0, mediumCityList.Count);
                         randomId = (int)mediumCityList[i];
@@ -1186,7 +1186,7 @@ public class XMLParser : MonoBehaviour
             case "_landmark":
                 {
                     int i;
-                    if (temp.Equals("easy"))
+                    if (difficultyName.Equals("easy"))
                     {
                         i = Random.Range(0, easyLandmarksList.Count);
                         randomId = (int)easyLandmarksList[i];
@@ -1196,7 +1196,7 @@ public class XMLParser : MonoBehaviour
                             popeasyLandmarksList();
                         }
                     }
-                    else if (temp.Equals("medium"))
+                    else if (difficultyName.Equals("medium"))
                     {
                         i = Random.Range(0, mediumLandmarksList.Count);
                         randomId = (int)mediumLandmarksList[i];
@@ -1222,7 +1222,7 @@ public class XMLParser : MonoBehaviour
             case "_flag":
                 {
                     int i;
-                    if (temp.Equals("easy"))
+                    if (difficultyName.Equals("easy"))
                     {
                         i = Random.Range(0, easyFlagsList.Count);
                         randomId = (int)easyFlagsList[i];
@@ -1232,7 +1232,7 @@ public class XMLParser : MonoBehaviour
                             popeasyFlagsList();
                         }
                     }
-                    else if (temp.Equals("medium"))
+                    else if (difficultyName.Equals("medium"))
                     {
                         i = Random.Range(0, mediumFlagsList.Count);
                         randomId = (int)mediumFlagsList[i];
@@ -1257,7 +1257,7 @@ public class XMLParser : MonoBehaviour
             case "_teritory":
                 {
                     int i;
-                    if (temp.Equals("easy"))
+                    if (difficultyName.Equals("easy"))
                     {
                         i = Random.Range(0, easyTeritoryList.Count);
                         randomId = (int)easyTeritoryList[i];
@@ -1267,7 +1267,7 @@ public class XMLParser : MonoBehaviour
                             popeasyTeritoryList();
                         }
                     }
-                    else if (temp.Equals("medium"))
+                    else if (difficultyName.Equals("medium"))
                     {
                         i = Random.Range(0, mediumTeritoryList.Count);
                         randomId = (int)mediumTeritoryList[i];
@@ -1292,7 +1292,7 @@ public class XMLParser : MonoBehaviour
             case "_dopuna":
                 {
                     int i;
-                    if (temp.Equals("easy"))
+                    if (difficultyName.Equals("easy"))
                     {
                         i = Random.Range(0, easyDopunaList.Count);
                         randomId = (int)easyDopunaList[i];
@@ -1302,7 +1302,7 @@ public class XMLParser : MonoBehaviour
                             popeasyDopunaList();
                         }
                     }
-                    else if (temp.Equals("medium"))
+                    else if (difficultyName.Equals("medium"))
                     {
                         i = Random.Range(0, mediumDopunaList.Count);
                         randomId = (int)mediumDopunaList[i];
@@ -1332,23 +1332,23 @@ public class XMLParser : MonoBehaviour
         // randomId is a position among the root's children. It is valid only while the XML file
         // for this difficulty, type and language still has as many entries as when the id list was
         // built.
-        XmlNode it = temp2.ChildNodes[randomId];
+        XmlNode questionNode = root.ChildNodes[randomId];
         // The array holds the type tag plus six texts from the question node.
-        string[] texty = new string[6+1];//1 za tip pitanja
+        string[] texts = new string[6+1];//1 za tip pitanja
 
         // Callers get the type suffix, such as "_city", so they can tell which kind of question
         // this is.
-        texty[0] = str_txtTipPitanja;
+        texts[0] = str_txtTipPitanja;
         // Child 0 of the question node is not read. Children 1..6 are copied in order into
-        // texty[1..6].
-        texty[1] = it.ChildNodes[1].InnerText;
-        texty[2] = it.ChildNodes[2].InnerText;
-        texty[3] = it.ChildNodes[3].InnerText;
-        texty[4] = it.ChildNodes[4].InnerText;
-        texty[5] = it.ChildNodes[5].InnerText;
-        texty[6] = it.ChildNodes[6].InnerText;
+        // texts[1..6].
+        texts[1] = questionNode.ChildNodes[1].InnerText;
+        texts[2] = questionNode.ChildNodes[2].InnerText;
+        texts[3] = questionNode.ChildNodes[3].InnerText;
+        texts[4] = questionNode.ChildNodes[4].InnerText;
+        texts[5] = questionNode.ChildNodes[5].InnerText;
+        texts[6] = questionNode.ChildNodes[6].InnerText;
 
-        return texty;
+        return texts;
     }
 
 }

@@ -36,7 +36,7 @@ internal static class AnimationExtensions {
 
 		while( counter < numberOfFrames ) {
 
-			_currState.normalizedTime += (float)1.0f / frameCount * step;
+			_currState.normalizedTime += 1.0f / frameCount * step;
 			if( _currState.normalizedTime > 1 ) {
 				// Looping clips wrap around, while non-looping clips clamp at the end and stop
 				// early.
@@ -124,22 +124,22 @@ internal static class AnimationExtensions {
 
 
 		if( player == 1 ) {
-			animSpeed1 = (float)numFram/totalFramesPlay;
+			animSpeed1 = numFram/totalFramesPlay;
 			braker1 = false;
 		}
 
 		if( player == 2 ) {
-			animSpeed2 = (float)numFram/totalFramesPlay;
+			animSpeed2 = numFram/totalFramesPlay;
 			braker2 = false;
 		}
 
 		if( player == 3 ) {
-			animSpeed3 = (float)numFram/totalFramesPlay;
+			animSpeed3 = numFram/totalFramesPlay;
 			braker3 = false;
 		}
 
 		if( player == 4 ) {
-			animSpeed4 = (float)numFram/totalFramesPlay;
+			animSpeed4 = numFram/totalFramesPlay;
 			braker4 = false;
 		}
 
@@ -233,7 +233,7 @@ internal static class AnimationExtensions {
 
 		
 
-			_currState.normalizedTime += (float)frames / frameCount * step;
+			_currState.normalizedTime += frames / frameCount * step;
 			if( _currState.normalizedTime > 1 ) {
 				if( loop ) {
 					_currState.normalizedTime -= 1; //continue from 0
@@ -304,17 +304,17 @@ internal static class AnimationExtensions {
 			braker1 = false;
 
 		if( player == 2 ) {
-			animSpeed2 = (float)numFram/totalFramesPlay;
+			animSpeed2 = numFram/totalFramesPlay;
 			braker2 = false;
 		}
 
 		if( player == 3 ) {
-			animSpeed3 = (float)numFram/totalFramesPlay;
+			animSpeed3 = numFram/totalFramesPlay;
 			braker3 = false;
 		}
 
 		if( player == 4 ) {
-			animSpeed4 = (float)numFram/totalFramesPlay;
+			animSpeed4 = numFram/totalFramesPlay;
 			braker4 = false;
 		}
 
@@ -406,7 +406,7 @@ internal static class AnimationExtensions {
 
 
 
-			_currState.normalizedTime += (float)frames / frameCount * step;
+			_currState.normalizedTime += frames / frameCount * step;
 			if( _currState.normalizedTime > 1 ) {
 				if( loop ) {
 					_currState.normalizedTime -= 1; //continue from 0
@@ -466,10 +466,10 @@ internal static class AnimationExtensions {
 	}
 
 	/// <summary>
-	/// Seeks to frame somTime, then plays numberOfFrames from there. For example, somTime 120 with
+	/// Seeks to frame startFrame, then plays numberOfFrames from there. For example, startFrame 120 with
 	/// frameCount 240 starts at normalizedTime 0.5.
 	/// </summary>
-	public static IEnumerator PlayContinue( this Animation animation,  string clipName, float somTime, float numberOfFrames, float frameCount, bool speedUp, bool doubleSpeed, Action<bool> onComplete, int player) {
+	public static IEnumerator PlayContinue( this Animation animation,  string clipName, float startFrame, float numberOfFrames, float frameCount, bool speedUp, bool doubleSpeed, Action<bool> onComplete, int player) {
 
 		// Stops any Play or PlayP already running for this player before this run takes over.
 		if( player == 1 )
@@ -485,7 +485,6 @@ internal static class AnimationExtensions {
 			braker4 = true;
 
 		AnimationState _currState = animation[clipName];
-		float numFram = numberOfFrames;
 
 		if( animation.IsPlaying(clipName) )
 			animation.Play(clipName);
@@ -509,13 +508,13 @@ internal static class AnimationExtensions {
 			leftFrames4 = numberOfFrames;
 
 
-		_currState.normalizedTime = somTime/frameCount;
+		_currState.normalizedTime = startFrame/frameCount;
 
 		animation[clipName].speed = 0;
 		animation.Play( clipName );
 
 		// Set again after Play so the start position holds whatever Play did to the state.
-		_currState.normalizedTime = somTime/frameCount;
+		_currState.normalizedTime = startFrame/frameCount;
 
 
 		if( numberOfFrames < 0 ) {
@@ -569,7 +568,7 @@ internal static class AnimationExtensions {
 
 
 
-			_currState.normalizedTime += (float)frames / frameCount * step;
+			_currState.normalizedTime += frames / frameCount * step;
 			if( _currState.normalizedTime > 1 ) {
 				if( loop ) {
 					_currState.normalizedTime -= 1; //continue from 0
@@ -674,7 +673,7 @@ internal static class AnimationExtensions {
 
 		// Covers the remainder smaller than one skip. For example, 10 frames with skip 4 take
 		// steps of 4 and 4, then a final step of 2.
-		_currState.normalizedTime += (float) ( numberOfFrames - counter ) / 240 * step;
+		_currState.normalizedTime += ( numberOfFrames - counter ) / 240 * step;
 		if( _currState.normalizedTime > 1 ) {
 			_currState.normalizedTime = _currState.normalizedTime - 1;
 		}
