@@ -5,13 +5,13 @@ using UnityEngine;
 /// </summary>
 public class ArabianScript : MonoBehaviour {
 
-	private TextMesh ves;
+	private TextMesh textMesh;
 
 	private bool resetAligment;
 
 	// Use this for initialization
 	void Awake () {
-		ves = this.gameObject.GetComponent<TextMesh> ();
+		textMesh = this.gameObject.GetComponent<TextMesh> ();
 	}
 
 	public void ReorderTexts () {
@@ -21,38 +21,38 @@ public class ArabianScript : MonoBehaviour {
         if (JeziciAnimacije.izabraniJezik == "_ar" )
         {
 
-            if (ves == null) {
-                ves = this.gameObject.GetComponent<TextMesh> ();
+            if (textMesh == null) {
+                textMesh = this.gameObject.GetComponent<TextMesh> ();
             }
 
-            if (ves != null) {
+            if (textMesh != null) {
 
 			
-                string originalText = ves.text;
+                string originalText = textMesh.text;
                 string[] textArray = originalText.Split (new char[]{ '\n' });
 
-                ves.text = string.Empty;
+                textMesh.text = string.Empty;
 
                 //vrti ga od nazad
-                for (int list = 0 ; list < textArray.Length ; list++) {
-                    char[] dataArray = textArray [list].ToCharArray ();
+                for (int line = 0 ; line < textArray.Length ; line++) {
+                    char[] dataArray = textArray [line].ToCharArray ();
                     for (int i = dataArray.Length - 1 ; i >= 0 ; i--) {
-                        ves.text += dataArray [i];
+                        textMesh.text += dataArray [i];
                     }
 
-                    ves.text += "\n";
+                    textMesh.text += "\n";
 				
                 }
 
                 //obrisi zadnji red koji ne treba
-                ves.text = ves.text.TrimEnd (new char[]{ '\n' });
+                textMesh.text = textMesh.text.TrimEnd (new char[]{ '\n' });
 
 
                 // Left alignment is switched to Center and remembered so that a later call in
                 // another language restores it.
-                if (ves.alignment == TextAlignment.Left) {
+                if (textMesh.alignment == TextAlignment.Left) {
                     resetAligment = true;
-                    ves.alignment = TextAlignment.Center;
+                    textMesh.alignment = TextAlignment.Center;
                 }
             }
 		
@@ -60,8 +60,8 @@ public class ArabianScript : MonoBehaviour {
             //resetuj aligment i postavi ga na levo
             resetAligment = false;
 
-            // ves is non-null here, because resetAligment is only set after ves was found.
-            ves.alignment = TextAlignment.Left;
+            // textMesh is non-null here, because resetAligment is only set after textMesh was found.
+            textMesh.alignment = TextAlignment.Left;
         }
 	}
 }

@@ -16,8 +16,8 @@ public class FacebookManager : MonoBehaviour
     private bool callLogin=false;
     public List<GameObject> logInBtns;
     public List<GameObject> logOutBtns;
-    private bool askFrined;
-    private bool shareScore;
+    private bool pendingFeedShare;
+    private bool pendingScoreShare;
     void Awake()
     {
         DontDestroyOnLoad(gameObject);
@@ -106,11 +106,11 @@ public class FacebookManager : MonoBehaviour
         if (!FB.IsLoggedIn)
         {
             // Flag is read in LoginCallback so the share resumes once login succeeds.
-            askFrined = true;
+            pendingFeedShare = true;
             UserLogin();
             return;
         }
-        askFrined = false;
+        pendingFeedShare = false;
         Debug.Log("FeedShare");
         var linkURL = "https://quizgame.example/";
         // pitanje[1] holds the question text and pitanje[2..5] its four answers; the array needs
@@ -118,10 +118,9 @@ public class FacebookManager : MonoBehaviour
         string[] pitanje = GameObject.Find("Main Camera").GetComponent<Manager>().pitanje;
         // Range with int arguments excludes the upper bound, so random is 0 to 3.
         int random = UnityEngine.Random.Range(0, 4);
-        string message;
         // Rotates the answers so pitanje[2] lands at a random letter. Example: random = 1 gives A
         // = pitanje[4], B = pitanje[5], C = pitanje[2], D = pitanje[3].
-        message = pitanje[1] + "A. " + pitanje[(2 + ((random + 1) % 4))] + "   B. " + pitanje[(2 + ((random + 2) % 4))] + "  C. " + pitanje[(2 + ((random + 3) % 4))] + "  D. " + pitanje[2 + random];
+        string message = pitanje[1] + "A. " + pitanje[(2 + ((random + 1) % 4))] + "   B. " + pitanje[(2 + ((random + 2) % 4))] + "  C. " + pitanje[(2 + ((random + 3) % 4))] + "  D. " + pitanje[2 + random];
         FB.ShareLink(
     new Uri(linkURL),
     "Geography Quiz 3D",
@@ -134,11 +133,11 @@ public class FacebookManager : MonoBehaviour
         if (!FB.IsLoggedIn)
         {
             // Same resume-after-login pattern as FeedShare, through its own flag.
-            shareScore = true;
+            pendingScoreShare = true;
             UserLogin();
             return;
         }
-        shareScore = false;
+        pendingScoreShare = false;
         Debug.Log("ShareScore");
         var linkURL = "https://quizgame.example/";
       
@@ -202,11 +201,11 @@ public class FacebookManager : MonoBehaviour
             GameObject.Find("facenotif").GetComponent<Animator>().SetBool("IsOpen", false);
             // Each pending share resets its own flag when it runs again, so it fires once per
             // login.
-            if (askFrined)
+            if (pendingFeedShare)
             {
                 FeedShare();
             }
-            if (shareScore)
+            if (pendingScoreShare)
             {
                 ShareScore();
             }

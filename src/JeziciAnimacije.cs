@@ -17,7 +17,7 @@ public class JeziciAnimacije : MonoBehaviour
     /// play, and can end up empty (see the play branch).
     /// </summary>
     public static string izabraniJezik = "_en";
-    float               aspectRatio;
+    float               pixelsPerUnit;
     float               StartX, EndX, force;
     string              clickedOn = string.Empty;
     GameObject          intro;
@@ -77,9 +77,9 @@ public class JeziciAnimacije : MonoBehaviour
         }
         if(GameObject.Find("StartUpGameObject(Clone)") == null)
         {
-            GameObject ob = Instantiate(Resources.Load("TapjoySample") as GameObject) as GameObject;
-            ob.name = "TapjoySample";
-            DontDestroyOnLoad(ob);
+            GameObject tapjoySample = Instantiate(Resources.Load("TapjoySample") as GameObject);
+            tapjoySample.name = "TapjoySample";
+            DontDestroyOnLoad(tapjoySample);
         }
         if(PlayerPrefs.HasKey("music"))
         {
@@ -117,7 +117,7 @@ public class JeziciAnimacije : MonoBehaviour
     {
         // Screen pixels per world unit for the orthographic camera. Swipe deltas are divided by
         // this so scroll speed does not depend on screen resolution.
-        aspectRatio = Screen.height / (Camera.main.orthographicSize * 2f);
+        pixelsPerUnit = Screen.height / (Camera.main.orthographicSize * 2f);
         DontDestroyOnLoad(GameObject.Find("PLANETA"));
 
         // One flag slot is preomer frames out of a 260-frame clip: 16.25 / 260 = 0.0625 normalized
@@ -287,8 +287,7 @@ public class JeziciAnimacije : MonoBehaviour
 
         if (string.IsNullOrEmpty(www.error))
         {
-            string str = www.text;
-            string[] parts = str.Split('/');
+            string[] parts = www.text.Split('/');
             day = int.Parse(parts[0]);
             month = int.Parse(parts[1]);
             year = int.Parse(parts[2]);
@@ -415,7 +414,7 @@ public class JeziciAnimacije : MonoBehaviour
 						EndX = Input.mousePosition.x;
 						// Force builds up in world units. Moving left adds positive force, which
 						// scrolls the flags by -force below.
-						force += (StartX - EndX) / aspectRatio;
+						force += (StartX - EndX) / pixelsPerUnit;
 
 						StartX = EndX;
 					}
@@ -494,7 +493,7 @@ public class JeziciAnimacije : MonoBehaviour
                 {
                     if(LineUp)
                     {
-                        string   tmp = string.Empty;
+                        string   nearestFlag = string.Empty;
                         float    Min = 10f;
 
                         foreach(Animation g in GameObject.Find("Jezici").GetComponentsInChildren<Animation>())
@@ -503,33 +502,33 @@ public class JeziciAnimacije : MonoBehaviour
                             // distance, so some flag is always chosen when the children exist.
                             if(Mathf.Abs(g["JezikPrvi"].normalizedTime - 0.5f) < Min)
                             {
-                                tmp = g.name;
+                                nearestFlag = g.name;
                                 Min = Mathf.Abs(g["JezikPrvi"].normalizedTime - 0.5f);
                             }
                         }
-                        izabraniJezik = tmp;
+                        izabraniJezik = nearestFlag;
                         // The frame delta that brings the chosen flag to the centre. For example,
                         // normalizedTime 0.5625 gives 130 - 146.25 = -16.25, which truncates
                         // toward zero to -16. Sub-frame remainders are dropped.
-                        int hmm = (int)(130f - (GameObject.Find(tmp).GetComponent<Animation>()["JezikPrvi"].normalizedTime * 130f * 2f));
-                        StartCoroutine(transform.Find("_ar").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-                        StartCoroutine(transform.Find("_zh").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-                        StartCoroutine(transform.Find("_swe").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-                        StartCoroutine(transform.Find("_ru").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
+                        int framesToCentre = (int)(130f - (GameObject.Find(nearestFlag).GetComponent<Animation>()["JezikPrvi"].normalizedTime * 130f * 2f));
+                        StartCoroutine(transform.Find("_ar").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+                        StartCoroutine(transform.Find("_zh").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+                        StartCoroutine(transform.Find("_swe").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+                        StartCoroutine(transform.Find("_ru").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
 
-                        StartCoroutine(transform.Find("_pt").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-                        StartCoroutine(transform.Find("_de").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-                        StartCoroutine(transform.Find("_en").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-                        StartCoroutine(transform.Find("_es").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-                        StartCoroutine(transform.Find("_it").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-                        StartCoroutine(transform.Find("_fr").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
+                        StartCoroutine(transform.Find("_pt").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+                        StartCoroutine(transform.Find("_de").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+                        StartCoroutine(transform.Find("_en").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+                        StartCoroutine(transform.Find("_es").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+                        StartCoroutine(transform.Find("_it").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+                        StartCoroutine(transform.Find("_fr").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
 
-                        StartCoroutine(transform.Find("_en2").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-                        StartCoroutine(transform.Find("_ko").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-                        StartCoroutine(transform.Find("_jp").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-                        StartCoroutine(transform.Find("_srb").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-                        StartCoroutine(transform.Find("_po").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-                        StartCoroutine(transform.Find("_tur").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
+                        StartCoroutine(transform.Find("_en2").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+                        StartCoroutine(transform.Find("_ko").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+                        StartCoroutine(transform.Find("_jp").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+                        StartCoroutine(transform.Find("_srb").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+                        StartCoroutine(transform.Find("_po").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+                        StartCoroutine(transform.Find("_tur").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
 
                         if(MenuScript.soundOn)
                         {
@@ -675,39 +674,39 @@ public class JeziciAnimacije : MonoBehaviour
 			}
 			else if(ScrollZone == false && scrollPosition == true)
 			{
-				string   tmp = string.Empty;
+				string   nearestFlag = string.Empty;
 				float    Min = 10f;
 
 				foreach(Animation g in GameObject.Find("Jezici").GetComponentsInChildren<Animation>())
 				{
 					if(Mathf.Abs(g["JezikPrvi"].normalizedTime - 0.5f) < Min)
 					{
-						tmp = g.name;
+						nearestFlag = g.name;
 						Min = Mathf.Abs(g["JezikPrvi"].normalizedTime - 0.5f);
 					}
 				}
 
-				izabraniJezik = tmp;
+				izabraniJezik = nearestFlag;
 				// Same centring delta as the long-hold snap, truncated to whole frames.
-				int hmm = (int)(130f - GameObject.Find(tmp).GetComponent<Animation>()["JezikPrvi"].normalizedTime * 130f * 2f);
-				StartCoroutine(transform.Find("_ar").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-				StartCoroutine(transform.Find("_zh").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-				StartCoroutine(transform.Find("_swe").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-				StartCoroutine(transform.Find("_ru").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
+				int framesToCentre = (int)(130f - GameObject.Find(nearestFlag).GetComponent<Animation>()["JezikPrvi"].normalizedTime * 130f * 2f);
+				StartCoroutine(transform.Find("_ar").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+				StartCoroutine(transform.Find("_zh").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+				StartCoroutine(transform.Find("_swe").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+				StartCoroutine(transform.Find("_ru").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
 
-				StartCoroutine(transform.Find("_pt").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-				StartCoroutine(transform.Find("_de").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-				StartCoroutine(transform.Find("_en").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-				StartCoroutine(transform.Find("_es").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-				StartCoroutine(transform.Find("_it").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-				StartCoroutine(transform.Find("_fr").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
+				StartCoroutine(transform.Find("_pt").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+				StartCoroutine(transform.Find("_de").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+				StartCoroutine(transform.Find("_en").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+				StartCoroutine(transform.Find("_es").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+				StartCoroutine(transform.Find("_it").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+				StartCoroutine(transform.Find("_fr").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
 
-				StartCoroutine(transform.Find("_en2").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-				StartCoroutine(transform.Find("_ko").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-				StartCoroutine(transform.Find("_jp").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-				StartCoroutine(transform.Find("_srb").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-				StartCoroutine(transform.Find("_po").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
-				StartCoroutine(transform.Find("_tur").GetComponent<Animation>().Play("JezikPrvi", hmm, 130f * 2f));
+				StartCoroutine(transform.Find("_en2").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+				StartCoroutine(transform.Find("_ko").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+				StartCoroutine(transform.Find("_jp").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+				StartCoroutine(transform.Find("_srb").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+				StartCoroutine(transform.Find("_po").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
+				StartCoroutine(transform.Find("_tur").GetComponent<Animation>().Play("JezikPrvi", framesToCentre, 130f * 2f));
 
 				scrollPosition = false;
 				

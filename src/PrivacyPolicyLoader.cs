@@ -48,14 +48,14 @@ public class PrivacyPolicyLoader : MonoBehaviour
 	{
 		// The "privacy_policy" TextAsset must parse as XML whose root has direct <string>
 		// children.
-		ResourceRequest rr = Resources.LoadAsync<TextAsset> ("privacy_policy");
+		ResourceRequest request = Resources.LoadAsync<TextAsset> ("privacy_policy");
 
-		while (!rr.isDone)
+		while (!request.isDone)
 		{
 			yield return null;
 		}
 
-		TextAsset asset = rr.asset as TextAsset;
+		TextAsset asset = request.asset as TextAsset;
 
 		XElement root = XElement.Parse(asset.ToString());
 
